@@ -1,4 +1,4 @@
-using ContextClass;
+using static Lego.CapaDatos.ContextClass;
 using System.Data;
 
 namespace Lego.CapaDatos

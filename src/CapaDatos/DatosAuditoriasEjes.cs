@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using ContextClass;
+using static Lego.CapaDatos.ContextClass;
 using Lego.CapaEntidades;
 
 namespace Lego.CapaDatos

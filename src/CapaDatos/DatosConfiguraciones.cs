@@ -1,5 +1,5 @@
 using System.Data.Entity.Infrastructure;
-using ContextClass;
+using static Lego.CapaDatos.ContextClass;
 using Lego.CapaEntidades;
 
 

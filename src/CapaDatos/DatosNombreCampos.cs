@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ContextClass;
+using static Lego.CapaDatos.ContextClass;
 using Lego.CapaEntidades;
 
 namespace Lego.CapaDatos

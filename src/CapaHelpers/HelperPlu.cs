@@ -1,5 +1,5 @@
 using Lego.CapaDatos;
-using Lego.CapaDatos.ContextClass;
+using static Lego.CapaDatos.ContextClass;
 using Lego.CapaEntidades;
 using System;
 using System.IO;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Lego.CapaEntidades;
 using Lego.CapaDatos;
-using Lego.CapaDatos.ContextClass;
+using static Lego.CapaDatos.ContextClass;
 
 namespace Lego.CapaLogica
 {
