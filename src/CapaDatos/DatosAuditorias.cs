@@ -61,9 +61,8 @@ namespace Lego.CapaDatos
         {
             using (var ctx = new ContextClass.ValvatroEntities())
             {
-                // The count is over the whole auditorias table; the equipo argument does not
-                // narrow it.
-                return ctx.auditorias.Select(au => au).Count();
+                // Counts the tickets of this device only.
+                return ctx.auditorias.Where(au => au.Nro_Serie == equipo.Nro_Serie).Count();
             }
         }
 

@@ -193,7 +193,7 @@ namespace Lego.CapaDatos
                 // Returns one entry per code, so the same field appears once for each of its
                 // codes. Fields whose name is "..." are left out.
                 var codi = from ca in context.plu
-                           join nc in context.nombrecampos on ca.Nro_Campo equals nc.Nro_Campo
+                           join nc in context.nombrecampos on new { ca.Nro_Serie, ca.Nro_Campo } equals new { nc.Nro_Serie, nc.Nro_Campo }
                            where ca.Nro_Serie == EquipoSeleccionado.Nro_Serie && ca.Campo.Nombre != "..."
                            select new
                            {

@@ -9,6 +9,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
+using System.Data.Entity.Core.Common.CommandTrees.ExpressionBuilder;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Infrastructure.Interception;
 using System.IO;
@@ -83,6 +84,15 @@ namespace Stubs.SqlServerCe
 
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest providerManifest, DbCommandTree commandTree)
         {
+            var consulta = commandTree as DbQueryCommandTree;
+            if (consulta != null)
+            {
+                DbExpression sinApply = consulta.Query.Accept(new SinApply());
+                if (!ReferenceEquals(sinApply, consulta.Query))
+                {
+                    commandTree = new DbQueryCommandTree(consulta.MetadataWorkspace, consulta.DataSpace, sinApply, true, consulta.UseDatabaseNullSemantics);
+                }
+            }
             DbCommand generado = Sqlite.CreateCommandDefinition(providerManifest, commandTree).CreateCommand();
             var comando = new SqliteCommand(generado.CommandText.Replace("last_rows_affected()", "changes()"));
             foreach (DbParameter origen in generado.Parameters)
@@ -175,6 +185,106 @@ namespace Stubs.SqlServerCe
                 script.AppendLine("CREATE TABLE [" + nombre + "] (" + string.Join(", ", columnas) + ");");
             }
             return script.ToString();
+        }
+
+        /// <summary>
+        /// SQLite has no APPLY. EF writes FirstOrDefault() inside a projection as an OUTER APPLY of
+        /// the first row of a filtered table; each column taken from it becomes a scalar subquery
+        /// (SELECT column ... LIMIT 1), and the projections that EF stacks between the applies are
+        /// merged, so that the SQL keeps one level.
+        /// </summary>
+        private sealed class SinApply : DefaultExpressionVisitor
+        {
+            public override DbExpression Visit(DbProjectExpression expression)
+            {
+                DbExpression entrada = expression.Input.Expression.Accept(this);
+                DbExpression proyeccion = expression.Projection;
+                string variable = expression.Input.VariableName;
+                var apply = entrada as DbApplyExpression;
+                DbProjectExpression primera = apply == null ? null : PrimeraFila(apply);
+                DbExpressionBinding binding;
+                var cambios = new Dictionary<string, Func<string, DbExpression>>();
+                if (primera != null)
+                {
+                    binding = apply.Input;
+                    var filtro = (DbFilterExpression)primera.Input.Expression;
+                    DbVariableReferenceExpression fila = binding.Variable;
+                    cambios[apply.Input.VariableName] = c => fila;
+                    cambios[apply.Apply.VariableName] = c => filtro.Input.Filter(filtro.Predicate).BindAs(primera.Input.VariableName)
+                        .Project(primera.Input.Variable.Property(c)).Limit(DbExpressionBuilder.Constant(1)).Element();
+                    proyeccion = proyeccion.Accept(new Sustituir(variable, cambios));
+                    variable = binding.VariableName;
+                    cambios = new Dictionary<string, Func<string, DbExpression>>();
+                }
+                else
+                {
+                    binding = entrada.BindAs(variable);
+                }
+                var interior = binding.Expression as DbProjectExpression;
+                var columnas = interior == null ? null : interior.Projection as DbNewInstanceExpression;
+                if (columnas != null && columnas.ResultType.EdmType is RowType)
+                {
+                    var nombres = ((RowType)columnas.ResultType.EdmType).Properties.Select(p => p.Name).ToList();
+                    proyeccion = proyeccion.Accept(new Sustituir(variable, new Dictionary<string, Func<string, DbExpression>>
+                    {
+                        { "", c => columnas.Arguments[nombres.IndexOf(c)] }
+                    }));
+                    binding = interior.Input;
+                }
+                else if (ReferenceEquals(entrada, expression.Input.Expression) && ReferenceEquals(proyeccion, expression.Projection))
+                {
+                    return expression;
+                }
+                return binding.Project(proyeccion.Accept(this));
+            }
+
+            private static DbProjectExpression PrimeraFila(DbApplyExpression apply)
+            {
+                var limite = apply.Apply.Expression as DbLimitExpression;
+                var uno = limite == null ? null : limite.Limit as DbConstantExpression;
+                var primera = limite == null ? null : limite.Argument as DbProjectExpression;
+                bool valida = apply.ExpressionKind == DbExpressionKind.OuterApply && uno != null && Convert.ToInt64(uno.Value) == 1
+                    && primera != null && primera.Input.Expression is DbFilterExpression && primera.Projection is DbNewInstanceExpression;
+                return valida ? primera : null;
+            }
+        }
+
+        /// <summary>
+        /// Puts expressions in place of the columns read through one variable: the key "" stands
+        /// for Var(variable).column; any other key for Var(variable).key.column.
+        /// </summary>
+        private sealed class Sustituir : DefaultExpressionVisitor
+        {
+            private readonly string variable;
+            private readonly Dictionary<string, Func<string, DbExpression>> cambios;
+
+            public Sustituir(string variable, Dictionary<string, Func<string, DbExpression>> cambios)
+            {
+                this.variable = variable;
+                this.cambios = cambios;
+            }
+
+            public override DbExpression Visit(DbPropertyExpression expression)
+            {
+                Func<string, DbExpression> cambio;
+                if (EsVariable(expression.Instance) && cambios.TryGetValue("", out cambio))
+                {
+                    return cambio(expression.Property.Name);
+                }
+                var camino = expression.Instance as DbPropertyExpression;
+                if (camino != null && EsVariable(camino.Instance) && cambios.TryGetValue(camino.Property.Name, out cambio))
+                {
+                    DbExpression destino = cambio(expression.Property.Name);
+                    return destino is DbVariableReferenceExpression ? destino.Property(expression.Property.Name) : destino;
+                }
+                return base.Visit(expression);
+            }
+
+            private bool EsVariable(DbExpression instancia)
+            {
+                var referencia = instancia as DbVariableReferenceExpression;
+                return referencia != null && referencia.VariableName == variable;
+            }
         }
 
         private static string Archivo(DbConnection connection)
