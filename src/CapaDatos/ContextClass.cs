@@ -33,6 +33,9 @@ namespace Lego.CapaDatos
             public DbSet<Configuraciones> configuraciones { get; set; }
             public DbSet<Receta> receta { get; set; }
             public DbSet<NombreSP> NombreSP { get; set; }
+            public DbSet<Lado> lados { get; set; }
+            public DbSet<Operador> operadores { get; set; }
+            public DbSet<Departamentos> departamentos { get; set; }
             /// <summary>
             /// Maps entities to fixed table names. Auditoria, AuditoriaEjes and AuditoriaCampos
             /// aside, renaming a table here changes the schema the migrations target.

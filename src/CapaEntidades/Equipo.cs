@@ -19,5 +19,7 @@ namespace Lego.CapaEntidades
         public int MaximoOperador { get; set; }
         public int MaximoGrupoOperador { get; set; }
         public virtual ICollection<NombreCampos> NombreCampos { get; set; }
+        [NotMapped]
+        public Caracteristicas Caracteristicas { get; set; } = new Caracteristicas();
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -6,12 +8,17 @@ namespace Lego.CapaEntidades
     /// <summary>
     /// Recipe of a device: its code, name and the values of set points 1 to 16.
     /// </summary>
-    public class Receta
+    public class Receta : ICloneable
     {
         [Key, Column(Order = 0)]
         public string Codigo { get; set; }
         [Key, Column(Order = 1), DatabaseGenerated(DatabaseGeneratedOption.None)]
         public int Nro_Serie { get; set; }
+        /// <summary>
+        /// 0 for the recipe, 1 for the copy saved beside it when it is first stored.
+        /// </summary>
+        [Key, Column(Order = 2), DatabaseGenerated(DatabaseGeneratedOption.None)]
+        public int Copia { get; set; }
         public string Nombre { get; set; }
         public string SP1 { get; set; }
         public string SP2 { get; set; }
@@ -29,5 +36,23 @@ namespace Lego.CapaEntidades
         public string SP14 { get; set; }
         public string SP15 { get; set; }
         public string SP16 { get; set; }
+
+        /// <summary>
+        /// The recipe's key, which its barcode sides name in Lado.Clave_Rec: its code.
+        /// </summary>
+        [NotMapped]
+        public string Clave
+        {
+            get { return Codigo; }
+            set { Codigo = value; }
+        }
+
+        [NotMapped]
+        public List<Lado> Lados { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

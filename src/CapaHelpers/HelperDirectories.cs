@@ -1,4 +1,3 @@
-using Lego.CapaDatos.Catalogos;
 using Lego.CapaEntidades;
 using System;
 using System.IO;

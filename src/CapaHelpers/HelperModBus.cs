@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
-using HalClient;
 using System.Threading;
 using Lego.CapaEntidades;
 using log4net;
 using System.Reflection;
-using Lego.CapaDatos.Catalogos;
 
 namespace Lego.CapaHelpers
 {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Lego.CapaEntidades;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 
 namespace Lego.CapaLogica
 {
@@ -91,7 +91,7 @@ namespace Lego.CapaLogica
             // clone because a border object cannot be shared by several owners.
             tablaInformacion.Rows[0].Borders.Style = BorderStyle.Single;
             tablaInformacion.Rows[0].Borders.Width = 2;
-            MigraDoc.DocumentObjectModel.Border borde = new MigraDoc.DocumentObjectModel.Border();
+            MigraDocCore.DocumentObjectModel.Border borde = new MigraDocCore.DocumentObjectModel.Border();
             borde.Width = 0.5;
             borde.Color = Color.FromCmyk(0, 0, 0, 100);
             tablaInformacion.Rows[0].Borders.Bottom = borde.Clone();
@@ -170,7 +170,7 @@ namespace Lego.CapaLogica
             // The image is loaded from the process working directory, not the executable's folder,
             // so the logo resolves only when the process is started from the folder holding "Logo
             // Solo.png".
-            var image = new MigraDoc.DocumentObjectModel.Shapes.Image(imagical);
+            var image = new MigraDocCore.DocumentObjectModel.Shapes.Image { Source = MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(imagical, null) };
             // Width and height are given as plain numbers, so the logo keeps this fixed 50 by 38
             // size regardless of the image file's own proportions.
             image.Width = 50;
@@ -242,7 +242,7 @@ namespace Lego.CapaLogica
             tablaInformacion.Rows[0].Borders.Style = BorderStyle.Single;
             tablaInformacion.Rows[0].Borders.Width = 2;
 
-            MigraDoc.DocumentObjectModel.Border borde = new MigraDoc.DocumentObjectModel.Border();
+            MigraDocCore.DocumentObjectModel.Border borde = new MigraDocCore.DocumentObjectModel.Border();
             borde.Width = 0.5;
             borde.Color = Color.FromCmyk(0, 0, 0, 100);
             tablaInformacion.Rows[0].Borders.Bottom = borde.Clone();
@@ -348,7 +348,7 @@ namespace Lego.CapaLogica
             tablaInformacion.Rows[0].Borders.Style = BorderStyle.Single;
             tablaInformacion.Rows[0].Borders.Width = 2;
 
-            MigraDoc.DocumentObjectModel.Border borde = new MigraDoc.DocumentObjectModel.Border();
+            MigraDocCore.DocumentObjectModel.Border borde = new MigraDocCore.DocumentObjectModel.Border();
             borde.Width = 0.5;
             borde.Color = Color.FromCmyk(0, 0, 0, 100);
             tablaInformacion.Rows[0].Borders.Bottom = borde.Clone();
@@ -453,7 +453,7 @@ namespace Lego.CapaLogica
             tablaInformacion.Rows[0].Borders.Style = BorderStyle.Single;
             tablaInformacion.Rows[0].Borders.Width = 2;
 
-            MigraDoc.DocumentObjectModel.Border borde = new MigraDoc.DocumentObjectModel.Border();
+            MigraDocCore.DocumentObjectModel.Border borde = new MigraDocCore.DocumentObjectModel.Border();
             borde.Width = 0.5;
             borde.Color = Color.FromCmyk(0, 0, 0, 100);
             tablaInformacion.Rows[0].Borders.Bottom = borde.Clone();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
+using Lego.CapaDatos;
 using Lego.CapaEntidades;
 using Lego.CapaHelpers;
 using System.Windows.Forms;
@@ -11,7 +12,7 @@ namespace Lego.CapaLogica
     /// Saves recipes for a device and keeps their barcode sides consistent with the barcodes
     /// already stored.
     /// </summary>
-    public class LogicaReceta
+    public partial class LogicaReceta
     {
         public List<Receta> LeerRecetaBD(int _Nro_Equipo)
         {

@@ -5,7 +5,7 @@ using Lego.CapaEntidades;
 
 namespace Lego.CapaLogica
 {
-    class LogicaReceta
+    partial class LogicaReceta
     {
         static DatosReceta RecetaAdapter = new DatosReceta();
 
