@@ -94,11 +94,10 @@ namespace Lego.CapaDatos
                          .ToList();
             }
 
-            // An empty result returns null here, while FiltrarAuditoria and FiltrarAuditoriaFecha
-            // return an empty list for the same case; callers of LeerAuditoria must check for null
-            // before reading Count.
+            // An empty result returns the empty list, as FiltrarAuditoria and FiltrarAuditoriaFecha
+            // do.
             if (lst.Count == 0)
-                return null;
+                return lst;
 
             // The projection type for every record in the list comes from the first record's
             // Funcion alone; records of other kinds in the same list are still shaped by that

@@ -107,7 +107,7 @@ namespace Lego.CapaHelpers
                             return (0);
                         }
                         HelperModBus.arrayOnixtoPC(ref registro, 0, LongD1); //pregunta si hay que transformarlo o no en base al primer dato de S.O
-                        for (int j = 0; j <= LongD1; j++)
+                        for (int j = 0; j < LongD1; j++)
                         {
                             c = (char)registro[j];
                             if (c.Equals(ByteNulo))

@@ -131,12 +131,12 @@ namespace Lego.CapaHelpers
       
 
 		/// <summary>
-		/// A valid character in 32..122 never hits the listed cases, so it comes back as '\0'.
-		/// Invalid characters are returned unchanged.
+		/// A valid character comes back unchanged. An invalid one becomes its plain vowel for the
+		/// listed accented codes, and '\0' otherwise.
 		/// </summary>
 		public static char BorrarInvalido( char caracter )
 		{
-			if ( IsCharValvatroValid((byte)caracter)){
+			if ( !IsCharValvatroValid((byte)caracter)){
 				int car = (int)caracter;
                 switch (car)
                 {

@@ -170,7 +170,7 @@ namespace Lego.CapaLogica
             // The image is loaded from the process working directory, not the executable's folder,
             // so the logo resolves only when the process is started from the folder holding "Logo
             // Solo.png".
-            var image = new MigraDocCore.DocumentObjectModel.Shapes.Image { Source = MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(imagical, null) };
+            var image = new MigraDocCore.DocumentObjectModel.Shapes.Image { Source = new CapaHelpers.ImagenInforme(imagical) };
             // Width and height are given as plain numbers, so the logo keeps this fixed 50 by 38
             // size regardless of the image file's own proportions.
             image.Width = 50;

@@ -158,10 +158,6 @@ namespace Lego.CapaLogica
                     MessageBox.Show(("El código de barras P -> " + (lado.Cod_Etiq.ToString() + (" Tiene más d¡gitos que los permitidos por la balanza." + ("\n" + ("Número de dígitos permitidos:  " + (_equipo.Caracteristicas.CodigoBarraMaxDigitos + ".")))))), "Código de barras inválido", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return null;
                 }
-                else
-                {
-                    ladosFiltrados.Add(lado);
-                }
 
                 if (_equipo.Caracteristicas.CodANPLongFija)
                 {
