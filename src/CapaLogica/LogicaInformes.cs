@@ -473,8 +473,8 @@ namespace Lego.CapaLogica
                 tablaInformacion.Rows[i + 1].Cells[0].AddParagraph(temp.Codigo);
                 tablaInformacion.Rows[i + 1].Cells[1].AddParagraph(temp.Nombre);
                 tablaInformacion.Rows[i + 1].Cells[2].AddParagraph(temp.SP1);
-                tablaInformacion.Rows[i + 1].Cells[3].AddParagraph(temp.SP2.ToString());
-                tablaInformacion.Rows[i + 1].Cells[4].AddParagraph(temp.SP3.ToString());
+                tablaInformacion.Rows[i + 1].Cells[3].AddParagraph(temp.SP2 ?? "");
+                tablaInformacion.Rows[i + 1].Cells[4].AddParagraph(temp.SP3 ?? "");
             }
             
             seccion.Add(tablaInformacion);           

@@ -69,6 +69,30 @@ namespace Lego.Tests
         }
 
         [Fact]
+        public void LasAuditoriasSeGuardanYFiltranComoEnLaDescargaYLaPantalla()
+        {
+            BaseDeDatos.Nueva();
+            new LogicaEquipos().CrearEquipo(5, "Balanza");
+            var dia = new System.DateTime(2026, 2, 1);
+            var auditorias = new LogicaAuditorias();
+            auditorias.GuardarAuditoria(new List<Auditoria>
+            {
+                new Auditoria { Ticket = 1, Nro_Serie = 5, Fecha = dia, Hora = "10:00", Funcion = 1 },
+                new Auditoria { Ticket = 2, Nro_Serie = 5, Fecha = dia.AddDays(3), Hora = "11:00", Funcion = 1 }
+            });
+            new LogicaAuditoriasCampos().GuardarAuditoriaCampos(new List<AuditoriaCampos> { new AuditoriaCampos { Ticket = 2, Nro_Serie = 5, Nro_Campo = 1, Codigo = "A" } });
+            new LogicaAuditoriasEjes().GuardaAuditEjes(new List<AuditoriaEjes> { new AuditoriaEjes { Ticket = 2, Nro_Serie = 5, NumeroCampo = 1, Valor = 7 } });
+
+            Assert.Equal(2, auditorias.LeeUltima(5).Ticket);
+            Assert.Equal(2, auditorias.LeeCantAuditorias(5));
+            Assert.Equal(new[] { 1, 2 }, auditorias.FiltrarAuditoria(5, -1, -1).Select(a => a.Ticket).OrderBy(t => t));
+            Assert.Equal(new[] { 2 }, auditorias.FiltrarAuditoria(5, 2, -1).Select(a => a.Ticket));
+            Assert.Equal(new[] { 1 }, auditorias.FiltrarAuditoriaFecha(5, dia, dia.AddDays(1)).Select(a => a.Ticket));
+            Assert.Equal("A", new DatosAuditoriasCampos().LeerAuditoriaCampos(5, 2).Single().Codigo);
+            Assert.Equal(7, new DatosAuditoriasEjes().LeeAuditEjes(5, 2).Single().Valor);
+        }
+
+        [Fact]
         public void LosLadosSeControlanPorLargoDeCodigoDeBarrasYDeANP()
         {
             Equipo equipo = new Equipo
