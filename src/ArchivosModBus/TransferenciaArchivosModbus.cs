@@ -527,7 +527,7 @@ namespace ArchivosModBus
                 UInt16 TotalLeidas = 0;
                 UInt16 MuestrasLeidas = 0;
                 Int16 i = 0;
-                Int16 NroBloques = Convert.ToInt16((TotalMuestras / 120) + 1);
+                Int16 NroBloques = Convert.ToInt16((TotalMuestras + 119) / 120);
                 UInt16 DirInterna = DirEscritura;
                 while (i < NroBloques)
                 {
@@ -590,7 +590,7 @@ namespace ArchivosModBus
             UInt16 j = 0;
             UInt16 LargoLectura = 0;
             int contador = 0;
-            Int16 NroBloques = Convert.ToInt16((Longitud / MaxTransfer) + 1);
+            Int16 NroBloques = Convert.ToInt16((Longitud + MaxTransfer - 1) / MaxTransfer);
             for (j = 0; j < NroBloques; j++)
             {
                 PosLector = j * MaxTransfer;

@@ -135,8 +135,7 @@ namespace Lego.CapaHelpers
             try
             {
                 ushort longitudTransferir = 0;
-                // When longi is an exact multiple of 125, the final pass sends a length of 0.
-                for (short i = 0; i <= longi / HelperValvatro.MaxTransferMb; i++)
+                for (short i = 0; i < (longi + HelperValvatro.MaxTransferMb - 1) / HelperValvatro.MaxTransferMb; i++)
                 {
                     if (i * HelperValvatro.MaxTransferMb + HelperValvatro.MaxTransferMb > longi)
                         longitudTransferir = Convert.ToUInt16(longi % HelperValvatro.MaxTransferMb);
@@ -234,9 +233,8 @@ namespace Lego.CapaHelpers
                 ushort i = 0;
                 ushort longitudTransferir = 0;
                 int intentos = 0;
-                // Example: 300 words gives 3 cycles of 125, 125 and 50 words. An exact multiple of
-                // 125 adds one cycle of 0 words.
-                int ciclos = LongitudTotal / 125 + 1;
+                // Example: 300 words gives 3 cycles of 125, 125 and 50 words.
+                int ciclos = (LongitudTotal + 124) / 125;
                 bool todoBien = false;
                 while (i < ciclos)
                 {

@@ -1,0 +1,50 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Lego.Tests
+{
+    /// <summary>
+    /// Runs the indicator stand-in on a free loopback port, slave 1, with a new SD folder.
+    /// </summary>
+    internal sealed class IndicadorDePrueba : IDisposable
+    {
+        private readonly Process proceso;
+
+        public string Tarjeta { get; private set; }
+        public int Puerto { get; private set; }
+
+        public IndicadorDePrueba()
+        {
+            Tarjeta = BaseDeDatos.Carpeta();
+            Puerto = PuertoLibre();
+            string programa = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Indicador.exe");
+            proceso = Process.Start(new ProcessStartInfo("mono", "\"" + programa + "\" " + Puerto + " \"1=" + Tarjeta + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            string linea = proceso.StandardOutput.ReadLine();
+            if (linea == null || !linea.StartsWith("Escuchando")) throw new InvalidOperationException("El indicador no arrancó: " + linea + proceso.StandardError.ReadToEnd());
+        }
+
+        public static int PuertoLibre()
+        {
+            var libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            return puerto;
+        }
+
+        public void Dispose()
+        {
+            if (!proceso.HasExited) proceso.Kill();
+            proceso.WaitForExit();
+            proceso.Dispose();
+        }
+    }
+}
