@@ -17,7 +17,6 @@ using System.Management;
 using System.Reflection;
 using System.Windows.Forms;
 using Lego.Nornenia;
-using Lego.Nornenia.String_Resources;
 using log4net;
 
 namespace Lego.CapaInterfaz

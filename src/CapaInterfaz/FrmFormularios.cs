@@ -1,7 +1,5 @@
 using Lego.CapaDatos;
 using Lego.CapaEntidades;
-using Lego.CapaLogicaMDI;
-using Lego.CapaNegocio;
 using Lego.Properties;
 using System;
 using System.Collections.Generic;

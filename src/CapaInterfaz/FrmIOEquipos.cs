@@ -1,5 +1,4 @@
 using Lego.CapaDatos;
-using Lego.CapaNegocios;
 using System.IO.Ports;
 using System.Management;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
 using Lego.CapaDatos;
-using Lego.CapaNegocios;
 using System;
 using System.Data;
 using System.IO;

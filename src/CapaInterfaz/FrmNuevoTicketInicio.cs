@@ -1,4 +1,3 @@
-using Lego.CapaNegocios;
 using Lego.CapaDatos;
 using System;
 using System.Data;

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using OfficeOpenXml;
 using System.Diagnostics;
 using System.IO.Ports;
-using HalClient.Net;
 using System.Resources;
 
 namespace Lego.CapaInterfaz

@@ -1,6 +1,5 @@
 using Lego.CapaEntidades;
 using Lego.CapaLogica;
-using Lego.CapaLogica.FactoryLogica;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,0 +1,39 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Lego.CapaInterfaz
+{
+    /// <summary>
+    /// ComboBox that draws a border of its own color and style.
+    /// </summary>
+    public class ComboBoxConBordes : ComboBox
+    {
+        private Color borderColor = Color.Gray;
+        private ButtonBorderStyle borderStyle = ButtonBorderStyle.Solid;
+
+        public Color BorderColor
+        {
+            get { return borderColor; }
+            set { borderColor = value; Invalidate(); }
+        }
+
+        public ButtonBorderStyle BorderStyle
+        {
+            get { return borderStyle; }
+            set { borderStyle = value; Invalidate(); }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            const int WM_PAINT = 0xF;
+            if (m.Msg == WM_PAINT && borderStyle != ButtonBorderStyle.None)
+            {
+                using (Graphics g = Graphics.FromHwnd(Handle))
+                {
+                    ControlPaint.DrawBorder(g, ClientRectangle, borderColor, borderStyle);
+                }
+            }
+        }
+    }
+}

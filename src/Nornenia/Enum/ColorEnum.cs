@@ -1,0 +1,8 @@
+namespace Lego.Nornenia.Enum
+{
+    public enum ColorEnum
+    {
+        Blue,
+        DarkGrey
+    }
+}
