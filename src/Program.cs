@@ -1,7 +1,11 @@
 using Lego.CapaDatos;
+using Lego.CapaInterfaz;
+using Lego.CapaLogica;
+using Lego.Nornenia;
 using System;
 using System.Configuration;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -10,17 +14,24 @@ namespace Lego
     internal static class Program
     {
         /// <summary>
-        /// Runs in the culture the CULTURE setting names, since dates are written and read back
-        /// in it; then chooses the database from the TipoBD setting and checks it.
+        /// Runs in the program's folder and in the culture the CULTURE setting names, since dates
+        /// are written and read back in it; chooses the database from the TipoBD setting, checks
+        /// it, and opens the main window.
         /// </summary>
         [STAThread]
         private static void Main()
         {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             CultureInfo cultura = new CultureInfo(ConfigurationManager.AppSettings["CULTURE"]);
             Thread.CurrentThread.CurrentCulture = cultura;
             Thread.CurrentThread.CurrentUICulture = cultura;
+            log4net.Config.XmlConfigurator.Configure();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+
+            LoginInfo.ProductName = Application.ProductName;
+            LoginInfo.version = Application.ProductVersion;
+            LoginInfo.DisckNro = LlaveSoft.GetSerialNumber();
 
             ConfigBD configBD = new ConfigBD();
             configBD.SetTipoBD(Convert.ToInt32(ConfigurationManager.AppSettings["TipoBD"]));
@@ -29,6 +40,15 @@ namespace Lego
                 MessageBox.Show("No se pudo conectar con la base de datos.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
+
+            FormularioMDI principal = new FormularioMDI();
+            // The main window sets itself up only once the terms are accepted; declining them
+            // ends the program here.
+            if (principal.Res_man == null)
+            {
+                return;
+            }
+            Application.Run(principal);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace Lego.CapaInterfaz
         protected void LlenarTreeview(object sender, TreeViewCancelEventArgs e)
         {
             //obtenemos la ruta del programa
-            string rutaLego = ((FormularioMDI)MdiParent).RutaHastaSipel;
+            string rutaLego = ((FormularioMDI)MdiParent).RutaHastaSelnobex;
 
             //Verificamos si el nodo tiene nodos hijos
             if (e.Node.Nodes.Count > 0)

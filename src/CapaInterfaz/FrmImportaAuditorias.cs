@@ -47,7 +47,7 @@ namespace Lego.CapaInterfaz
                         while (numeroSerie.Count() < 8)
                             numeroSerie = "0" + numeroSerie;
                         string carpeta = ((FormularioMDI)this.MdiParent).CarpetaPesadas;
-                        string rutaSipel = ((FormularioMDI)this.MdiParent).RutaHastaSipel;
+                        string rutaSipel = ((FormularioMDI)this.MdiParent).RutaHastaSelnobex;
                         //el if es muy importante por si viene de la configuración de equipos, que no agrega mas ramas
                         string former;
                         // A root node's Tag is only the drive, so the serial path and the weighing

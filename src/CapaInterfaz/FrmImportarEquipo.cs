@@ -37,7 +37,7 @@ namespace Lego.CapaInterfaz
         {          
 
             //Obtenemos la ruta del programa
-            String rutaLego = ((FormularioMDI)MdiParent).RutaHastaSipel;
+            String rutaLego = ((FormularioMDI)MdiParent).RutaHastaSelnobex;
             bool importacionmultiple = false;
 
             // verificamos si hay un nodo seleccionado

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -56,26 +55,35 @@ namespace Lego.Tests
         }
 
         /// <summary>
-        /// Points the context at a new, empty database and creates it the way the start does.
+        /// Points the program at a new, empty data folder, where the start will create its
+        /// database. EF initializes a database once per connection string in a process, and the
+        /// shared context and configuration rows belong to the previous database, so both are
+        /// forgotten.
+        /// </summary>
+        public static string CarpetaDeDatos()
+        {
+            string carpeta = Carpeta();
+            AppDomain.CurrentDomain.SetData("DataDirectory", carpeta);
+            var inicializadas = typeof(System.Data.Entity.DbContext).Assembly.GetType("System.Data.Entity.Internal.LazyInternalContext")
+                .GetField("InitializedDatabases", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            inicializadas.GetType().GetMethod("Clear").Invoke(inicializadas, null);
+            typeof(Modelo).GetField("_instancia", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            typeof(Datos<DatosConfiguraciones, Lego.CapaEntidades.Configuraciones>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            // The program runs in the culture its CULTURE setting names.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-AR");
+            return carpeta;
+        }
+
+        /// <summary>
+        /// A new data folder with its database created the way the start creates it.
         /// </summary>
         public static string Nueva()
         {
-            string nombre = "TEST_" + Guid.NewGuid().ToString("N");
-            string archivo = Path.Combine(Carpeta(), "Lego.sdf");
-            ConnectionStringSettingsCollection cadenas = ConfigurationManager.ConnectionStrings;
-            FieldInfo soloLectura = typeof(ConfigurationElementCollection).GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic)
-                ?? typeof(ConfigurationElement).GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic)
-                ?? typeof(ConfigurationElement).GetField("_readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
-            soloLectura.SetValue(cadenas, false);
-            cadenas.Add(new ConnectionStringSettings(nombre, "Data Source=" + archivo, "System.Data.SqlServerCe.4.0"));
-            ContextClass.ValvatroEntities.ConnectionName = nombre;
-            // The program runs in the culture its CULTURE setting names; the shared context and the
-            // configuration rows built on it are made again for the new database.
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-AR");
-            typeof(Modelo).GetField("_instancia", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            typeof(Datos<DatosConfiguraciones, Lego.CapaEntidades.Configuraciones>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            Assert.True(new ConfigBD().IsConnected());
-            return archivo;
+            string carpeta = CarpetaDeDatos();
+            ConfigBD config = new ConfigBD();
+            config.SetTipoBD(0);
+            Assert.True(config.IsConnected());
+            return Path.Combine(carpeta, "Lego.sdf");
         }
     }
 }

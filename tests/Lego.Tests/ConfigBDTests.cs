@@ -11,32 +11,24 @@ namespace Lego.Tests
         [Fact]
         public void LaPrimeraConexionCreaLaBaseConSusValoresYLaSegundaNoLosRepite()
         {
-            string carpeta = BaseDeDatos.Carpeta();
-            AppDomain.CurrentDomain.SetData("DataDirectory", carpeta);
-            try
-            {
-                ConfigBD config = new ConfigBD();
-                config.SetTipoBD(0);
-                Assert.True(config.IsConnected());
-                Assert.True(File.Exists(Path.Combine(carpeta, "Lego.sdf")));
-                Assert.True(config.IsConnected());
+            string carpeta = BaseDeDatos.CarpetaDeDatos();
+            ConfigBD config = new ConfigBD();
+            config.SetTipoBD(0);
+            Assert.True(config.IsConnected());
+            Assert.True(File.Exists(Path.Combine(carpeta, "Lego.sdf")));
+            Assert.True(config.IsConnected());
 
-                using (var contexto = new ContextClass.ValvatroEntities())
-                {
-                    var filas = contexto.configuraciones.ToList();
-                    Assert.Equal(11, filas.Count);
-                    Assert.All(filas, f => Assert.Equal("Llave Software", f.Seccion));
-                    Assert.Equal("90", filas.Single(f => f.Campo == "DiasPrueba").Valor);
-                }
-
-                config.SetTipoBD(1);
-                Assert.True(config.IsConnected());
-                Assert.True(File.Exists(Path.Combine(carpeta, "LegoServidor.sdf")));
-            }
-            finally
+            using (var contexto = new ContextClass.ValvatroEntities())
             {
-                AppDomain.CurrentDomain.SetData("DataDirectory", null);
+                var filas = contexto.configuraciones.ToList();
+                Assert.Equal(11, filas.Count);
+                Assert.All(filas, f => Assert.Equal("Llave Software", f.Seccion));
+                Assert.Equal("90", filas.Single(f => f.Campo == "DiasPrueba").Valor);
             }
+
+            config.SetTipoBD(1);
+            Assert.True(config.IsConnected());
+            Assert.True(File.Exists(Path.Combine(carpeta, "LegoServidor.sdf")));
         }
     }
 }
