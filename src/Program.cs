@@ -21,6 +21,18 @@ namespace Lego
         [STAThread]
         private static void Main()
         {
+            FormularioMDI principal = Iniciar();
+            if (principal != null)
+            {
+                Application.Run(principal);
+            }
+        }
+
+        /// <summary>
+        /// The start's steps up to the main window; null when the program must end instead.
+        /// </summary>
+        internal static FormularioMDI Iniciar()
+        {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             CultureInfo cultura = new CultureInfo(ConfigurationManager.AppSettings["CULTURE"]);
             Thread.CurrentThread.CurrentCulture = cultura;
@@ -38,17 +50,13 @@ namespace Lego
             if (!configBD.IsConnected())
             {
                 MessageBox.Show("No se pudo conectar con la base de datos.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
+                return null;
             }
 
             FormularioMDI principal = new FormularioMDI();
             // The main window sets itself up only once the terms are accepted; declining them
             // ends the program here.
-            if (principal.Res_man == null)
-            {
-                return;
-            }
-            Application.Run(principal);
+            return principal.Res_man == null ? null : principal;
         }
     }
 }

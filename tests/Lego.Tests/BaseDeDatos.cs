@@ -16,22 +16,25 @@ namespace Lego.Tests
     internal static class BaseDeDatos
     {
         /// <summary>
-        /// Runs accion while a timer closes each message box that it opens; returns their texts.
+        /// Runs accion while a timer hands each form it opens (other than those open before) to
+        /// alAparecer, once; by default the form is closed. Returns the forms' texts, message
+        /// included.
         /// </summary>
-        public static System.Collections.Generic.List<string> CerrandoMensajes(Action accion)
+        public static System.Collections.Generic.List<string> CerrandoMensajes(Action accion, Action<System.Windows.Forms.Form> alAparecer = null)
         {
             var textos = new System.Collections.Generic.List<string>();
+            var vistos = new System.Collections.Generic.HashSet<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>());
             using (var reloj = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 reloj.Tick += (s, e) =>
                 {
                     foreach (System.Windows.Forms.Form dialogo in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
                     {
-                        if (!dialogo.Modal) continue;
+                        if (!dialogo.Visible || dialogo.IsMdiChild || !vistos.Add(dialogo)) continue;
                         // Mono's message box draws its text instead of holding it in a label.
                         var texto = dialogo.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         textos.Add(string.Join(" ", Todos(dialogo).Select(c => c.Text)) + " " + texto?.GetValue(dialogo));
-                        dialogo.Close();
+                        (alAparecer ?? (f => f.Close()))(dialogo);
                     }
                 };
                 reloj.Start();
@@ -40,7 +43,7 @@ namespace Lego.Tests
             return textos;
         }
 
-        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Todos(System.Windows.Forms.Control control)
+        public static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Todos(System.Windows.Forms.Control control)
         {
             yield return control;
             foreach (System.Windows.Forms.Control hijo in control.Controls)

@@ -1,0 +1,96 @@
+using System.Linq;
+using System.Windows.Forms;
+using Lego.CapaInterfaz;
+using Lego.CapaInterfaz.Licencia;
+using Lego.CapaInterfaz.TerminosCondiciones;
+using Lego.CapaLogica.Licencia;
+using Xunit;
+
+namespace Lego.Tests
+{
+    public class InicioTests
+    {
+        /// <summary>
+        /// The start as a user goes through it: the terms are accepted and the trial reminder
+        /// closed; then the main window is shown, as Application.Run shows it. It is never closed,
+        /// since closing it ends the process.
+        /// </summary>
+        private static FormularioMDI Iniciar()
+        {
+            // Accepting writes TermCond into a configuration file; they are put back afterwards.
+            var configuraciones = System.IO.Directory.GetFiles(System.AppDomain.CurrentDomain.BaseDirectory, "*.config")
+                .ToDictionary(archivo => archivo, System.IO.File.ReadAllText);
+            FormularioMDI principal = null;
+            BaseDeDatos.CerrandoMensajes(() => principal = Program.Iniciar(), f =>
+            {
+                if (f is frmTermCondition)
+                {
+                    ((CheckBox)BaseDeDatos.Todos(f).Single(c => c.Name == "chckBxtermcond")).Checked = true;
+                    ((Button)BaseDeDatos.Todos(f).Single(c => c.Name == "btntermcond")).PerformClick();
+                }
+                else
+                {
+                    Assert.IsType<frmLicencia>(f).Close();
+                }
+            });
+            foreach (var configuracion in configuraciones) System.IO.File.WriteAllText(configuracion.Key, configuracion.Value);
+            // Closing the main window ends the process, which here would end the test run.
+            principal.FormClosed -= (FormClosedEventHandler)System.Delegate.CreateDelegate(typeof(FormClosedEventHandler), principal,
+                typeof(FormularioMDI).GetMethod("FormularioMDI_FormClosed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic));
+            principal.Show();
+            return principal;
+        }
+
+        [Fact]
+        public void RechazarLosTerminosTerminaElPrograma()
+        {
+            BaseDeDatos.CarpetaDeDatos();
+            FormularioMDI principal = null;
+            BaseDeDatos.CerrandoMensajes(() => principal = Program.Iniciar(),
+                f => ((Button)BaseDeDatos.Todos(Assert.IsType<frmTermCondition>(f)).Single(c => c.Name == "btnSalir")).PerformClick());
+            Assert.Null(principal);
+
+            // Declining also told the message loop to quit: the next dialog ends before its timer
+            // ticks once.
+            bool tic = false;
+            using (var reloj = new Timer { Interval = 100 })
+            {
+                reloj.Tick += (s, e) => { tic = true; Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close()); };
+                reloj.Start();
+                MessageBox.Show("sonda");
+            }
+            Assert.False(tic);
+        }
+
+        [Fact]
+        public void UnaInstalacionNuevaAbreLaVentanaPrincipalEnPruebaConLaPantallaDeEquipos()
+        {
+            BaseDeDatos.CarpetaDeDatos();
+            FormularioMDI principal = Iniciar();
+
+            Assert.NotNull(principal);
+            Assert.Equal(LicenciaPc.Estado.Prueba, LicenciaPc.Evaluar().Estado);
+            Assert.IsType<FrmEquipos>(principal.MdiChildren.Single());
+            Assert.True(principal.cmbVentanas.Enabled);
+            Assert.Equal(new[] { "Equipos", "PLU", "Receta", "Auditorías", "Formularios", "Ayuda", "Descargas", "Lego PRO" },
+                principal.cmbVentanas.Items.Cast<string>());
+        }
+
+        [Fact]
+        public void CadaEntradaDelSelectorAbreSuPantalla()
+        {
+            BaseDeDatos.Nueva();
+            new CapaLogica.LogicaEquipos().CrearEquipo(21, "Balanza de prueba", 502, 1, "127.0.0.1");
+            FormularioMDI principal = Iniciar();
+            Assert.Equal(21, principal.EquipoSeleccionado.Nro_Serie);
+            var esperadas = new[] { typeof(FrmEquipos), typeof(FrmPlu), typeof(CapaInterfaz.Receta.FrmReceta), typeof(FrmAuditorias), typeof(FrmFormularios), typeof(FrmAyuda), typeof(FrmDescargas) };
+            for (int i = 0; i < esperadas.Length; i++)
+            {
+                Assert.Empty(BaseDeDatos.CerrandoMensajes(() => principal.cmbVentanas.SelectedIndex = i));
+                Assert.IsType(esperadas[i], principal.MdiChildren.Single());
+            }
+            var dialogos = BaseDeDatos.CerrandoMensajes(() => principal.cmbVentanas.SelectedIndex = 7, f => Assert.IsType<frmLicencia>(f).Close());
+            Assert.Single(dialogos);
+        }
+    }
+}
