@@ -24,6 +24,24 @@ namespace Lego.CapaInterfaz
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Stacks the screen's action buttons at the top of the left bar, one under the other.
+        /// </summary>
+        protected void BarraDeBotones(params Button[] botones)
+        {
+            var barra = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 1, Height = botones.Length * 44, Padding = new Padding(8) };
+            foreach (Button boton in botones)
+            {
+                boton.Dock = DockStyle.Fill;
+                boton.FlatStyle = FlatStyle.Flat;
+                boton.TextAlign = ContentAlignment.MiddleLeft;
+                boton.ImageAlign = ContentAlignment.MiddleRight;
+                barra.RowStyles.Add(new RowStyle(SizeType.Absolute, 44));
+                barra.Controls.Add(boton);
+            }
+            pnlBarraIzquierda.Controls.Add(barra);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

@@ -36,6 +36,7 @@ namespace Lego.CapaInterfaz
         private List<Auditoria> auditorias = new List<Auditoria>();
         private readonly LogicaAuditorias logicaAuditorias = new LogicaAuditorias();
         private readonly BackgroundWorker bgwTrabajo = new BackgroundWorker { WorkerReportsProgress = true };
+        private Action<bool> alTerminar;
         private readonly DataGridView dgvAuditorias = new DataGridView();
         private readonly DataGridView dgvDetalle = new DataGridView();
         private readonly RadioButton rdbTickets = new RadioButton { Text = "Tickets", Checked = true };
@@ -54,21 +55,11 @@ namespace Lego.CapaInterfaz
         public FrmAuditorias()
         {
             Text = "Auditorías";
-            var botones = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 1, Height = 4 * 44, Padding = new Padding(8) };
-            foreach (Button boton in new[] { BtnImportar, BtnAExcel, BtnCsv, BtnImprimir })
-            {
-                boton.Dock = DockStyle.Fill;
-                boton.FlatStyle = FlatStyle.Flat;
-                boton.TextAlign = ContentAlignment.MiddleLeft;
-                boton.ImageAlign = ContentAlignment.MiddleRight;
-                botones.RowStyles.Add(new RowStyle(SizeType.Absolute, 44));
-                botones.Controls.Add(boton);
-            }
+            BarraDeBotones(BtnImportar, BtnAExcel, BtnCsv, BtnImprimir);
             BtnImportar.Image = Properties.Resources.importar_26;
             BtnAExcel.Image = Properties.Resources.excell_26;
             BtnCsv.Image = Properties.Resources.exportar_26;
             BtnImprimir.Image = Properties.Resources.imprimir_26;
-            pnlBarraIzquierda.Controls.Add(botones);
 
             rdbTickets.SetBounds(8, 10, 70, 24);
             rdbFechas.SetBounds(8, 10, 70, 24);
@@ -112,6 +103,12 @@ namespace Lego.CapaInterfaz
             BtnCsv.Click += BtnCsv_Click;
             BtnImprimir.Click += BtnImprimir_Click;
             bgwTrabajo.ProgressChanged += (s, e) => pgbProceso.Value = Math.Max(0, Math.Min(100, e.ProgressPercentage));
+            bgwTrabajo.DoWork += (s, e) => e.Result = ((Func<bool>)e.Argument)();
+            bgwTrabajo.RunWorkerCompleted += (s, e) =>
+            {
+                pgbProceso.Visible = false;
+                alTerminar(e.Error == null && (bool)e.Result);
+            };
             Load += FrmAuditorias_Load;
         }
 
@@ -221,23 +218,24 @@ namespace Lego.CapaInterfaz
             bool serie = Com != "";
             Usb = Com = "";
             formPadre.cmbEquipoSeleccionado.Enabled = formPadre.cmbVentanas.Enabled = false;
-            pgbProceso.Visible = true;
-            DoWorkEventHandler trabajo = null;
-            RunWorkerCompletedEventHandler fin = null;
-            trabajo = (s, ev) => ev.Result = serie ? ImportarViaSerie(equipo, ticketALeer) : ImportarDesdeCarpeta(equipo, carpeta, ticketALeer);
-            fin = (s, ev) =>
+            Trabajar(() => serie ? ImportarViaSerie(equipo, ticketALeer) : ImportarDesdeCarpeta(equipo, carpeta, ticketALeer), correcto =>
             {
-                bgwTrabajo.DoWork -= trabajo;
-                bgwTrabajo.RunWorkerCompleted -= fin;
-                pgbProceso.Visible = false;
                 formPadre.cmbEquipoSeleccionado.Enabled = formPadre.cmbVentanas.Enabled = true;
-                if (ev.Error != null || !(bool)ev.Result)
+                if (!correcto)
                     ValvatroMessageBox.Show(this, res_man.GetString("error_importar_auditorias"), res_man.GetString("error"));
                 RangoInicial();
-            };
-            bgwTrabajo.DoWork += trabajo;
-            bgwTrabajo.RunWorkerCompleted += fin;
-            bgwTrabajo.RunWorkerAsync();
+            });
+        }
+
+        /// <summary>
+        /// Runs trabajo on the worker with the progress bar shown, then alTerminar on this thread
+        /// with its result (false when it threw).
+        /// </summary>
+        private void Trabajar(Func<bool> trabajo, Action<bool> alTerminar)
+        {
+            this.alTerminar = alTerminar;
+            pgbProceso.Visible = true;
+            bgwTrabajo.RunWorkerAsync(trabajo);
         }
 
         /// <summary>
@@ -320,29 +318,17 @@ namespace Lego.CapaInterfaz
             {
                 if (sfd.ShowDialog(this) != DialogResult.OK) return;
                 int desde, hasta;
-                bool porTickets = rdbTickets.Checked && int.TryParse(txtDesde.Text, out desde) & int.TryParse(txtHasta.Text, out hasta);
-                int.TryParse(txtDesde.Text, out desde);
-                int.TryParse(txtHasta.Text, out hasta);
+                bool porTickets = int.TryParse(txtDesde.Text, out desde) & int.TryParse(txtHasta.Text, out hasta) && rdbTickets.Checked;
                 Equipo equipo = equipoSeleccionado;
                 DateTime fechaDesde = dtpDesde.Value.Date, fechaHasta = dtpHasta.Value.Date;
                 string archivo = sfd.FileName;
-                pgbProceso.Visible = true;
-                DoWorkEventHandler trabajo = null;
-                RunWorkerCompletedEventHandler fin = null;
-                trabajo = (s, ev) => ev.Result = HelperAuditoria.GuardaExcel(equipo, archivo, bgwTrabajo, desde, hasta, fechaDesde, fechaHasta, porTickets ? 0 : 1);
-                fin = (s, ev) =>
+                Trabajar(() => HelperAuditoria.GuardaExcel(equipo, archivo, bgwTrabajo, desde, hasta, fechaDesde, fechaHasta, porTickets ? 0 : 1), correcto =>
                 {
-                    bgwTrabajo.DoWork -= trabajo;
-                    bgwTrabajo.RunWorkerCompleted -= fin;
-                    pgbProceso.Visible = false;
-                    if (ev.Error != null || !(bool)ev.Result)
+                    if (!correcto)
                         ValvatroMessageBox.Show(this, res_man.GetString("error_excel"), res_man.GetString("error"));
                     else if (ValvatroMessageBox.Show(this, res_man.GetString("archivo_abrir"), res_man.GetString("exito"), MessageBoxButtons.YesNo) == DialogResult.Yes)
                         System.Diagnostics.Process.Start(archivo);
-                };
-                bgwTrabajo.DoWork += trabajo;
-                bgwTrabajo.RunWorkerCompleted += fin;
-                bgwTrabajo.RunWorkerAsync();
+                });
             }
         }
 

@@ -40,23 +40,13 @@ namespace Lego.CapaInterfaz
         public FrmEquipos()
         {
             Text = "Equipos";
-            var botones = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 1, Height = 6 * 44, Padding = new Padding(8) };
-            foreach (Button boton in new[] { BtnAgregar, BtnModificar, BtnEliminar, BtnImportar, BtnAExcel, BtnImprimir })
-            {
-                boton.Dock = DockStyle.Fill;
-                boton.FlatStyle = FlatStyle.Flat;
-                boton.TextAlign = ContentAlignment.MiddleLeft;
-                boton.ImageAlign = ContentAlignment.MiddleRight;
-                botones.RowStyles.Add(new RowStyle(SizeType.Absolute, 44));
-                botones.Controls.Add(boton);
-            }
+            BarraDeBotones(BtnAgregar, BtnModificar, BtnEliminar, BtnImportar, BtnAExcel, BtnImprimir);
             BtnAgregar.Image = Properties.Resources.agregar_26;
             BtnModificar.Image = Properties.Resources.editar_26;
             BtnEliminar.Image = Properties.Resources.eliminar_26;
             BtnImportar.Image = Properties.Resources.importar_26;
             BtnAExcel.Image = Properties.Resources.excell_26;
             BtnImprimir.Image = Properties.Resources.imprimir_26;
-            pnlBarraIzquierda.Controls.Add(botones);
 
             cmbBusqueda.DropDownStyle = ComboBoxStyle.DropDownList;
             cmbBusqueda.SetBounds(8, 10, 150, 24);
