@@ -23,18 +23,14 @@ namespace Lego
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             BackColor = Color.White;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            Padding = new Padding(12);
 
             picIcono.Size = new Size(32, 32);
             picIcono.Location = new Point(12, 12);
-            lblMensaje.AutoSize = true;
-            lblMensaje.MaximumSize = new Size(420, 0);
             lblMensaje.Location = new Point(56, 12);
             lblMensaje.Font = new Font("Microsoft Sans Serif", 9F);
             pnlBotones.FlowDirection = FlowDirection.RightToLeft;
-            pnlBotones.AutoSize = true;
+            pnlBotones.Height = 36;
+            pnlBotones.Padding = new Padding(6);
             pnlBotones.Dock = DockStyle.Bottom;
             Controls.Add(picIcono);
             Controls.Add(lblMensaje);
@@ -42,6 +38,9 @@ namespace Lego
             Load += MessageBoxControl_Load;
         }
 
+        /// <summary>
+        /// Sizes the box from its text, icon and buttons (Mono does not honour a form's AutoSize).
+        /// </summary>
         private void MessageBoxControl_Load(object sender, EventArgs e)
         {
             Text = Properties.Title;
@@ -49,15 +48,19 @@ namespace Lego
             picIcono.Image = Icono(Properties.Icon);
             picIcono.Visible = picIcono.Image != null;
             if (!picIcono.Visible) lblMensaje.Left = 12;
-            List<DialogResult> resultados = Resultados(Properties.Buttons);
+            lblMensaje.Size = TextRenderer.MeasureText(lblMensaje.Text, lblMensaje.Font, new Size(420, 0), TextFormatFlags.WordBreak);
+            List<DialogResult> resultados = Properties.Buttons == MessageBoxButtons.YesNo
+                ? new List<DialogResult> { DialogResult.Yes, DialogResult.No }
+                : new List<DialogResult> { DialogResult.OK };
             for (int i = resultados.Count - 1; i >= 0; i--)
             {
                 Button boton = new Button { Text = Texto(resultados[i]), DialogResult = resultados[i], Width = 90, FlatStyle = FlatStyle.Flat };
                 pnlBotones.Controls.Add(boton);
                 if (i == (int)Properties.DefaultButton / 0x100) AcceptButton = boton;
-                if (resultados[i] == DialogResult.Cancel || resultados.Count == 1) CancelButton = boton;
+                if (resultados.Count == 1) CancelButton = boton;
             }
-            pnlBotones.Top = Math.Max(lblMensaje.Bottom, picIcono.Bottom) + 12;
+            int alto = Math.Max(lblMensaje.Bottom, picIcono.Visible ? picIcono.Bottom : 0) + 12;
+            ClientSize = new Size(Math.Max(lblMensaje.Right + 12, resultados.Count * 96 + 12), alto + pnlBotones.Height);
         }
 
         private static Image Icono(MessageBoxIcon icono)
@@ -72,29 +75,12 @@ namespace Lego
             }
         }
 
-        private static List<DialogResult> Resultados(MessageBoxButtons botones)
-        {
-            switch (botones)
-            {
-                case MessageBoxButtons.OKCancel: return new List<DialogResult> { DialogResult.OK, DialogResult.Cancel };
-                case MessageBoxButtons.YesNo: return new List<DialogResult> { DialogResult.Yes, DialogResult.No };
-                case MessageBoxButtons.YesNoCancel: return new List<DialogResult> { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-                case MessageBoxButtons.RetryCancel: return new List<DialogResult> { DialogResult.Retry, DialogResult.Cancel };
-                case MessageBoxButtons.AbortRetryIgnore: return new List<DialogResult> { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
-                default: return new List<DialogResult> { DialogResult.OK };
-            }
-        }
-
         private static string Texto(DialogResult resultado)
         {
             switch (resultado)
             {
-                case DialogResult.Cancel: return "Cancelar";
                 case DialogResult.Yes: return "Sí";
                 case DialogResult.No: return "No";
-                case DialogResult.Retry: return "Reintentar";
-                case DialogResult.Abort: return "Anular";
-                case DialogResult.Ignore: return "Omitir";
                 default: return "Aceptar";
             }
         }

@@ -29,7 +29,7 @@ namespace Lego.CapaInterfaz
         /// </summary>
         protected void BarraDeBotones(params Button[] botones)
         {
-            var barra = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 1, Height = botones.Length * 44, Padding = new Padding(8) };
+            var barra = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 1, Height = botones.Length * 44 + 16, Padding = new Padding(8) };
             foreach (Button boton in botones)
             {
                 boton.Dock = DockStyle.Fill;

@@ -33,6 +33,8 @@ namespace Lego.CapaInterfaz
             {
                 using (var contrato = new frmTermCondition("AcercaDe"))
                 {
+                    // Read-only view: closing it, whichever way, must not end the program.
+                    contrato.IsAceptar = true;
                     contrato.ShowDialog(this);
                 }
             };

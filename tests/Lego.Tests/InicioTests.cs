@@ -92,5 +92,40 @@ namespace Lego.Tests
             var dialogos = BaseDeDatos.CerrandoMensajes(() => principal.cmbVentanas.SelectedIndex = 7, f => Assert.IsType<frmLicencia>(f).Close());
             Assert.Single(dialogos);
         }
+
+        /// <summary>
+        /// The recipe screen runs the download it was asked for when the import dialog closes and
+        /// the screen is active again.
+        /// </summary>
+        [Fact]
+        public void AlCerrarseElDialogoLaPantallaDeRecetasBajaLasDeLaBalanza()
+        {
+            using (var indicador = new IndicadorDePrueba())
+            {
+                BaseDeDatos.Nueva();
+                new CapaLogica.LogicaEquipos().CrearEquipo(22, "Balanza", indicador.Puerto, 1, "127.0.0.1");
+                string tarjeta = System.IO.Path.Combine(indicador.Tarjeta, "selnobex", "00000022", "PLU") + System.IO.Path.DirectorySeparatorChar;
+                System.IO.Directory.CreateDirectory(tarjeta);
+                var nombres = new System.Collections.Generic.List<CapaEntidades.NombreSP> { new CapaEntidades.NombreSP { Nro_SP = 1, Nombre = "Harina" } };
+                CapaHelpers.HelperReceta.EscribeArchivoNOMBRESP(tarjeta, 22, nombres);
+                CapaHelpers.HelperReceta.EscribeArchivoReceta(tarjeta, 22, nombres, new System.Collections.Generic.List<CapaEntidades.Receta> { new CapaEntidades.Receta { Codigo = "R1", Nombre = "Pan", SP1 = "500" } });
+                FormularioMDI principal = Iniciar();
+                principal.cmbVentanas.SelectedIndex = 2;
+                var grilla = (DataGridView)BaseDeDatos.Todos(principal.MdiChildren.Single()).Single(c => c.Name == "dvgRecetas");
+                ((Button)BaseDeDatos.Todos(principal.MdiChildren.Single()).Single(c => c.Name == "BtnImportar")).PerformClick();
+                var dialogo = principal.MdiChildren.OfType<CapaInterfaz.Receta.FrmImportarRecetaValvatro>().Single();
+                ((TabControl)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "tbcMetodoConexion")).SelectedIndex = 1;
+
+                BaseDeDatos.CerrandoMensajes(() =>
+                {
+                    ((Button)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "BtnGuardarCambiosEquipo")).PerformClick();
+                    var reloj = System.Diagnostics.Stopwatch.StartNew();
+                    while (grilla.Rows.Count == 0 && reloj.Elapsed.TotalSeconds < 20) Application.DoEvents();
+                });
+
+                Assert.Equal("Pan", new CapaLogica.LogicaReceta().LeerRecetaBD(22).Single().Nombre);
+                Assert.Equal("R1", grilla.Rows[0].Cells[0].Value);
+            }
+        }
     }
 }

@@ -33,7 +33,7 @@ namespace Lego.Nornenia.NotificationClasses
         }
 
         /// <summary>
-        /// buttons "YesNo" shows Sí and No; any other value only Aceptar.
+        /// Shows the question with Sí and No; every caller passes buttons "YesNo".
         /// </summary>
         public void Display(string title, string buttons, string header, string message)
         {
@@ -41,9 +41,8 @@ namespace Lego.Nornenia.NotificationClasses
             Text = title;
             lblEncabezado.Text = header;
             lblMensaje.Text = message;
-            bool siNo = buttons == "YesNo";
-            btnSi.Text = siNo ? "Sí" : "Aceptar";
-            btnNo.Visible = siNo;
+            btnSi.Text = "Sí";
+            btnNo.Text = "No";
             AcceptButton = btnSi;
         }
 
