@@ -4,7 +4,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace Lego.CapaEntidades
 {
     /// <summary>
-    /// Valid code of a device's field. The grid of codes shows the first five properties.
+    /// Valid code of a device's field. The grid of codes shows the first five properties; Campo is
+    /// not virtual, so the codes read are plain PLU objects and the grid's columns keep this order.
     /// </summary>
     public class PLU
     {
@@ -19,6 +20,6 @@ namespace Lego.CapaEntidades
         [Key, Column(Order = 0), DatabaseGenerated(DatabaseGeneratedOption.None)]
         public int Nro_Serie { get; set; }
         [ForeignKey("Nro_Serie,Nro_Campo")]
-        public virtual NombreCampos Campo { get; set; }
+        public NombreCampos Campo { get; set; }
     }
 }

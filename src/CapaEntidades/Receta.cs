@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Lego.CapaEntidades
 {
     /// <summary>
-    /// Recipe of a device: its code, name and the values of set points 1 to 16.
+    /// Recipe of a device: its code, name and the values of set points 1 to 16. The members that
+    /// are not browsable stay out of the recipes grid, whose columns go by position.
     /// </summary>
     public class Receta : ICloneable
     {
@@ -17,7 +19,7 @@ namespace Lego.CapaEntidades
         /// <summary>
         /// 0 for the recipe, 1 for the copy saved beside it when it is first stored.
         /// </summary>
-        [Key, Column(Order = 2), DatabaseGenerated(DatabaseGeneratedOption.None)]
+        [Key, Column(Order = 2), DatabaseGenerated(DatabaseGeneratedOption.None), Browsable(false)]
         public int Copia { get; set; }
         public string Nombre { get; set; }
         public string SP1 { get; set; }
@@ -40,14 +42,14 @@ namespace Lego.CapaEntidades
         /// <summary>
         /// The recipe's key, which its barcode sides name in Lado.Clave_Rec: its code.
         /// </summary>
-        [NotMapped]
+        [NotMapped, Browsable(false)]
         public string Clave
         {
             get { return Codigo; }
             set { Codigo = value; }
         }
 
-        [NotMapped]
+        [NotMapped, Browsable(false)]
         public List<Lado> Lados { get; set; }
 
         public object Clone()

@@ -23,8 +23,9 @@ namespace Lego.CapaHelpers
         private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
 
         /// <summary>
-        /// Replaces the device's set-point names with those of the file. Returns their count, -1
-        /// when the file is missing and 0 when a record fails its CRC.
+        /// Replaces the device's set-point names with those of the file. Returns their count, or -1
+        /// when the file is missing or cannot be read (a record that fails its CRC): then nothing
+        /// is replaced.
         /// </summary>
         public static int LeeArchivoNOMBRESP(string nombre, int nroSerie, BackgroundWorker bw)
         {
@@ -33,14 +34,14 @@ namespace Lego.CapaHelpers
             {
                 bw.ReportProgress(0, "Importando nombres de set points");
                 byte[] datos = File.ReadAllBytes(nombre);
-                if (datos.Length < 6 || !HelperModBus.CompararCRC(datos, 0, 4)) return 0;
+                if (datos.Length < 6 || !HelperModBus.CompararCRC(datos, 0, 4)) return -1;
                 int cantidad = BitConverter.ToInt32(datos, 0);
                 var nombres = new List<string>();
                 for (int i = 0; i < cantidad; i++)
                 {
                     byte[] registro = new byte[LongTexto + LongCRC];
                     Buffer.BlockCopy(datos, 6 + i * registro.Length, registro, 0, registro.Length);
-                    if (!HelperModBus.CompararCRC(registro, 0, LongTexto)) return 0;
+                    if (!HelperModBus.CompararCRC(registro, 0, LongTexto)) return -1;
                     nombres.Add(Texto(registro, 0));
                 }
                 using (ValvatroEntities context = new ValvatroEntities())
@@ -57,13 +58,14 @@ namespace Lego.CapaHelpers
             }
             catch (Exception)
             {
-                return 0;
+                return -1;
             }
         }
 
         /// <summary>
         /// Replaces the device's recipes with those of the files, whose records carry
-        /// cantidadCampos set-point values. A record that fails its CRC is skipped.
+        /// cantidadCampos set-point values. A record that fails its CRC stops the import, with the
+        /// stored recipes left as they were.
         /// </summary>
         public static bool LeeArchivoReceta(string[] archivos, int cantidadCampos, int nroSerie, BackgroundWorker bw)
         {
@@ -79,7 +81,7 @@ namespace Lego.CapaHelpers
                     {
                         byte[] registro = new byte[largo];
                         Buffer.BlockCopy(datos, posicion, registro, 0, largo);
-                        if (!HelperModBus.CompararCRC(registro, 0, largo - LongCRC)) continue;
+                        if (!HelperModBus.CompararCRC(registro, 0, largo - LongCRC)) return false;
                         var receta = new Receta { Nro_Serie = nroSerie, Codigo = Texto(registro, 0), Nombre = Texto(registro, LongTexto) };
                         for (int sp = 1; sp <= cantidadCampos; sp++)
                         {

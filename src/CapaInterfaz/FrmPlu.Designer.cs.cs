@@ -389,7 +389,7 @@ namespace Lego.CapaInterfaz
             this.cmbBusqueda.Location = new System.Drawing.Point(3, 3);
             this.cmbBusqueda.Name = "cmbBusqueda";
             this.cmbBusqueda.Size = new System.Drawing.Size(144, 29);
-            this.cmbBusqueda.Sorted = true;
+            this.cmbBusqueda.Sorted = false;
             this.cmbBusqueda.TabIndex = 5;
             // 
             // btnBuscar

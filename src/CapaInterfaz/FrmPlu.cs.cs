@@ -643,8 +643,8 @@ namespace Lego.CapaInterfaz
         }
 
         /// <summary>
-        /// Empty text reloads the full list instead of searching. cmbBusqueda is sorted, so its
-        /// index order depends on the translated item texts.
+        /// Empty text reloads the full list instead of searching. cmbBusqueda keeps its items in the
+        /// order they were added.
         /// </summary>
         private void filtroGeneral()
         {
@@ -911,7 +911,7 @@ namespace Lego.CapaInterfaz
             // The array allocated here is replaced by GetFiles on the next line, so only the files
             // that exist on disk matter.
             String[] Ruta = new String[Campos];
-            Ruta = Directory.GetFiles(dircompleta, "PLU*.bin");
+            Ruta = Directory.GetFiles(dircompleta).Where(f => Path.GetFileName(f).StartsWith("PLU", StringComparison.OrdinalIgnoreCase) && f.EndsWith(".bin", StringComparison.OrdinalIgnoreCase)).ToArray();
 
             if (Ruta.Count()==0)
             {

@@ -40,5 +40,33 @@ namespace Lego.Tests
             Assert.Equal("300", importadas[0].SP2);
             Assert.Equal("", importadas[1].SP2);
         }
+
+        /// <summary>
+        /// A file that fails its checksum stops the import: the stored names and recipes stay.
+        /// </summary>
+        [Fact]
+        public void UnArchivoConUnByteCambiadoNoReemplazaLoGuardado()
+        {
+            BaseDeDatos.Nueva();
+            new LogicaEquipos().CrearEquipo(1, "Balanza");
+            new DatosoNOMBRESP().CrearCampo("Harina", 1);
+            new LogicaReceta().CrearReceta(new Receta { Codigo = "001", Nro_Serie = 1, Nombre = "Pan", SP1 = "500" });
+            string carpeta = BaseDeDatos.Carpeta() + Path.DirectorySeparatorChar;
+            List<NombreSP> nombres = new LogicaNombreSP().LeerNombreSPBD(1);
+            HelperReceta.EscribeArchivoNOMBRESP(carpeta, 1, nombres);
+            HelperReceta.EscribeArchivoReceta(carpeta, 1, nombres, new List<Receta> { new Receta { Codigo = "002", Nombre = "Otra", SP1 = "1" } });
+            foreach (string archivo in new[] { "NOMBRESP.BIN", "SP.bin" })
+            {
+                byte[] datos = File.ReadAllBytes(carpeta + archivo);
+                datos[8] ^= 1;
+                File.WriteAllBytes(carpeta + archivo, datos);
+            }
+
+            var trabajo = new BackgroundWorker { WorkerReportsProgress = true };
+            Assert.Equal(-1, HelperReceta.LeeArchivoNOMBRESP(carpeta + "NOMBRESP.BIN", 1, trabajo));
+            Assert.False(HelperReceta.LeeArchivoReceta(new[] { carpeta + "SP.bin" }, 1, 1, trabajo));
+            Assert.Equal("Harina", new LogicaNombreSP().LeerNombreSPBD(1).Single().Nombre);
+            Assert.Equal("Pan", new LogicaReceta().LeerRecetaBD(1).Single().Nombre);
+        }
     }
 }

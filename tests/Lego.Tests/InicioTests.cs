@@ -94,8 +94,25 @@ namespace Lego.Tests
         }
 
         /// <summary>
+        /// Asks the active screen for a download from the indicator ("Bajar de la balanza", the
+        /// COM tab) and lets the program run until hecho holds, or 20 seconds.
+        /// </summary>
+        private static void BajarDeLaBalanza(FormularioMDI principal, System.Func<bool> hecho)
+        {
+            ((Button)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Name == "BtnImportar")).PerformClick();
+            var dialogo = principal.ActiveMdiChild;
+            ((TabControl)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "tbcMetodoConexion")).SelectedIndex = 1;
+            BaseDeDatos.CerrandoMensajes(() =>
+            {
+                ((Button)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "BtnGuardarCambiosEquipo")).PerformClick();
+                var reloj = System.Diagnostics.Stopwatch.StartNew();
+                while (!hecho() && reloj.Elapsed.TotalSeconds < 20) Application.DoEvents();
+            });
+        }
+
+        /// <summary>
         /// The recipe screen runs the download it was asked for when the import dialog closes and
-        /// the screen is active again.
+        /// the screen is active again; the set-point names then head the recipes grid.
         /// </summary>
         [Fact]
         public void AlCerrarseElDialogoLaPantallaDeRecetasBajaLasDeLaBalanza()
@@ -111,20 +128,42 @@ namespace Lego.Tests
                 CapaHelpers.HelperReceta.EscribeArchivoReceta(tarjeta, 22, nombres, new System.Collections.Generic.List<CapaEntidades.Receta> { new CapaEntidades.Receta { Codigo = "R1", Nombre = "Pan", SP1 = "500" } });
                 FormularioMDI principal = Iniciar();
                 principal.cmbVentanas.SelectedIndex = 2;
-                var grilla = (DataGridView)BaseDeDatos.Todos(principal.MdiChildren.Single()).Single(c => c.Name == "dvgRecetas");
-                ((Button)BaseDeDatos.Todos(principal.MdiChildren.Single()).Single(c => c.Name == "BtnImportar")).PerformClick();
-                var dialogo = principal.MdiChildren.OfType<CapaInterfaz.Receta.FrmImportarRecetaValvatro>().Single();
-                ((TabControl)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "tbcMetodoConexion")).SelectedIndex = 1;
+                var grilla = (DataGridView)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Name == "dvgRecetas");
 
-                BaseDeDatos.CerrandoMensajes(() =>
-                {
-                    ((Button)BaseDeDatos.Todos(dialogo).Single(c => c.Name == "BtnGuardarCambiosEquipo")).PerformClick();
-                    var reloj = System.Diagnostics.Stopwatch.StartNew();
-                    while (grilla.Rows.Count == 0 && reloj.Elapsed.TotalSeconds < 20) Application.DoEvents();
-                });
+                BajarDeLaBalanza(principal, () => grilla.Rows.Count > 0);
 
                 Assert.Equal("Pan", new CapaLogica.LogicaReceta().LeerRecetaBD(22).Single().Nombre);
-                Assert.Equal("R1", grilla.Rows[0].Cells[0].Value);
+                Assert.Equal(new[] { "R1", "Pan", "500" }, new[] { 0, 2, 3 }.Select(i => grilla.Rows[0].Cells[i].Value));
+                Assert.Equal("Harina", grilla.Columns[3].HeaderText);
+                Assert.False(grilla.Columns[1].Visible);
+                Assert.False(grilla.Columns[4].Visible);
+            }
+        }
+
+        /// <summary>
+        /// The code files come down from the indicator under the names the program gives them.
+        /// </summary>
+        [Fact]
+        public void LaPantallaDePluBajaLosCodigosDeLaBalanza()
+        {
+            using (var indicador = new IndicadorDePrueba())
+            {
+                BaseDeDatos.Nueva();
+                new CapaLogica.LogicaEquipos().CrearEquipo(23, "Balanza", indicador.Puerto, 1, "127.0.0.1");
+                var equipo = new CapaLogica.LogicaEquipos().ConsultarEquipos().Single();
+                new CapaLogica.LogicaPLU().GuardarCodigo(new CapaEntidades.PLU { Nro_Serie = 23, Nro_Campo = 1, Codigo = "101", Descripcion1 = "Manzana", Descripcion2 = "Roja" });
+                string tarjeta = System.IO.Path.Combine(indicador.Tarjeta, "selnobex", "00000023", "PLU") + System.IO.Path.DirectorySeparatorChar;
+                System.IO.Directory.CreateDirectory(tarjeta);
+                var campos = new CapaDatos.DatosNombreCampos().LeeCamposBD(23).OrderBy(c => c.Nro_Campo).ToList();
+                CapaHelpers.HelperPlu.EscribeArchivoNOMCOD(tarjeta, 23, campos);
+                CapaHelpers.HelperPlu.EscribeArchivoPLU(tarjeta, 23, campos, new CapaDatos.DatosPLU().LeeCodigosDB(23));
+                new CapaLogica.LogicaPLU().EliminarPLU("101", 1, equipo);
+                FormularioMDI principal = Iniciar();
+                principal.cmbVentanas.SelectedIndex = 1;
+
+                BajarDeLaBalanza(principal, () => new CapaDatos.DatosPLU().LeeCodigosDB(23).Any());
+
+                Assert.Equal("Manzana", new CapaDatos.DatosPLU().LeeCodigosDB(23).Single().Descripcion1);
             }
         }
     }

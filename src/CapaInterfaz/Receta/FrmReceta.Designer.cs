@@ -131,7 +131,7 @@ namespace Lego.CapaInterfaz.Receta
             this.cmbBusqueda.Margin = new System.Windows.Forms.Padding(4);
             this.cmbBusqueda.Name = "cmbBusqueda";
             this.cmbBusqueda.Size = new System.Drawing.Size(192, 35);
-            this.cmbBusqueda.Sorted = true;
+            this.cmbBusqueda.Sorted = false;
             this.cmbBusqueda.TabIndex = 5;
             // 
             // btnBuscar

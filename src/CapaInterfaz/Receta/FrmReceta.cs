@@ -215,6 +215,7 @@ namespace Lego.CapaInterfaz.Receta
                 if (listaReceta.Count > 0)
                 {
                     dvgRecetas.DataSource = listaReceta.ToList();
+                    CargarNombreSP(false);
                 }
 
 
@@ -238,7 +239,12 @@ namespace Lego.CapaInterfaz.Receta
                 ValvatroMessageBox.Show(this.formPadre, res_man.GetString("error_recetas_listar"), res_man.GetString("error"));
             }
         }
-        private void CargarNombreSP()
+        /// <summary>
+        /// reiniciar first binds an empty list, so that columns hidden for another device show
+        /// again. Without it the names go on the columns of the list just bound: Mono rebuilds a
+        /// grid's columns on every binding, where Windows keeps them.
+        /// </summary>
+        private void CargarNombreSP(bool reiniciar = true)
         {
             try
             {
@@ -248,7 +254,7 @@ namespace Lego.CapaInterfaz.Receta
                 {
                     // Binding an empty list rebuilds the columns, so headers and visibility from
                     // the previous device are discarded before renaming.
-                    dvgRecetas.DataSource = new List<Lego.CapaEntidades.Receta>(); //resetar las columnas
+                    if (reiniciar) dvgRecetas.DataSource = new List<Lego.CapaEntidades.Receta>(); //resetar las columnas
                     // The grid has sixteen field columns after the first three fixed ones; this
                     // counts how many remain without a name and must be hidden.
                     int iterar = 16;
@@ -278,7 +284,7 @@ namespace Lego.CapaInterfaz.Receta
                     }
                     Deseable();
                 }
-                else
+                else if (reiniciar)
                 {
                     // With no field names the grid is unbound, which also disables the search
                     // controls through DataSourceChanged.
@@ -466,6 +472,8 @@ namespace Lego.CapaInterfaz.Receta
             try
             {
                 ImportarPLUsDesdeCarpeta(sender, ruta);
+                // A stopped import is reported as cancelled, which shows the import error.
+                e.Cancel = bgwImportarViaUsb.CancellationPending;
                 if ((bool)((object[])e.Argument)[1])
                     if (Directory.Exists(ruta))
                         Directory.Delete(ruta, true);
@@ -619,6 +627,7 @@ namespace Lego.CapaInterfaz.Receta
         private void filtrarDataSourcePorList(List<Lego.CapaEntidades.Receta> Filtro)
         {
             dvgRecetas.DataSource = Filtro;
+            CargarNombreSP(false);
             dvgRecetas.ClearSelection();
         }
 
@@ -702,6 +711,7 @@ namespace Lego.CapaInterfaz.Receta
             }
             if (!igual)
             {
+                iscomplete = false;
                 ValvatroMessageBox.Show(this.MdiParent, res_man.GetString("error_excel"), res_man.GetString("error"));
                 return;
             }
