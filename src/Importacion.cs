@@ -405,7 +405,10 @@ namespace Lego
                             Thread.Sleep(3000);
                             if (reintentos_crcinvalido_pesada >= 10)
                             {
+                                // The ticket is lost: the download goes on with the next one.
+                                log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (7) - ticketALeer: " + ticketNroNuevoALeer.ToString() + " con CRC invalido  ->  se pierde: 1");
                                 offset_leido = offset_leido + 599;
+                                ticketNroNuevoALeer++;
                                 reintentos_crcinvalido_pesada = 0;
                             }
                             etapa = 6;

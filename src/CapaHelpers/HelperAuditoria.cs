@@ -406,10 +406,7 @@ namespace Lego.CapaHelpers
                         // worker's receiver must interpret it that way.
                         bw.ReportProgress(Registro, "Exportando registros: " + Registro + " de " + ListadoExcel.Count);
                         ws.Cells[row, 1].Value = x.Ticket;
-                        // Drops the last 7 characters of the date text to remove the midnight time
-                        // part; this depends on the culture's date format producing a time of
-                        // exactly that length.
-                        ws.Cells[row, 2].Value = (x.Fecha.Date.ToString()).Substring(0, (x.Fecha.Date.ToString().Count() - 7)); //Fecha.
+                        ws.Cells[row, 2].Value = x.Fecha.ToShortDateString(); //Fecha.
                         ws.Cells[row, 3].Value = x.Hora.ToString(); // Hora.
                         ws.Cells[row, 4].Value = x.BrutoPeso; //Bruto.
                         ws.Cells[row, 5].Value = x.TaraPeso; //Tara.
@@ -463,13 +460,12 @@ namespace Lego.CapaHelpers
             else
                 UltimoTicket = 0;
 
-            // With more than 100 stored records the range starts 100 tickets below the last one;
-            // this looks up that exact ticket number, so a gap in the numbering makes
-            // FirstOrDefault return null and throws.
+            // With more than 100 stored records the range starts at the first stored ticket from
+            // 100 below the last one on, so a gap in the numbering is passed over.
             if (CantidadRegistros > 100)
             {
                 if (AuditoriaAdapter.LeerAuditoria(equipo).Count != 0)
-                    RangoTickets.Add(AuditoriaAdapter.LeerAuditoria(equipo).Where(r => r.Ticket == (UltimoTicket - 100)).FirstOrDefault().Ticket);
+                    RangoTickets.Add(AuditoriaAdapter.LeerAuditoria(equipo).Where(r => r.Ticket >= (UltimoTicket - 100)).Min(r => r.Ticket));
                 else
                     RangoTickets.Add(UltimoTicket);
                 RangoTickets.Add(UltimoTicket);
@@ -504,11 +500,8 @@ namespace Lego.CapaHelpers
                 // Day, month and year are written without zero padding, so 5 March 2024 appears as
                 // 5/3/2024.
                 valoresCSV[i, 1] = string.Format("{0}/{1}/{2}", dia, mes, ano);
-                // The stored time text is parsed again with the current culture; minutes are not
-                // zero-padded, so 08:05 is written as 8:5.
-                string hora = DateTime.Parse(listado.ElementAt(i).Hora).Hour.ToString();
-                string minuto = DateTime.Parse(listado.ElementAt(i).Hora).Minute.ToString();
-                valoresCSV[i, 2] = string.Format("{0}:{1}", hora, minuto);
+                // The time is written as stored ("HH:mm").
+                valoresCSV[i, 2] = listado.ElementAt(i).Hora;
                 valoresCSV[i, 3] = listado.ElementAt(i).BrutoPeso.ToString();
                 valoresCSV[i, 4] = listado.ElementAt(i).TaraPeso.ToString();
                 valoresCSV[i, 5] = listado.ElementAt(i).NetoPeso.ToString();

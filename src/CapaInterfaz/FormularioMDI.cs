@@ -208,6 +208,9 @@ namespace Lego.CapaInterfaz
                         break;
                 }
 
+                // Whatever screen opens first, the devices are in their selector and the screens
+                // can be chosen.
+                LlenarSelectorEquipos();
                 // The combo starts at index -1, so this assignment always raises
                 // SelectedIndexChanged and opens the first child screen while the constructor is
                 // still running.
@@ -215,6 +218,24 @@ namespace Lego.CapaInterfaz
                 this.lblVersion.Text = "V " + Application.ProductVersion;
             }
           
+        }
+
+        /// <summary>
+        /// Gives the devices selector every device, with the same one selected as before or the
+        /// first, and enables the screens selector.
+        /// </summary>
+        public void LlenarSelectorEquipos()
+        {
+            int actual = EquipoSeleccionado == null ? -1 : EquipoSeleccionado.Nro_Serie;
+            List<Equipo> todos = new LogicaEquipos().ConsultarEquipos().OrderBy(eq => eq.Nro_Serie).ToList();
+            cmbEquipoSeleccionado.Items.Clear();
+            cmbEquipoSeleccionado.Items.AddRange(todos.Cast<object>().ToArray());
+            Equipo elegido = todos.FirstOrDefault(eq => eq.Nro_Serie == actual) ?? todos.FirstOrDefault();
+            if (elegido != null)
+                cmbEquipoSeleccionado.SelectedItem = elegido;
+            else
+                EquipoSeleccionado = new Equipo();
+            cmbVentanas.Enabled = true;
         }
 
         private void EstablecerColor(int red, int green, int blue)

@@ -339,7 +339,7 @@ namespace Lego.CapaInterfaz
                 if (sfd.ShowDialog(this) != DialogResult.OK) return;
                 try
                 {
-                    HelperAuditoria.exportarAuditoriasxCSV(auditorias, ';', sfd.FileName);
+                    HelperAuditoria.exportarAuditoriasxCSV(Listadas(), ';', sfd.FileName);
                     ValvatroMessageBox.Show(this, res_man.GetString("exportar_correcto"), res_man.GetString("exito"));
                 }
                 catch (Exception)
@@ -349,11 +349,20 @@ namespace Lego.CapaInterfaz
             }
         }
 
+        /// <summary>
+        /// The listed tickets as stored: the lists read for the screen hold only the columns it
+        /// shows.
+        /// </summary>
+        private List<Auditoria> Listadas()
+        {
+            return auditorias.OrderBy(a => a.Ticket).SelectMany(a => logicaAuditorias.LeerAuditoria(a.Ticket, equipoSeleccionado.Nro_Serie)).ToList();
+        }
+
         private void BtnImprimir_Click(object sender, EventArgs e)
         {
             try
             {
-                var informe = new frmInforme(new LogicaInformes().getDocumentoFromAuditorias(equipoSeleccionado))
+                var informe = new frmInforme(new LogicaInformes().getDocumentoFromAuditorias(equipoSeleccionado, Listadas()))
                 {
                     MdiParent = this.MdiParent,
                     FormBorderStyle = FormBorderStyle.None,

@@ -55,9 +55,9 @@ namespace Lego.CapaInterfaz
 
             BtnCancelaImportacion.Text = _resourceMan.GetString("detener_importacion");
             btnImportarAudit.Text = _resourceMan.GetString("importar_auditorias");
-            // The handler is attached after DataSource is set here, so it runs only on later
-            // binding completions, not for the first one.
-            this.dgvEquipos.DataBindingComplete += DgvEquipos_DataBindingComplete;            
+            // Run once the binding is done: Mono raises DataBindingComplete inside the DataSource
+            // assignment, before there is a current cell.
+            DgvEquipos_DataBindingComplete(dgvEquipos, null);
         }
 
         private void DgvEquipos_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
@@ -106,11 +106,14 @@ namespace Lego.CapaInterfaz
 
             foreach (DataGridViewRow row in dgvEquipos.Rows)
             {
-                if (Convert.ToBoolean(((DataGridViewCheckBoxCell)row.Cells[0]).FormattedValue))
+                // The edited value: under Mono a box just ticked is not committed yet.
+                if (Convert.ToBoolean(((DataGridViewCheckBoxCell)row.Cells[0]).EditedFormattedValue))
                 {
                     dgvEquipos.ReadOnly = true;
                     Equipo equipo = (Equipo)row.DataBoundItem;
-                    ((FormularioMDI)this.MdiParent).EquipoSeleccionado = equipo;                    
+                    // Through the main window's selector, so the working device and the selector
+                    // stay in step.
+                    _formPadre.cmbEquipoSeleccionado.SelectedItem = _formPadre.cmbEquipoSeleccionado.Items.Cast<Equipo>().First(x => x.Nro_Serie == equipo.Nro_Serie);
 
                     BackgroundWorker bgw = new BackgroundWorker();
                     bgw.WorkerReportsProgress = true;
@@ -209,12 +212,11 @@ namespace Lego.CapaInterfaz
                     }
 
                     BackgroundWorker bgw = (BackgroundWorker)parameter;
-                    // RunWorkerAsync runs on this pool thread, not the UI thread, so
-                    // ProgressChanged and RunWorkerCompleted are raised on pool threads too; that
-                    // is why Bgw_ProgressChanged marshals its control updates through Invoke. The
+                    // The worker is started on the UI thread, so ProgressChanged and
+                    // RunWorkerCompleted are raised there too, in turn with the Stop button. The
                     // key passed here is the device name, which Bgw_DoWork uses to find the device
                     // and its progress control.
-                    if (!bgw.IsBusy) {bgw.RunWorkerAsync(bgws.FirstOrDefault(x => x.Value == bgw).Key);}
+                    this.Invoke((MethodInvoker)(() => { if (!bgw.IsBusy) bgw.RunWorkerAsync(bgws.FirstOrDefault(x => x.Value == bgw).Key); }));
                     conecto = true;
                     cancelButtonActivated--;
                 }
@@ -433,7 +435,8 @@ namespace Lego.CapaInterfaz
 
         /// <summary>
         /// Commits a checkbox change right away so FormattedValue reflects the new tick when
-        /// CellContentClick runs.
+        /// CellContentClick runs (on Windows; Mono raises CellContentClick first, so CargarUC reads
+        /// the edited value).
         /// </summary>
         private void dgvEquipos_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
@@ -453,7 +456,7 @@ namespace Lego.CapaInterfaz
             {
                 if (dgvEquipos.RowCount > 0 && dgvEquipos.CurrentCell is DataGridViewCheckBoxCell)
                 {
-                    if (Convert.ToBoolean(((DataGridViewCheckBoxCell)dgvEquipos.CurrentCell).FormattedValue))
+                    if (Convert.ToBoolean(((DataGridViewCheckBoxCell)dgvEquipos.CurrentCell).EditedFormattedValue))
                     {
                         if (puerto == "")
                         {

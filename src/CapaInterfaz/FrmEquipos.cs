@@ -113,7 +113,7 @@ namespace Lego.CapaInterfaz
         /// Reads the devices (filtered by the search text), shows them, and gives the main window's
         /// selector the full list with the same device selected as before, or the first one.
         /// </summary>
-        public void ListaEquipos()
+        private void ListaEquipos()
         {
             string texto = txtBusqueda.Text.Trim();
             List<Equipo> equipos = texto == "" ? new LogicaEquipos().ConsultarEquipos()
@@ -131,22 +131,7 @@ namespace Lego.CapaInterfaz
                 }
                 nro_serie_busqueda = -1;
             }
-            LlenarSelectorEquipos();
-        }
-
-        private void LlenarSelectorEquipos()
-        {
-            int actual = formPadre.EquipoSeleccionado == null ? -1 : formPadre.EquipoSeleccionado.Nro_Serie;
-            List<Equipo> todos = new LogicaEquipos().ConsultarEquipos().OrderBy(eq => eq.Nro_Serie).ToList();
-            ComboBox selector = formPadre.cmbEquipoSeleccionado;
-            selector.Items.Clear();
-            selector.Items.AddRange(todos.Cast<object>().ToArray());
-            Equipo elegido = todos.FirstOrDefault(eq => eq.Nro_Serie == actual) ?? todos.FirstOrDefault();
-            if (elegido != null)
-                selector.SelectedItem = elegido;
-            else
-                formPadre.EquipoSeleccionado = new Equipo();
-            formPadre.cmbVentanas.Enabled = true;
+            formPadre.LlenarSelectorEquipos();
         }
 
         private Equipo Seleccionado()

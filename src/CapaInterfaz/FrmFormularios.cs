@@ -405,6 +405,7 @@ namespace Lego.CapaInterfaz
                 string nroser = ((FormularioMDI)this.MdiParent).EquipoSeleccionado.Nro_Serie.ToString("D8");
                 string unidad_path_valvatro = this.unidad + "Selnobex\\" + nroser + "\\SUBIDAS\\" + System.IO.Path.GetFileName(file_path_pc);
 
+                Directory.CreateDirectory(Path.GetDirectoryName(unidad_path_valvatro));
                 File.Copy(file_path_pc, unidad_path_valvatro, true);
 
                 //Actualizar porcentajes de carga de archivos al equipo

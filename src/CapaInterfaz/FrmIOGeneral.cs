@@ -154,8 +154,8 @@ namespace Lego.CapaInterfaz
                 ((FormularioMDI)MdiParent).EquipoSeleccionado.Nro_Serie);
             if (equipo != null)
             {
-                // An empty port means no serial connection. Index 1 is the COM tab, added second,
-                // so only the USB tab remains.
+                // An empty port means no serial connection: the COM tab goes, so only the USB tab
+                // remains (a form that already removed it is left as it is).
                 if (equipo.Puerto != "") 
                 {
                     string puerto = equipo.Puerto;
@@ -165,7 +165,7 @@ namespace Lego.CapaInterfaz
                 }
                 else
                 {
-                    tbcMetodoConexion.TabPages.RemoveAt(1);
+                    tbcMetodoConexion.TabPages.Remove(tbpSerie);
                 }
             } 
         }

@@ -281,13 +281,14 @@ namespace Lego.CapaLogica
 
         /// <summary>
         /// Audits are read before the document is built, so a failing lookup throws before any page
-        /// content exists.
+        /// content exists. auditorias are the tickets to print; by default every ticket of the
+        /// device.
         /// </summary>
-        public Document getDocumentoFromAuditorias(Equipo _equipo)
+        public Document getDocumentoFromAuditorias(Equipo _equipo, List<Auditoria> auditorias = null)
         {
             LogicaAuditorias logicaAuditoria = new LogicaAuditorias();
            
-            List<Auditoria> auditorias = logicaAuditoria.LeerAuditoriasEquipo(_equipo.Nro_Serie);
+            auditorias = auditorias ?? logicaAuditoria.LeerAuditoriasEquipo(_equipo.Nro_Serie);
             Document documento = new Document();
 
             Section seccion = documento.AddSection();
@@ -370,7 +371,7 @@ namespace Lego.CapaLogica
                 tablaInformacion.Rows[i+1].Cells[1].AddParagraph(temp.Hora);
                 tablaInformacion.Rows[i+1].Cells[2].AddParagraph(temp.BrutoPeso.ToString(formatoDecimal));
                 tablaInformacion.Rows[i+1].Cells[3].AddParagraph(temp.TaraPeso.ToString(formatoDecimal));
-                tablaInformacion.Rows[i+1].Cells[4].AddParagraph(temp.NetoPeso.ToString());
+                tablaInformacion.Rows[i+1].Cells[4].AddParagraph(temp.NetoPeso.ToString(formatoDecimal));
 
             }
                       

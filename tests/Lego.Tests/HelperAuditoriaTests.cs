@@ -52,6 +52,7 @@ namespace Lego.Tests
             {
                 ExcelWorksheet hoja = paquete.Workbook.Worksheets[1];
                 Assert.Equal("Producto", hoja.Cells[1, 11].Value);
+                Assert.Equal(fecha.AddDays(1).ToShortDateString(), hoja.Cells[2, 2].Value);
                 Assert.Equal(2, Convert.ToInt32(hoja.Cells[2, 1].Value));
                 Assert.Equal(20.0, Convert.ToDouble(hoja.Cells[2, 6].Value));
                 Assert.Equal("Trigo", hoja.Cells[2, 11].Value);
@@ -77,6 +78,16 @@ namespace Lego.Tests
             HelperAuditoria.IngresarAuditoriaEnBytes(Ticket.Registro(3, DateTime.Today, 1, 10, new int[0]), 9);
             HelperAuditoria.IngresarAuditoriaEnBytes(Ticket.Registro(4, DateTime.Today, 1, 10, new int[0]), 9);
             Assert.Equal(new[] { 3, 4 }, HelperAuditoria.RangoTickets(9));
+        }
+
+        [Fact]
+        public void ConMasDeCienTicketsElRangoEmpiezaEnElPrimeroGuardadoDesdeCienAntesDelUltimo()
+        {
+            BaseDeDatos.Nueva();
+            new LogicaEquipos().CrearEquipo(10, "Con hueco");
+            new LogicaAuditorias().GuardarAuditoria(Enumerable.Range(1, 105).Where(t => t != 5)
+                .Select(t => new Auditoria { Ticket = t, Nro_Serie = 10, Fecha = DateTime.Today, Hora = "10:00" }).ToList());
+            Assert.Equal(new[] { 6, 105 }, HelperAuditoria.RangoTickets(10));
         }
     }
 }

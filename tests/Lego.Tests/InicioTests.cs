@@ -166,5 +166,78 @@ namespace Lego.Tests
                 Assert.Equal("Manzana", new CapaDatos.DatosPLU().LeeCodigosDB(23).Single().Descripcion1);
             }
         }
+
+        /// <summary>
+        /// The audits screen exports and prints the tickets it lists, with the values stored.
+        /// </summary>
+        [Fact]
+        public void LosTicketsListadosSeExportanYSeImprimenComoSeGuardaron()
+        {
+            BaseDeDatos.Nueva();
+            new CapaLogica.LogicaEquipos().CrearEquipo(8, "Balanza");
+            byte[] primero = Ticket.Registro(1, new System.DateTime(2026, 3, 5, 8, 5, 0), 1, 12345, new int[0]);
+            System.Array.Copy(System.BitConverter.GetBytes(4100), 0, primero, 24, 4);
+            CapaHelpers.HelperAuditoria.IngresarAuditoriaEnBytes(primero, 8);
+            CapaHelpers.HelperAuditoria.IngresarAuditoriaEnBytes(Ticket.Registro(2, System.DateTime.Today, 7, 99999, new[] { 700, 800 }), 8);
+            FormularioMDI principal = Iniciar();
+            principal.cmbVentanas.SelectedIndex = 3;
+            var pantalla = principal.ActiveMdiChild;
+            System.Func<string, object> campo = nombre => typeof(FrmAuditorias).GetField(nombre, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(pantalla);
+            System.Func<System.Collections.Generic.List<CapaEntidades.Auditoria>> listadas = () => (System.Collections.Generic.List<CapaEntidades.Auditoria>)typeof(FrmAuditorias)
+                .GetMethod("Listadas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pantalla, null);
+
+            string csv = System.IO.Path.Combine(BaseDeDatos.Carpeta(), "auditorias.csv");
+            CapaHelpers.HelperAuditoria.exportarAuditoriasxCSV(listadas(), ';', csv);
+            string[,] filas = CapaHelpers.HelperCSV.RecuperarCSV(System.IO.File.ReadAllText(csv), ';');
+            Assert.Equal(new[] { "1", "08:05", "41" }, new[] { filas[0, 0], filas[0, 2], filas[0, 6] });
+            Assert.Equal(new[] { "2", "2", "7", "2" }, new[] { filas[1, 0], filas[1, 11], filas[1, 17], filas[1, 18] });
+
+            ((TextBox)campo("txtHasta")).Text = "1";
+            ((Button)campo("btnBuscar")).PerformClick();
+            var informe = new CapaLogica.LogicaInformes().getDocumentoFromAuditorias(principal.EquipoSeleccionado, listadas());
+            string texto = MigraDocCore.DocumentObjectModel.IO.DdlWriter.WriteToString(informe);
+            Assert.Contains("128,45", texto);
+            Assert.Contains("123,45", texto);
+            Assert.DoesNotContain("999,99", texto);
+        }
+
+        /// <summary>
+        /// The downloads screen, used as it opens: every device ticked with its line, the new
+        /// tickets downloaded past one whose CRC is bad, and "Detener" back to idle.
+        /// </summary>
+        [Fact]
+        public void LaPantallaDeDescargasBajaLosTicketsPasaUnoMaloYSeDetiene()
+        {
+            BaseDeDatos.Nueva();
+            using (var indicador = new IndicadorDePrueba())
+            {
+                new CapaLogica.LogicaEquipos().CrearEquipo(31, "Camiones", indicador.Puerto, 1, "127.0.0.1");
+                string pesadas = System.IO.Path.Combine(indicador.Tarjeta, "Selnobex", "00000031", "Pesadas");
+                System.IO.Directory.CreateDirectory(pesadas);
+                byte[] malo = Ticket.Registro(3, System.DateTime.Today, 1, 30, new int[0]);
+                malo[50] ^= 0xFF;
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(pesadas, "00000000.bin"), new byte[6]
+                    .Concat(Ticket.Registro(1, System.DateTime.Today, 1, 10, new int[0], "A"))
+                    .Concat(Ticket.Registro(2, System.DateTime.Today, 7, 20, new[] { 700, 800 }, "B"))
+                    .Concat(malo).Concat(Ticket.Registro(4, System.DateTime.Today, 1, 40, new int[0])).ToArray());
+                FormularioMDI principal = Iniciar();
+                principal.cmbVentanas.SelectedIndex = 6;
+                var pantalla = principal.ActiveMdiChild;
+                System.Func<string, Control> control = nombre => BaseDeDatos.Todos(pantalla).Single(c => c.Name == nombre);
+                Assert.True((bool)((DataGridView)control("dgvEquipos")).Rows[0].Cells[0].Value);
+                Assert.NotNull(control("Camiones"));
+
+                ((Button)control("btnImportarAudit")).PerformClick();
+                var reloj = System.Diagnostics.Stopwatch.StartNew();
+                while (new CapaLogica.LogicaAuditorias().LeeCantAuditorias(31) < 3 && reloj.Elapsed.TotalSeconds < 90) Application.DoEvents();
+                Assert.Equal(new[] { 1, 2, 4 }, new CapaLogica.LogicaAuditorias().LeerAuditoriasEquipo(31).Select(a => a.Ticket));
+                Assert.Equal(2, new CapaDatos.DatosAuditoriasEjes().LeeAuditEjes(31, 2).Count);
+
+                ((Button)control("BtnCancelaImportacion")).PerformClick();
+                for (reloj.Restart(); reloj.Elapsed.TotalSeconds < 2;) Application.DoEvents();
+                Assert.True(control("btnImportarAudit").Enabled && principal.cmbVentanas.Enabled);
+                Assert.False(control("BtnCancelaImportacion").Visible);
+            }
+        }
     }
 }

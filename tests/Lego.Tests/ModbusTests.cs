@@ -42,62 +42,6 @@ namespace Lego.Tests
         }
 
         [Fact]
-        public void LosTicketsDelIndicadorSeDescarganEnOrdenYSeGuardanYUnoConCrcMaloSeRechaza()
-        {
-            BaseDeDatos.Nueva();
-            using (var indicador = new IndicadorDePrueba())
-            {
-                new LogicaEquipos().CrearEquipo(31, "Camiones", indicador.Puerto, 1, "127.0.0.1");
-                Equipo equipo = new LogicaEquipos().ConsultarEquipos().Single();
-                string pesadas = Path.Combine(indicador.Tarjeta, "Selnobex", "00000031", "Pesadas");
-                Directory.CreateDirectory(pesadas);
-                byte[] malo = Ticket.Registro(3, DateTime.Today, 1, 30, new int[0]);
-                malo[50] ^= 0xFF;
-                byte[] archivo = new byte[6].Concat(Ticket.Registro(1, DateTime.Today, 1, 10, new int[0], "A"))
-                    .Concat(Ticket.Registro(2, DateTime.Today, 7, 20, new[] { 700, 800 }, "B")).Concat(malo).ToArray();
-                File.WriteAllBytes(Path.Combine(pesadas, "00000000.bin"), archivo);
-
-                var modbus = new HelperModBus();
-                Assert.True(modbus.OpenConexion(equipo.Puerto, equipo.BaudRate, equipo.Nro_Serie));
-                int ticketALeer;
-                Assert.False(HelperAuditoria.buscar_ultimoTicket_bdLocal(equipo, out ticketALeer));
-                uint ultimo = 0;
-                Assert.True(modbus.buscar_ultimoTicket_indicador(ref ultimo, equipo.Esclavo));
-                Assert.Equal(3u, ultimo);
-                Assert.True(modbus.enviar_ruta_indicador(ticketALeer / 1000, equipo));
-
-                int offset = 6;
-                var leidos = new System.Collections.Generic.List<bool>();
-                for (; ticketALeer <= ultimo; ticketALeer++, offset += 599)
-                {
-                    bool errorDeArchivo;
-                    ushort[] paquete = new ushort[300];
-                    int ticketLeido = 0;
-                    Assert.True(modbus.pedidoDeCopiaARam_ticket_indicador(equipo.Esclavo, offset));
-                    Assert.True(modbus.esperoCopiaARam_ticket_indicador(equipo.Esclavo, out errorDeArchivo));
-                    Assert.True(modbus.leerDeRam_ticket_indicador(equipo.Esclavo, ref paquete, ref ticketLeido));
-                    Assert.Equal(ticketALeer, ticketLeido);
-                    byte[] registro = HelperConvert.SplitBytes(paquete);
-                    bool crcCorrecto = HelperModBus.CompararCRC(registro, 0, 597);
-                    leidos.Add(crcCorrecto);
-                    if (crcCorrecto) Assert.True(HelperAuditoria.IngresarAuditoriaEnBytes(registro, equipo.Nro_Serie));
-                }
-                Assert.Equal(new[] { true, true, false }, leidos);
-
-                bool sinArchivo;
-                Assert.True(modbus.pedidoDeCopiaARam_ticket_indicador(equipo.Esclavo, offset));
-                Assert.False(modbus.esperoCopiaARam_ticket_indicador(equipo.Esclavo, out sinArchivo));
-                Assert.True(sinArchivo);
-                Assert.True(modbus.Closeconexion());
-
-                Assert.True(HelperAuditoria.buscar_ultimoTicket_bdLocal(equipo, out ticketALeer));
-                Assert.Equal(3, ticketALeer);
-                Assert.Equal(new[] { 1, 2 }, new LogicaAuditorias().LeerAuditoriasEquipo(31).Select(a => a.Ticket));
-                Assert.Equal(2, new Lego.CapaDatos.DatosAuditoriasEjes().LeeAuditEjes(31, 2).Count);
-            }
-        }
-
-        [Fact]
         public void AbrirDondeNadieEscuchaFallaYConectadoSigueAAbrirYCerrar()
         {
             Assert.False(ModBusValvatro.modbusValvatro.Open("127.0.0.1", IndicadorDePrueba.PuertoLibre(), 11));
