@@ -7,7 +7,8 @@ using System.Net.Sockets;
 namespace Lego.Tests
 {
     /// <summary>
-    /// Runs the indicator stand-in on a free loopback port, slave 1, with a new SD folder.
+    /// Runs the indicator stand-in on a free loopback port, slave 1, with a new SD folder; or
+    /// another stand-in program of the solution, given its port ({0}) and folder ({1}).
     /// </summary>
     internal sealed class IndicadorDePrueba : IDisposable
     {
@@ -16,19 +17,23 @@ namespace Lego.Tests
         public string Tarjeta { get; private set; }
         public int Puerto { get; private set; }
 
-        public IndicadorDePrueba()
+        public IndicadorDePrueba() : this("Indicador.exe", "{0} \"1={1}\"")
+        {
+        }
+
+        public IndicadorDePrueba(string programa, string argumentos)
         {
             Tarjeta = BaseDeDatos.Carpeta();
             Puerto = PuertoLibre();
-            string programa = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Indicador.exe");
-            proceso = Process.Start(new ProcessStartInfo("mono", "\"" + programa + "\" " + Puerto + " \"1=" + Tarjeta + "\"")
+            programa = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, programa);
+            proceso = Process.Start(new ProcessStartInfo("mono", "\"" + programa + "\" " + string.Format(argumentos, Puerto, Tarjeta))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             });
             string linea = proceso.StandardOutput.ReadLine();
-            if (linea == null || !linea.StartsWith("Escuchando")) throw new InvalidOperationException("El indicador no arrancó: " + linea + proceso.StandardError.ReadToEnd());
+            if (linea == null || !linea.StartsWith("Escuchando")) throw new InvalidOperationException(programa + " no arrancó: " + linea + proceso.StandardError.ReadToEnd());
         }
 
         public static int PuertoLibre()

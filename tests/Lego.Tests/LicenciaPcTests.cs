@@ -38,5 +38,27 @@ namespace Lego.Tests
             Assert.Contains("clave pública", resultado.Mensaje);
             Assert.False(LicenciaPc.Cargar("  \n").Ok);
         }
+
+        /// <summary>
+        /// The licence server (its stand-in) refuses activation and recovery with its reason, and
+        /// the program stays in its trial.
+        /// </summary>
+        [Fact]
+        public void ElServidorDeLicenciasRechazaActivarYRecuperar()
+        {
+            BaseDeDatos.Nueva();
+            // The stand-in serves the licence server at the address of the program's setting.
+            int puerto = new Uri(System.Configuration.ConfigurationManager.AppSettings["UrlLicencias"]).Port;
+            using (new IndicadorDePrueba("Servidor.exe", "{0} " + puerto + " \"{1}\""))
+            {
+                foreach (LicenciaApi.Respuesta respuesta in new[] { LicenciaApi.Activar("1234", "Empresa", "1", 10), LicenciaApi.Licencias(10) })
+                {
+                    Assert.False(respuesta.Ok);
+                    Assert.Contains("rechazada", respuesta.Error);
+                    Assert.Empty(respuesta.Licencias);
+                }
+                Assert.Equal(LicenciaPc.Estado.Prueba, LicenciaPc.Evaluar().Estado);
+            }
+        }
     }
 }
