@@ -43,12 +43,5 @@ namespace Lego.CapaInterfaz
             this.Close();
             this.Dispose();
         }
-
-        protected override void Cancelar()
-        {
-            padre.subirValvatro = false;
-            padre.bajarValvatro = false;
-            base.Cancelar();
-        }
     }
 }

@@ -40,6 +40,7 @@ namespace Aplicacion.Azure.Proxy
 {
     /// <summary>
     /// JSON over HTTP to {ApiSelnobex}{recurso}: GET with a query string or an id, PUT to update.
+    /// Every caller passes an empty token, so none is sent.
     /// </summary>
     public abstract class BaseSelnobexApiProxy<T>
     {
@@ -52,17 +53,17 @@ namespace Aplicacion.Azure.Proxy
 
         public List<T> GetAll(string query, string token)
         {
-            return JsonConvert.DeserializeObject<List<T>>(Api.Enviar("GET", recurso + query, token, null));
+            return JsonConvert.DeserializeObject<List<T>>(Api.Enviar("GET", recurso + query, null));
         }
 
         public T Get(long id, string token)
         {
-            return JsonConvert.DeserializeObject<T>(Api.Enviar("GET", recurso + "/" + id, token, null));
+            return JsonConvert.DeserializeObject<T>(Api.Enviar("GET", recurso + "/" + id, null));
         }
 
         public void Update(T item, string token)
         {
-            Api.Enviar("PUT", recurso, token, JsonConvert.SerializeObject(item));
+            Api.Enviar("PUT", recurso, JsonConvert.SerializeObject(item));
         }
     }
 
@@ -83,13 +84,12 @@ namespace Aplicacion.Azure.Proxy
 
     internal static class Api
     {
-        public static string Enviar(string metodo, string ruta, string token, string cuerpo)
+        public static string Enviar(string metodo, string ruta, string cuerpo)
         {
             var pedido = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["ApiSelnobex"] + ruta);
             pedido.Method = metodo;
             pedido.Timeout = 10000;
             pedido.Accept = "application/json";
-            if (!string.IsNullOrEmpty(token)) pedido.Headers[HttpRequestHeader.Authorization] = "Bearer " + token;
             if (cuerpo != null)
             {
                 byte[] datos = Encoding.UTF8.GetBytes(cuerpo);
@@ -114,7 +114,7 @@ namespace Aplicacion.Azure
         /// </summary>
         public static void EventSist()
         {
-            Proxy.Api.Enviar("POST", "EventLog", "", JsonConvert.SerializeObject(new
+            Proxy.Api.Enviar("POST", "EventLog", JsonConvert.SerializeObject(new
             {
                 machine = Environment.MachineName,
                 os = Environment.OSVersion.ToString(),

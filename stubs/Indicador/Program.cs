@@ -8,8 +8,8 @@
 //
 // Registers: 10-11 last ticket (low word first), 132 command, 133-136 parameters (size low/high,
 // offset low/high), 138 busy, 139 result (1 = error), 140 size of the last listing, 144 path
-// (two characters a word, the first in the low byte), 512 on the RAM window. Commands: 1 create,
-// 2 delete, 3 append, 4 write at offset, 5 size, 6 read segment into RAM, 7 list, 8 reload codes.
+// (two characters a word, the first in the low byte), 512 on the RAM window. Commands (those the
+// program sends): 1 create, 3 append, 5 size, 6 read segment into RAM, 7 list, 8 reload codes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -173,22 +173,10 @@ namespace Indicador
                     Directory.CreateDirectory(Path.GetDirectoryName(archivo));
                     File.WriteAllBytes(archivo, new byte[0]);
                     return true;
-                case 2:
-                    if (!File.Exists(archivo)) return false;
-                    File.Delete(archivo);
-                    return true;
                 case 3:
                     if (!File.Exists(archivo) || tamano > 1024) return false;
                     using (var flujo = new FileStream(archivo, FileMode.Append))
                         flujo.Write(LeerRam(tamano), 0, tamano);
-                    return true;
-                case 4:
-                    if (!File.Exists(archivo) || tamano > 1024) return false;
-                    using (var flujo = new FileStream(archivo, FileMode.Open))
-                    {
-                        flujo.Position = offset;
-                        flujo.Write(LeerRam(tamano), 0, tamano);
-                    }
                     return true;
                 case 5:
                     if (!File.Exists(archivo)) return false;

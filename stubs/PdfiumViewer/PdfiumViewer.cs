@@ -1,7 +1,7 @@
 // Stand-in for the PdfiumViewer library (a PDF viewer control over the native PDFium), which
 // cannot be had on these machines. PdfDocument.Load renders each page of the file to an image
 // with poppler-utils' pdftoppm; PdfViewer shows those pages one below the other, scaled to its
-// width when ZoomMode is FitWidth.
+// width (FitWidth, the zoom mode the program sets).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,9 +14,7 @@ namespace PdfiumViewer
 {
     public enum PdfViewerZoomMode
     {
-        FitWidth,
-        FitHeight,
-        FitBest
+        FitWidth
     }
 
     public sealed class PdfDocument : IDisposable
@@ -101,12 +99,7 @@ namespace PdfiumViewer
             foreach (PictureBox pagina in paginas.Controls)
             {
                 Size original = pagina.Image.Size;
-                int alto = paginas.ClientSize.Height - 8;
-                bool porAncho = ZoomMode == PdfViewerZoomMode.FitWidth
-                    || (ZoomMode == PdfViewerZoomMode.FitBest && original.Width * alto > original.Height * ancho);
-                pagina.Size = porAncho
-                    ? new Size(ancho, original.Height * ancho / original.Width)
-                    : new Size(original.Width * Math.Max(1, alto) / original.Height, Math.Max(1, alto));
+                pagina.Size = new Size(ancho, original.Height * ancho / original.Width);
             }
         }
     }

@@ -28,7 +28,6 @@ namespace Stubs.SqlServerCe
         static SqlCeProviderServices()
         {
             SqliteFunction.RegisterFunction(typeof(CharIndex));
-            SqliteFunction.RegisterFunction(typeof(CharIndexDesde));
             DbInterception.Add(new ClavesForaneas());
         }
 
@@ -129,12 +128,6 @@ namespace Stubs.SqlServerCe
             {
                 if (cerrada) connection.Close();
             }
-        }
-
-        protected override void DbDeleteDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-        {
-            SqliteConnection.ClearAllPools();
-            File.Delete(Archivo(connection));
         }
 
         /// <summary>
@@ -304,26 +297,9 @@ namespace Stubs.SqlServerCe
         {
             public override object Invoke(object[] args)
             {
-                return Posicion(args[0], args[1], 1);
+                if (args[0] == null || args[0] is DBNull || args[1] == null || args[1] is DBNull) return null;
+                return (long)(Convert.ToString(args[1]).IndexOf(Convert.ToString(args[0]), StringComparison.Ordinal) + 1);
             }
-        }
-
-        [SqliteFunction(Name = "CHARINDEX", Arguments = 3, FuncType = FunctionType.Scalar)]
-        private sealed class CharIndexDesde : SqliteFunction
-        {
-            public override object Invoke(object[] args)
-            {
-                return Posicion(args[0], args[1], Convert.ToInt32(args[2]));
-            }
-        }
-
-        private static object Posicion(object buscado, object texto, int desde)
-        {
-            if (buscado == null || buscado is DBNull || texto == null || texto is DBNull) return null;
-            string cadena = Convert.ToString(texto);
-            int inicio = Math.Max(desde, 1) - 1;
-            if (inicio > cadena.Length) return 0L;
-            return (long)(cadena.IndexOf(Convert.ToString(buscado), inicio, StringComparison.Ordinal) + 1);
         }
     }
 }

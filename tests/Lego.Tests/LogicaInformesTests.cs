@@ -46,8 +46,12 @@ namespace Lego.Tests
                 byte[] pdf = File.ReadAllBytes(archivo);
                 Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
             }
-            string equipos = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(carpeta, "2.pdf")));
-            Assert.Contains("/Type /Page", equipos);
+            // Each report holds the rows it was given.
+            string[] esperados = { "Arroz", "Mezcla", "Balanza informe", DateTime.Today.ToShortDateString() };
+            for (int i = 0; i < documentos.Length; i++)
+            {
+                Assert.Contains(esperados[i], MigraDocCore.DocumentObjectModel.IO.DdlWriter.WriteToString(documentos[i]));
+            }
         }
     }
 }

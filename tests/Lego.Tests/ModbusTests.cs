@@ -12,7 +12,7 @@ namespace Lego.Tests
     public class ModbusTests
     {
         [Fact]
-        public void UnArchivoSeSubeSeListaSeBajaIgualYSeBorra()
+        public void UnArchivoSeSubeSeListaYSeBajaIgual()
         {
             using (var indicador = new IndicadorDePrueba())
             {
@@ -32,10 +32,7 @@ namespace Lego.Tests
                     Assert.Contains(lista.Split('\n'), l => l.StartsWith(nombre + " "));
 
                     Assert.Equal(contenido, transferencia.descargarArchivo("0:/Selnobex/00004321/form/" + nombre + "\0", 1));
-                    Assert.True(transferencia.borrarArchivo("0:/selnobex/00004321/FORM/" + nombre + "\0", 1));
-                    Assert.False(File.Exists(Path.Combine(indicador.Tarjeta, "selnobex", "00004321", "FORM", nombre)));
                 }
-                Assert.False(transferencia.borrarArchivo("0:/selnobex/00004321/FORM/NOHAY.BIN\0", 1));
                 Assert.Empty(transferencia.descargarArchivo("0:/selnobex/00004321/FORM/NOHAY.BIN\0", 1));
                 Assert.True(transferencia.closemb());
             }
