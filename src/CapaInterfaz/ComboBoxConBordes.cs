@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -21,6 +22,15 @@ namespace Lego.CapaInterfaz
         {
             get { return borderStyle; }
             set { borderStyle = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// Mono's drop-down draws no text in items no taller than the font, so they get room for it.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            ItemHeight = Math.Max(ItemHeight, Font.Height + 2);
         }
 
         protected override void WndProc(ref Message m)
