@@ -405,11 +405,14 @@ namespace Lego
                             Thread.Sleep(3000);
                             if (reintentos_crcinvalido_pesada >= 10)
                             {
-                                // The ticket is lost: the download goes on with the next one.
+                                // The ticket is lost: stage 8 goes on with the next one, in the next
+                                // file or waiting for new tickets where it was the last.
                                 log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (7) - ticketALeer: " + ticketNroNuevoALeer.ToString() + " con CRC invalido  ->  se pierde: 1");
                                 offset_leido = offset_leido + 599;
                                 ticketNroNuevoALeer++;
                                 reintentos_crcinvalido_pesada = 0;
+                                etapa = 8;
+                                break;
                             }
                             etapa = 6;
                             break;
@@ -557,9 +560,9 @@ namespace Lego
                         {
                             return false;
                         }
-                        // Keeps closing and reopening the port, 30 s apart, until it opens; this
-                        // loop does not check for cancellation.
-                        while (true)
+                        // Keeps closing and reopening the port, 30 s apart, until it opens or the
+                        // download is cancelled.
+                        while (!worker.CancellationPending)
                         {
                             log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (99) - - - - - - - - - - - - - - - - -");
                             args.Estado = HelperDescarga.estados_carga.desconectado;

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Threading;
 
 namespace ArchivosModBus
 
@@ -15,6 +16,7 @@ namespace ArchivosModBus
         private const UInt16 PosicRespuestaMb = 138;
         private const UInt16 PosicRuta = 144;
         private const UInt16 PosicUltimoTicket = 10;
+        private const int EsperasMbLibre = 50;
 
         public bool openmb(string portName, int baudRate,int serialNumber)
         {
@@ -37,8 +39,8 @@ namespace ArchivosModBus
             {
                 if (cmd2_borrar_archivo((short)Slave))
                 {
-                    while (!CompruebaMbLibre((short)Slave, ref respuesta))
-                    { }
+                    if (!EsperaMbLibre((short)Slave, ref respuesta))
+                        return false;
                     if (respuesta == RESPUESTA_ERROR)
                     {
                         return false;
@@ -62,8 +64,7 @@ namespace ArchivosModBus
 
             UInt16 cantidadARevisar = 0;
 
-            ingresarRuta(ruta, (short)Slave);
-            if (!pidoTamanoArchivo(ref tamanoArchivo, (short)Slave) || tamanoArchivo < 0)
+            if (!ingresarRuta(ruta, (short)Slave) || !pidoTamanoArchivo(ref tamanoArchivo, (short)Slave) || tamanoArchivo < 0)
             {
                 bufferfinal = new byte[0];
                 return bufferfinal;
@@ -83,7 +84,7 @@ namespace ArchivosModBus
 
                 if (!pideLecturaSegmentoArchivo(Slave, tamanoACopiar, posicionBuffer))
                 {
-                    break;
+                    return new byte[0];
                 }
                 if (tamanoACopiar % 2 == 0)
                 {
@@ -95,7 +96,7 @@ namespace ArchivosModBus
                 }
                 if (!LeerEnMemoriaMB(ref bufferRead, PosicLecturaMb, cantidadARevisar, (short)Slave))
                 {
-                    break;
+                    return new byte[0];
                 }
 
                 Array.Copy(SplitBytes(bufferRead), 0, bufferfinal, posicionBuffer, tamanoACopiar);
@@ -137,13 +138,16 @@ namespace ArchivosModBus
             {
                 return "";
             }
-            while (!CompruebaMbLibre((short)Slave, ref respuesta))
-            { }
-            if (respuesta == RESPUESTA_ERROR)
+            res = EsperaMbLibre((short)Slave, ref respuesta);
+            if (!res || respuesta == RESPUESTA_ERROR)
             {
                 return "";
             }
-            pedirTamanoDeListaArchivos(Slave, ref tamanoArchivo);
+            res = pedirTamanoDeListaArchivos(Slave, ref tamanoArchivo);
+            if (!res)
+            {
+                return "";
+            }
             bufferfinal = new byte[tamanoArchivo];
             if (tamanoArchivo < 10 * 1024)
             {
@@ -167,7 +171,8 @@ namespace ArchivosModBus
                 }
                 if (!LeerEnMemoriaMB(ref bufferRead, PosicLecturaMb, cantidadARevisar, (short)Slave))
                 {
-                    break;
+                    res = false;
+                    return "";
                 }
                 Array.Copy(SplitBytes(bufferRead), 0, bufferfinal, posicionBuffer, tamanoACopiar);
                 posicionBuffer += tamanoACopiar;
@@ -182,9 +187,7 @@ namespace ArchivosModBus
                 }
 
             }
-            string salida = Encoding.UTF8.GetString(bufferfinal);
-            res = true;
-            return salida;
+            return Encoding.UTF8.GetString(bufferfinal);
 
         }
 
@@ -209,8 +212,8 @@ namespace ArchivosModBus
             {
                 return false;
             }
-            while (!CompruebaMbLibre((short)Slave, ref respuesta))
-            { }
+            if (!EsperaMbLibre((short)Slave, ref respuesta))
+                return false;
             if (respuesta == RESPUESTA_ERROR)
             {
                 return false;
@@ -236,8 +239,8 @@ namespace ArchivosModBus
                 {
                     return false;
                 }
-                while (!CompruebaMbLibre((short)Slave, ref respuesta))
-                { }
+                if (!EsperaMbLibre((short)Slave, ref respuesta))
+                    return false;
                 if (respuesta == RESPUESTA_ERROR)
                 {
                     return false;
@@ -508,6 +511,20 @@ namespace ArchivosModBus
             return false;
         }
 
+        /// <summary>
+        /// Polls until the device has run the command, 200 ms apart and at most EsperasMbLibre
+        /// times; false when it stays busy or stops answering.
+        /// </summary>
+        private bool EsperaMbLibre(short Slave, ref UInt16 respuesta)
+        {
+            for (int espera = 0; !CompruebaMbLibre(Slave, ref respuesta); espera++)
+            {
+                if (espera == EsperasMbLibre) return false;
+                Thread.Sleep(200);
+            }
+            return true;
+        }
+
 
         private Int16 LeeEnMemoriaMBUnBloque(ref UInt16[] ArregloLecturas, UInt16 Direccion, UInt16 Longitud, Int16 Slave)
         {
@@ -608,7 +625,7 @@ namespace ArchivosModBus
                     UInt16 DirInterna = Convert.ToUInt16(Direccion + 120 * j);
                     i = LeeEnMemoriaMBUnBloque(ref LectorMemoria, DirInterna, LargoLectura, Slave);
                     contador++;
-                    if (contador == 4)
+                    if (i != 0 && contador == 4)
                     {
                         return false;
                     }
@@ -638,8 +655,8 @@ namespace ArchivosModBus
             {
                 return false;
             }
-            while (!CompruebaMbLibre((short)Slave, ref respuesta))
-            { }
+            if (!EsperaMbLibre((short)Slave, ref respuesta))
+                return false;
             if (respuesta == RESPUESTA_ERROR)
             {
                 return false;
@@ -655,8 +672,8 @@ namespace ArchivosModBus
             {
                 return false;
             }
-            while (!CompruebaMbLibre(Slave, ref respuesta))
-            { }
+            if (!EsperaMbLibre(Slave, ref respuesta))
+                return false;
             if (respuesta == RESPUESTA_ERROR)
             {
                 return false;

@@ -11,9 +11,9 @@ namespace Lego.CapaDatos
         /// </summary>
         public bool IsConnected()
         {
-            using (ValvatroEntities context = new ValvatroEntities())
+            try
             {
-                try
+                using (ValvatroEntities context = new ValvatroEntities())
                 {
                     context.Database.CreateIfNotExists();
                     context.Database.Connection.Open();
@@ -26,12 +26,10 @@ namespace Lego.CapaDatos
                         return false;
                     }
                 }
-                catch 
-                {
-                    return false;
-                }
-                    
-                
+            }
+            catch 
+            {
+                return false;
             }
            
         }

@@ -46,8 +46,17 @@ namespace Lego.CapaDatos
         public virtual void Agregar(T item)
         {
             _items.Add(item);
-            GuardarCambios();
-            
+            try
+            {
+                GuardarCambios();
+            }
+            catch
+            {
+                // A row the database refuses leaves the shared context, so later saves don't
+                // retry it.
+                modelo.Contexto.Entry(item).State = EntityState.Detached;
+                throw;
+            }
         }
         public abstract System.Data.Entity.Infrastructure.DbQuery<T> Recuperar();
         public virtual void Modificar(T item)

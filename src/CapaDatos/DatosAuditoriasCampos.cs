@@ -164,7 +164,8 @@ namespace Lego.CapaDatos
                         Campo14 = x.AuditoriasCampos.Where(c => c.Nro_Campo == 14).FirstOrDefault() == null ? "" : x.AuditoriasCampos.Where(c => c.Nro_Campo == 14).FirstOrDefault().Codigo,
                         Campo15 = x.AuditoriasCampos.Where(c => c.Nro_Campo == 15).FirstOrDefault() == null ? "" : x.AuditoriasCampos.Where(c => c.Nro_Campo == 15).FirstOrDefault().Codigo,
                         Campo16 = x.AuditoriasCampos.Where(c => c.Nro_Campo == 16).FirstOrDefault() == null ? "" : x.AuditoriasCampos.Where(c => c.Nro_Campo == 16).FirstOrDefault().Codigo,
-                        Fecha = x.Fecha
+                        Fecha = x.Fecha,
+                        Nro_serie = x.Nro_Serie
                     }).ToList();
             }
         }

@@ -102,9 +102,9 @@ namespace Lego.CapaDatos
         {
             using (var context = new ContextClass.ValvatroEntities())
             {
-                // Counts every row in the table; the device and connection string parameters do
-                // not take part in the query.
-                return context.plu.Select(au => au).Count();
+                // Counts the device's codes; the connection string parameter does not take part in
+                // the query.
+                return context.plu.Where(au => au.Nro_Serie == equipo).Count();
             }
         }
 

@@ -92,7 +92,7 @@ namespace Lego.CapaHelpers
         }
 
         /// <summary>
-        /// Returns false on any exception without logging it; because the saves run one after
+        /// Returns false on any exception, which it logs; because the saves run one after
         /// another, a failure after the axle or ticket save can leave those rows stored without the
         /// field rows.
         /// </summary>
@@ -125,8 +125,9 @@ namespace Lego.CapaHelpers
                 ListaAuditoriaEjes.Clear();
                 return true;
             }
-            catch
+            catch (Exception e)
             {
+                log.Error(e.Message);
                 return false;
             }
         }

@@ -125,8 +125,8 @@ namespace Lego.CapaHelpers
         }
 
         /// <summary>
-        /// Writes in chunks of at most MaxTransferMb words, retrying each chunk up to 4 times.
-        /// Every chunk is sent to the same DirEscritura with the same array.
+        /// Writes in chunks of at most MaxTransferMb words, each to its own place from DirEscritura
+        /// on, retrying each chunk up to 4 times.
         /// </summary>
         public Boolean PideEscrituraMb(ushort[] arr16, ushort DirEscritura, short Slave)
         {
@@ -141,8 +141,10 @@ namespace Lego.CapaHelpers
                         longitudTransferir = Convert.ToUInt16(longi % HelperValvatro.MaxTransferMb);
                     else
                         longitudTransferir = Convert.ToUInt16(HelperValvatro.MaxTransferMb);
+                    ushort[] parte = new ushort[longitudTransferir];
+                    Array.Copy(arr16, i * HelperValvatro.MaxTransferMb, parte, 0, longitudTransferir);
                     ushort intentos=0;
-                    while (!ModBusValvatro.modbusValvatro.SendFc16((byte)Slave, DirEscritura, longitudTransferir, arr16, SerialNumber))
+                    while (!ModBusValvatro.modbusValvatro.SendFc16((byte)Slave, Convert.ToUInt16(DirEscritura + i * HelperValvatro.MaxTransferMb), longitudTransferir, parte, SerialNumber))
                     {
                         if (intentos== 3)
                             return false;
@@ -200,7 +202,7 @@ namespace Lego.CapaHelpers
         }
 
         /// <summary>
-        /// Issues the size command and polls until the device is idle, with no retry limit. It then
+        /// Issues the size command and polls until the device is idle, at most 10 times. It then
         /// reads the 32-bit size at register 512.
         /// </summary>
         public bool pidoTamanoArchivo (ref int tamano,short Slave)
@@ -208,10 +210,12 @@ namespace Lego.CapaHelpers
             ushort respuesta = 0;
             if (!PideTamano(Slave))
                 return false;
-            do
-                {
-                }
-            while (!CompruebaMbLibre(Slave, ref respuesta));
+            int intentos = 0;
+            while (!CompruebaMbLibre(Slave, ref respuesta))
+            {
+                if (++intentos >= 10)
+                    return false;
+            }
             // The device reports a missing file with the value 1 in word 7 of the status block.
             if (respuesta == 1)//respuesta Error (archivo inexistente)
                     return false;
@@ -222,7 +226,7 @@ namespace Lego.CapaHelpers
 
         /// <summary>
         /// Reads LongitudTotal words starting at DireccionRamMBCero in 125-word chunks, trying each
-        /// chunk up to 3 times. ArregloTotal must hold at least LongitudTotal words.
+        /// chunk up to 4 times. ArregloTotal must hold at least LongitudTotal words.
         /// </summary>
         public bool PideLecturaMB(ref ushort[] ArregloTotal, ushort DireccionRamMBCero, ushort LongitudTotal, short Slave)
         {//ok
@@ -253,7 +257,7 @@ namespace Lego.CapaHelpers
                         todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(Slave), posicionRamMB, longitudTransferir, ref unaTransf, SerialNumber);
 
                         intentos++;
-                        if (intentos == 4)
+                        if (!todoBien && intentos == 4)
                             return false;
                     } while (!todoBien);
 
@@ -387,7 +391,7 @@ namespace Lego.CapaHelpers
                  todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(equipo.Esclavo), 144, EscrituraComando, ruta16,SerialNumber);
 
                 intentos++;
-                if (intentos >= 5)
+                if (!todoBien && intentos >= 5)
                   return false; // osea es "false" q copio bien
             } while (!todoBien);
 
@@ -434,7 +438,7 @@ namespace Lego.CapaHelpers
 
 
         /// <summary>
-        /// Reads the 2-word last-ticket counter at register 10, trying up to 4 times 300 ms apart.
+        /// Reads the 2-word last-ticket counter at register 10, trying up to 5 times 300 ms apart.
         /// </summary>
         public bool buscar_ultimoTicket_indicador(ref uint ultimoTicket_indicador, short Slave)
         {
@@ -450,7 +454,7 @@ namespace Lego.CapaHelpers
                 todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(Slave), 10, EscrituraComando, ref UltTicketArr,SerialNumber);
 
                 intentos++;
-                if (intentos >= 5)
+                if (!todoBien && intentos >= 5)
                     return false; // osea es "false" q copio bien
             } while (!todoBien);
 
@@ -532,7 +536,7 @@ namespace Lego.CapaHelpers
                 todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(esclavo), 132, longi, buffer, SerialNumber);
 
                 intentos++;
-                if (intentos >= 5)
+                if (!todoBien && intentos >= 5)
                     return false; // osea es "false" q copio bien
             } while (!todoBien);
 
@@ -540,7 +544,7 @@ namespace Lego.CapaHelpers
         }
 
         /// <summary>
-        /// Polls the status block until it is idle, up to 4 tries. A nonzero result code while idle
+        /// Polls the status block until it is idle, up to 5 tries. A nonzero result code while idle
         /// means a file error, reported through fileError.
         /// </summary>
         public bool esperoCopiaARam_ticket_indicador(short esclavo, out bool fileError)
@@ -574,7 +578,7 @@ namespace Lego.CapaHelpers
 
                 }
                 intentos++;
-                if (intentos >= 5)
+                if (!todoBien && intentos >= 5)
                     return false; // osea es "false" q copio bien
             } while (!todoBien);
 
@@ -614,7 +618,7 @@ namespace Lego.CapaHelpers
                         todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(esclavo), posicionRamMB, longitudTransferir, ref unaTransf,SerialNumber);
                        
                         intentos++;
-                        if (intentos == 5)
+                        if (!todoBien && intentos == 5)
                         {
                             return false;
                         }

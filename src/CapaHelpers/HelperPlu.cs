@@ -250,8 +250,8 @@ namespace Lego.CapaHelpers
                         }
                         try
                         {
-                            // Each file is saved in its own context. If one file's save fails,
-                            // that failure is swallowed and files already saved stay in the
+                            // Each file is saved in its own context. If one file's save fails, the
+                            // import stops and reports it; files already saved stay in the
                             // database.
                             contextfor.plu.AddRange(nuevoplu);
                             contextfor.SaveChanges();
@@ -259,6 +259,7 @@ namespace Lego.CapaHelpers
                         }
                         catch (Exception)
                         {
+                            return false;
                         }
                     }
 
@@ -432,6 +433,7 @@ namespace Lego.CapaHelpers
             }
             catch (Exception)
             {
+                stream?.Close();
                 Exp = false;
                 return Exp;
             }

@@ -82,8 +82,8 @@ namespace Lego.CapaHelpers
 
 
         /// <summary>
-        /// Returns false for null or empty. Conversion through ASCII turns every non-ASCII
-        /// character into '?', which is 63 and passes the check.
+        /// Returns false for null or empty. Each character is taken as its ISO-8859-1 byte, with Ç,
+        /// ç, ñ and Ñ turned into the device's codes; one beyond ISO-8859-1 becomes 0 and fails.
         /// </summary>
         public static bool IsValvatroValid(String cadena)
         {
@@ -99,7 +99,8 @@ namespace Lego.CapaHelpers
                 i++;
             }
 
-            byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(array);
+            byte[] byteArray = array.Select(c => c > 255 ? (byte)0 : (byte)c).ToArray();
+            HelperModBus.arrayPCtoValvatro(ref byteArray, 0, byteArray.Length);
             foreach (byte b in byteArray)
             {
                 if (!IsCharValvatroValid(b))

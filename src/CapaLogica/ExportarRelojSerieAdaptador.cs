@@ -24,7 +24,8 @@ namespace Lego.CapaLogica
         /// <summary>
         /// Returns true only when the operator block was sent and, if enviarHora is set, the date
         /// and time as well. Only PortName and BaudRate are read from _com. The send goes through a
-        /// separate ComunicacionSerie connection, and _com is disposed in finally on every path.
+        /// separate ComunicacionSerie connection, which is closed, and _com disposed, in finally on
+        /// every path.
         /// </summary>
         public bool InformacionExportarRelojSerie(SerialPort _com, Equipo _equipo, ProgressCallback _callback,bool enviarHora)
         {
@@ -34,6 +35,7 @@ namespace Lego.CapaLogica
             else
                 NEW_LINE = Environment.NewLine;
 
+            ComunicacionSerie cs = null;
             try
             {
                 Logica_Operador logicaOperador = new Logica_Operador();
@@ -45,7 +47,7 @@ namespace Lego.CapaLogica
                 byte[] informacionArchivoReloj2 = ArmarStringRelojParaBalanza(listOperador, listDepartamento, _equipo.MaximoOperador, _equipo.MaximoGrupoOperador);
                 string aux;
                 if (_callback != null) _callback.Invoke("Exportando operadores");
-                ComunicacionSerie cs = new ComunicacionSerie();
+                cs = new ComunicacionSerie();
                 cs.AbrirCom(_com.PortName, _com.BaudRate);
                 System.Threading.Thread.Sleep(10);
                 // Ver_numerooperador is false only while the operator block is sent. It is true
@@ -92,6 +94,7 @@ namespace Lego.CapaLogica
             }
             finally
             {
+                if (cs != null) cs.CerrarCom();
                 _com.Dispose();
             }
             return false;

@@ -20,8 +20,9 @@ namespace Lego.CapaLogica
         }
 
         /// <summary>
-        /// Returns true only when a new recipe was inserted. An existing recipe is updated only
-        /// when its Copia is 0, and the method returns false whether or not it updated.
+        /// Returns true only when a new recipe was inserted with its sides. An existing recipe is
+        /// updated only when its Copia is 0, and the method returns false whether or not it
+        /// updated.
         /// </summary>
         public bool GuardarRecetaBD(Receta _Receta, Equipo _Equipo)
         {
@@ -44,7 +45,8 @@ namespace Lego.CapaLogica
                 AccesoReceta.InsertaRecetaSql(_Receta, _Equipo.Nro_Serie);
                 // A new recipe's sides are checked and stored before its copy row with Copia = 1
                 // is inserted.
-                actualizarClaveLado(_Receta, _Equipo, null);
+                if (!actualizarClaveLado(_Receta, _Equipo, null))
+                    return false;
                 Receta copia = (Receta)_Receta.Clone();
                 copia.Copia = 1;
                 AccesoReceta.InsertaRecetaSql(copia, _Equipo.Nro_Serie);
@@ -54,13 +56,15 @@ namespace Lego.CapaLogica
 
         /// <summary>
         /// Does nothing unless the device uses sides. A null _RecetaEliminar means the recipe was
-        /// just inserted; otherwise it holds the stored version being replaced.
+        /// just inserted; otherwise it holds the stored version being replaced. The sides are the
+        /// recipe's own, or the stored ones when it carries none. Returns false when the user
+        /// declines moving a barcode and the recipe is not kept.
         /// </summary>
-        private void actualizarClaveLado(Receta _Receta, Equipo _Equipo, Receta _RecetaEliminar)
+        private bool actualizarClaveLado(Receta _Receta, Equipo _Equipo, Receta _RecetaEliminar)
         {
             if (_Equipo.Caracteristicas.ManejaLados)
             {
-                List<Lado> ListaLadosNuevo = AccesoLado.LeerLados(_Receta.Clave, _Equipo.Nro_Serie);
+                List<Lado> ListaLadosNuevo = _Receta.Lados != null ? _Receta.Lados : AccesoLado.LeerLados(_Receta.Clave, _Equipo.Nro_Serie);
                 // ControlLados returns null at the first side of invalid length, and then no side
                 // is written.
                 ListaLadosNuevo = ControlLados(ListaLadosNuevo, _Equipo);
@@ -83,16 +87,15 @@ namespace Lego.CapaLogica
                             {
                                 // If the user declines a move, the method returns at once and the
                                 // remaining sides are not processed. The just-inserted recipe is
-                                // deleted, or the stored recipe is written back when the names
-                                // differ.
+                                // deleted, or the stored recipe is written back.
                                 Receta recetaEliminar = _RecetaEliminar == null ? _Receta : _RecetaEliminar;
                                 string quitarLado = recetaEliminar.Lados != null ? "No se insertó el código, primero elimínelo en la Receta " + ladoBaseDatos.Nom_Rec + ".\n" : "";
                                 MessageBox.Show(quitarLado + "No se guardó la Receta " + aux + ".", "Receta Invalida", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                if (_RecetaEliminar == null || _RecetaEliminar.Nombre == aux)
+                                if (_RecetaEliminar == null)
                                     AccesoReceta.EliminarRecetaXClaveCopySql(recetaEliminar.Clave, _Equipo.Nro_Serie, recetaEliminar.Copia);
                                 else
                                     AccesoReceta.ActualizarRecetaSql(_RecetaEliminar, _Equipo.Nro_Serie);
-                                return;
+                                return false;
                             }
                             AccesoLado.ActualizarClaveLado(itLadoNuevo, _Equipo.Nro_Serie);
                         }
@@ -114,10 +117,13 @@ namespace Lego.CapaLogica
                             }
                         }
                     }
-                    if (_RecetaEliminar != null)
+                    // The stored version is deleted only where it is another row than the one
+                    // just updated.
+                    if (_RecetaEliminar != null && (_RecetaEliminar.Clave != _Receta.Clave || _RecetaEliminar.Copia != _Receta.Copia))
                         AccesoReceta.EliminarRecetaXClaveCopySql(_RecetaEliminar.Clave, _Equipo.Nro_Serie, _RecetaEliminar.Copia);
                 }
             }
+            return true;
         }
 
         /// <summary>

@@ -29,6 +29,9 @@ namespace Lego.Tests
             config.SetTipoBD(1);
             Assert.True(config.IsConnected());
             Assert.True(File.Exists(Path.Combine(carpeta, "LegoServidor.sdf")));
+
+            ContextClass.ValvatroEntities.ConnectionName = "SIN_CONEXION";
+            Assert.False(config.IsConnected());
         }
     }
 }

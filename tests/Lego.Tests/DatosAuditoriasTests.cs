@@ -69,6 +69,7 @@ namespace Lego.Tests
             Assert.Equal(new[] { 2, 3 }, porFecha.Select(a => a.Ticket).OrderBy(t => t));
             Assert.Equal("P1", porFecha.Single(a => a.Ticket == 2).Campo1);
             Assert.Equal("", porFecha.Single(a => a.Ticket == 3).Campo1);
+            Assert.All(porFecha, a => Assert.Equal(5, a.Nro_serie));
         }
     }
 }

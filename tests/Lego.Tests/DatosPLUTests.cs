@@ -37,6 +37,7 @@ namespace Lego.Tests
             Assert.Equal(new[] { "9", "10" }, campo1.Select(p => p.Codigo));
             Assert.Equal("Producto", campo1[0].Campo.Nombre);
             Assert.Equal(4, new DatosPLU().LeeCodigosDB(10).Count);
+            Assert.Equal(4, new DatosPLU().CantidadRegistros(10, ""));
             Assert.Equal(new[] { "9", "10" }, datos.CodigosPorCampo(1, equipo).Select(p => p.Codigo));
 
             Assert.True(datos.ExisteCodigo("9", 1, equipo));

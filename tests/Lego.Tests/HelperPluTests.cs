@@ -44,6 +44,7 @@ namespace Lego.Tests
             Assert.Equal("Ñandú", importados[0].Descripcion1);
             Assert.Equal(3, importados[1].Nro_Campo);
             Assert.Equal("Turno", importados[1].Descripcion2);
+            Assert.False(HelperPlu.LeeArchivoPLU(archivos, archivos.Length, 2, trabajo));
         }
 
         [Fact]
@@ -72,6 +73,8 @@ namespace Lego.Tests
             Assert.Equal('\0', HelperValvatro.BorrarInvalido('~'));
             Assert.False(HelperValvatro.IsValvatroValid(""));
             Assert.True(HelperValvatro.IsValvatroValid("Lote 12"));
+            Assert.True(HelperValvatro.IsValvatroValid("ÑANDU"));
+            Assert.False(HelperValvatro.IsValvatroValid("Café"));
         }
     }
 }

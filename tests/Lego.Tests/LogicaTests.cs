@@ -3,6 +3,7 @@ using System.Linq;
 using Lego.CapaDatos;
 using Lego.CapaEntidades;
 using Lego.CapaLogica;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Lego.Tests
@@ -32,6 +33,33 @@ namespace Lego.Tests
             mensajes = BaseDeDatos.CerrandoMensajes(() => resultado = logica.ControlLados(new List<Lado> { new Lado { Cod_Etiq = "12", Nro_Cod = "1", Valor_Trazab = "A" } }, equipo));
             Assert.Null(resultado);
             Assert.Contains("DPP -> 12", mensajes.Single());
+        }
+
+        [Fact]
+        public void UnaRecetaGuardaSusLadosSeActualizaYNoQuedaSiSeRehusaMoverSuCodigo()
+        {
+            BaseDeDatos.Nueva();
+            new LogicaEquipos().CrearEquipo(7, "Lados");
+            Equipo equipo = new Equipo { Nro_Serie = 7, Caracteristicas = new Caracteristicas { ManejaLados = true, CodigoBarraMaxDigitos = 4, CodigoANPMaxDigitos = 4 } };
+            LogicaReceta logica = new LogicaReceta();
+            var lados = new List<Lado> { new Lado { Cod_Etiq = "1234", Nro_Cod = "1", Clave_Rec = "R1", Nom_Rec = "Pan" } };
+            Assert.True(logica.GuardarRecetaBD(new Receta { Codigo = "R1", Nombre = "Pan", Lados = lados }, equipo));
+            Assert.Equal("R1", AccesoLado.LeerLado("1234", "1", 7).Clave_Rec);
+
+            Assert.False(logica.GuardarRecetaBD(new Receta { Codigo = "R1", Nombre = "Pan negro", Lados = lados }, equipo));
+            Assert.Equal("Pan negro", AccesoReceta.LeerRecetaXNroSerieXClaveXCopy(7, "R1", 0).Nombre);
+
+            bool guardada = true;
+            var torta = new Receta { Codigo = "R2", Nombre = "Torta", Lados = new List<Lado> { new Lado { Cod_Etiq = "1234", Nro_Cod = "1", Clave_Rec = "R2", Nom_Rec = "Torta" } } };
+            List<string> mensajes = BaseDeDatos.CerrandoMensajes(() => guardada = logica.GuardarRecetaBD(torta, equipo), f =>
+            {
+                var no = BaseDeDatos.Todos(f).OfType<Button>().FirstOrDefault(b => b.Text == "No");
+                if (no != null) no.PerformClick(); else f.Close();
+            });
+            Assert.Equal(2, mensajes.Count);
+            Assert.False(guardada);
+            Assert.DoesNotContain(logica.LeerRecetaBD(7), r => r.Codigo == "R2");
+            Assert.Equal("R1", AccesoLado.LeerLado("1234", "1", 7).Clave_Rec);
         }
     }
 }

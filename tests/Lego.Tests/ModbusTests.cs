@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using ArchivosModBus;
 using Lego.CapaEntidades;
 using Lego.CapaHelpers;
@@ -35,6 +36,49 @@ namespace Lego.Tests
                 }
                 Assert.Empty(transferencia.descargarArchivo("0:/selnobex/00004321/FORM/NOHAY.BIN\0", 1));
                 Assert.True(transferencia.closemb());
+            }
+        }
+
+        [Fact]
+        public void UnEsclavoOcupadoOQueFallaAMitadNoCuelgaNiDaPorBuenaLaTransferencia()
+        {
+            using (var esclavo = new EsclavoGuionado())
+            {
+                var transferencia = new TransferenciaArchivosModbus();
+                Assert.True(transferencia.openmb("127.0.0.1", esclavo.Puerto, 4322));
+                esclavo.Registros[138] = 1;
+                var borrado = Task.Run(() => transferencia.borrarArchivo("0:/A.BIN\0", 1));
+                Assert.True(borrado.Wait(TimeSpan.FromSeconds(40)));
+                Assert.False(borrado.Result);
+                var tamano = Task.Run(() => { int t = 0; return new HelperModBus { SerialNumber = 4322 }.pidoTamanoArchivo(ref t, 1); });
+                Assert.True(tamano.Wait(TimeSpan.FromSeconds(40)));
+                Assert.False(tamano.Result);
+
+                // Idle: size 3000 for command 5; the segment read (command 6) fails, then the path.
+                esclavo.Registros[138] = 0;
+                bool segmentoFalla = true;
+                esclavo.Responder = (funcion, direccion) =>
+                {
+                    if (funcion == 16 && direccion == 132)
+                    {
+                        esclavo.Registros[512] = esclavo.Registros[132] == 5 ? (ushort)3000 : esclavo.Registros[512];
+                        esclavo.Registros[139] = (ushort)(esclavo.Registros[132] == 6 && segmentoFalla ? 1 : 0);
+                        esclavo.Registros[132] = 0;
+                    }
+                    return true;
+                };
+                Assert.Empty(transferencia.descargarArchivo("0:/A.BIN\0", 1));
+                var responder = esclavo.Responder;
+                esclavo.Responder = (funcion, direccion) => responder(funcion, direccion) && !(funcion == 16 && direccion == 144);
+                segmentoFalla = false;
+                Assert.Empty(transferencia.descargarArchivo("0:/B.BIN\0", 1));
+
+                // The listing's size cannot be read.
+                esclavo.Responder = (funcion, direccion) => responder(funcion, direccion) && !(funcion == 3 && direccion == 140);
+                bool correcto = true;
+                Assert.Equal("", transferencia.listarArchivo("0:/\0", 1, ref correcto));
+                Assert.False(correcto);
+                transferencia.closemb();
             }
         }
 
