@@ -501,21 +501,22 @@ namespace Lego.CapaInterfaz
                             dw.ShowDialog();
                             if (dw.iscomplete == true)
                             {
-                                // A completed download closes the main window.
-                                this.Dispose();
+                                // A completed download ends the program, so the installer can
+                                // replace it.
+                                System.Environment.Exit(0);
                             }
                             else
                             {
                                 lblNotification.Visible = true;
                                 collasp = true;
-                                ShowNotification(it.message, it.Btn, t);
+                                ShowNotification(it.message, it.Btn, ref t);
                             }
                         }
                         else
                         {
                             lblNotification.Visible = true;
                             collasp = true;
-                            ShowNotification(it.message, it.Btn, t);
+                            ShowNotification(it.message, it.Btn, ref t);
                         }
                     }
                     // The badge shows how many update entries the service returned.
@@ -579,7 +580,7 @@ namespace Lego.CapaInterfaz
             }
         }
 
-        private void ShowNotification(string message, string btn, int pos)
+        private void ShowNotification(string message, string btn, ref int pos)
         {
             try
             {

@@ -93,8 +93,8 @@ namespace Lego.CapaInterfaz
 
         private void ImportarAudit()
         {
-            // Each run starts with fresh maps, so the workers of an earlier run are no longer
-            // reachable from CancelHilo.
+            // Each run starts with fresh maps, so the workers of an earlier run are stopped first.
+            if (bgws != null) CancelHilo();
             bgws = new Dictionary<string, BackgroundWorker>();
             hmds = new List<HelperModBus>();
 
@@ -183,7 +183,7 @@ namespace Lego.CapaInterfaz
                 log.Info(@" ");
                 log.Info(@" # (100) - Se cancela un hilo");
                 log.Info(@" ");
-                cancelButtonActivated++;
+                lock (locker) cancelButtonActivated++;
             }
             bgws.Clear();
 
@@ -215,10 +215,11 @@ namespace Lego.CapaInterfaz
                     // The worker is started on the UI thread, so ProgressChanged and
                     // RunWorkerCompleted are raised there too, in turn with the Stop button. The
                     // key passed here is the device name, which Bgw_DoWork uses to find the device
-                    // and its progress control.
-                    this.Invoke((MethodInvoker)(() => { if (!bgw.IsBusy) bgw.RunWorkerAsync(bgws.FirstOrDefault(x => x.Value == bgw).Key); }));
+                    // and its progress control. A worker stopped or left by a later run is not
+                    // started, and its connection is closed.
+                    this.Invoke((MethodInvoker)(() => { if (!bgws.ContainsValue(bgw)) conex.Closeconexion(); else if (!bgw.IsBusy) bgw.RunWorkerAsync(tagBgw); }));
                     conecto = true;
-                    cancelButtonActivated--;
+                    lock (locker) cancelButtonActivated--;
                 }
                 else
                 {
@@ -232,7 +233,7 @@ namespace Lego.CapaInterfaz
                 // cancels, a successful open takes one away, and each waiting retry loop takes one
                 // when it exits. A loop that has already connected ends through conecto, not
                 // through this check.
-                if (cancelButtonActivated > 0) { cancelButtonActivated--; return; }
+                lock (locker) if (!conecto && cancelButtonActivated > 0) { cancelButtonActivated--; return; }
             }
         }
 
@@ -244,6 +245,7 @@ namespace Lego.CapaInterfaz
                 if (bg.CancellationPending)
                 {
                     e.Cancel = true;
+                    lock (locker) hmds.Find(x => x.SerialNumber == _equipos.Find(q => q.Nombre == e.Argument.ToString()).Nro_Serie)?.Closeconexion();
                 }
                 else
                 {
@@ -260,24 +262,28 @@ namespace Lego.CapaInterfaz
                     // The connection is found by serial number in the list filled by
                     // ImportarSerie; if two ticked devices share a serial number, both workers get
                     // the first match.
-                    if (hmds.Exists(x => x.SerialNumber == serie))
+                    lock (locker) imp.Hmd = hmds.Find(x => x.SerialNumber == serie);
+                    if (imp.Hmd != null)
                     {
-                        imp.Hmd = hmds.Find(x => x.SerialNumber == serie);
-
-                        // Retries with no limit and no cancellation check here, so the worker only
-                        // ends once ImportarViaSerie returns true; the connection is closed only
-                        // after that.
-                        while (!ret.Estado)
+                        // Retries with no limit until ImportarViaSerie returns true or the worker
+                        // is cancelled; the connection is closed after that, or on an exception.
+                        try
                         {
-                            ret.Estado = imp.ImportarViaSerie(bg,
-                                                           hd,
-                                                           _equipos.Find(x => x.Nombre == hd.Nombre));
-                            if (!ret.Estado)
+                            while (!ret.Estado && !bg.CancellationPending)
                             {
-                                log.Info("# (-1) - Nro. Serie: " + serie.ToString() + " -> ImportarViaSerie termino su ejecucion devolviendo false (ocurrio una excepcion). Se vuelve a ejecutar");
+                                ret.Estado = imp.ImportarViaSerie(bg,
+                                                               hd,
+                                                               _equipos.Find(x => x.Nombre == hd.Nombre));
+                                if (!ret.Estado)
+                                {
+                                    log.Info("# (-1) - Nro. Serie: " + serie.ToString() + " -> ImportarViaSerie termino su ejecucion devolviendo false (ocurrio una excepcion). Se vuelve a ejecutar");
+                                }
                             }
                         }
-                        imp.Hmd.Closeconexion();
+                        finally
+                        {
+                            imp.Hmd.Closeconexion();
+                        }
                     }
                     else
                     {
@@ -297,7 +303,7 @@ namespace Lego.CapaInterfaz
             catch (Exception ex)
             {
                 log.Error(ex.Message, ex);
-                CancelHilo(true);
+                this.Invoke((MethodInvoker)(() => CancelHilo(true)));
             }
         }
 
@@ -397,12 +403,7 @@ namespace Lego.CapaInterfaz
                     ctrl = (UserControlProgreso)flpProgreso.Controls.Find(ret.Nombre, false)[0];
                 }
                 ctrl.lblEstadoEquipo.Text = string.Empty;
-                // The progress control reset is queued on a pool thread and touches the controls
-                // from there.
-                ThreadPool.QueueUserWorkItem(obj =>
-                {
-                    finControlProgreso(ctrl);
-                });
+                finControlProgreso(ctrl);
 
                 // The idle UI state comes back only when no worker in the current run is still
                 // busy.

@@ -253,15 +253,20 @@ namespace Lego.CapaInterfaz
                 }
             }
 
+            // Each error is shown once, for the transfer that raised it.
             if (!nohaypuerto)
             {
+                nohaypuerto = true;
                 ValvatroMessageBox.Show(this, "No se pudo abrir el puerto " + puerto);
                 return;
             }
 
             if (!nohaydatos)
+            {
+                nohaydatos = true;
                 ValvatroMessageBox.Show(this, "No se pudo conectar en la balanza verifique los siguientes parametros \n Puerto: " + puerto
                     + "\n Esclavo: " + esclavo + "\n Baudrate: " + BaudRate, res_man.GetString("error"));
+            }
 
         }
 
@@ -295,7 +300,7 @@ namespace Lego.CapaInterfaz
                     string[] l = linea.Split(' ');
                     l = l.Where(car => car != "").ToArray();
 
-                    if (l.Length > 0 && l[0] != "")
+                    if (l.Length > 2 && l[0] != "")
                     {
                         file_aux[i] = new Archivo();
                         file_aux[i].Nombre = l[0];

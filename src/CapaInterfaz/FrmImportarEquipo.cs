@@ -83,8 +83,8 @@ namespace Lego.CapaInterfaz
             lista[0] = RutaCompleta;
             lista[1] = importacionmultiple;
             
-            // If an import is still running, RunWorkerAsync throws, because the worker is busy.
-            bgwImportar.RunWorkerAsync(lista);
+            // While an import is still running, a new request is ignored.
+            if (!bgwImportar.IsBusy) bgwImportar.RunWorkerAsync(lista);
         }
 
         /// <summary>
@@ -145,7 +145,8 @@ namespace Lego.CapaInterfaz
             }
             catch (Exception)
             {
-                bgwImportar.CancelAsync();
+                // The error reaches RunWorkerCompleted, which reports the failure.
+                throw;
             }
         }
 

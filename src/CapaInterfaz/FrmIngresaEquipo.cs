@@ -39,7 +39,7 @@ namespace Lego.CapaInterfaz
             cmbBaudRate.Items.Add("38400");
             cmbBaudRate.Items.Add("57600");
             cmbBaudRate.Items.Add("115200");
-            cmbBaudRate.Items.Add("230000");
+            cmbBaudRate.Items.Add("230400");
             // 115200 is the default, and it stays selected when an edited device's rate is not in
             // the list above.
             cmbBaudRate.SelectedItem = "115200";
@@ -221,10 +221,12 @@ namespace Lego.CapaInterfaz
                                     return;
                                 }
                             }
-                            // This path, for a USB stick whose port and slave match, creates the
-                            // record but does not write NOMEQUI.txt or set the search serial
-                            // number.
+                            // A USB stick has no port or slave, so it always matches another
+                            // stick: it is created as above.
                             EquiposAdapter.CrearEquipo(nro_serie, nombre, baudrate, esclavo, puerto);
+                            form.nro_serie_busqueda = nro_serie;
+                            ruta_formularios = Application.StartupPath + @"\Datos\Formularios\" + nro_serie.ToString("D8") + @"\NOMEQUI.txt";
+                            escribirArchivo(nombre);
                         }
                     else
                     {
@@ -353,6 +355,7 @@ namespace Lego.CapaInterfaz
                 int a = form2.puertoSeleccionado;
                 txtPuerto.Text = a.ToString();
             }
+            form2.Dispose();
 
         }
 

@@ -139,9 +139,12 @@ namespace Lego.CapaInterfaz
                 this.form.codigo_plu = !flag ? (string)null : this.txtCodigo.Text;
             }
             else
+            {
+                // A code that exists keeps the dialog open with its input, to be corrected or
+                // cancelled.
                 ValvatroMessageBox.Show((IWin32Window)this, this.res_man.GetString("error_plu_existente"), this.res_man.GetString("error"), MessageBoxButtons.OK);
-            // After a duplicate, flag stays true, so the dialog closes and codigo_plu keeps its
-            // earlier value.
+                return;
+            }
             if (!flag)
             {
                 ValvatroMessageBox.Show((IWin32Window)this.MdiParent, this.res_man.GetString("error_plu_crear"), this.res_man.GetString("error"));

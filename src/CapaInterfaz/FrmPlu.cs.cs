@@ -310,7 +310,7 @@ namespace Lego.CapaInterfaz
                 // e.Cancel marks the run as cancelled, so the completion handler skips the offer
                 // to open the file.
                 e.Cancel = true;
-                ValvatroMessageBox.Show(this.MdiParent, res_man.GetString("error_excel"), res_man.GetString("error"));
+                this.Invoke((MethodInvoker)(() => ValvatroMessageBox.Show(this.MdiParent, res_man.GetString("error_excel"), res_man.GetString("error"))));
             }
         }
 
@@ -469,62 +469,74 @@ namespace Lego.CapaInterfaz
                         puertoabierto = true;
                     }
 
-                    int esclavo = equipoSeleccionado.Esclavo;
-                    string[] listaArchivo = new string[0];
-
-                    // The temporary folder is wiped and created again on every serial import, so
-                    // files left from an earlier run are never imported.
-                    string directorio = Path.GetDirectoryName(Application.ExecutablePath) + "\\Temporal\\";
-                    if(Directory.Exists(directorio))
-                        Directory.Delete(directorio, true);
-
-                    Directory.CreateDirectory(directorio);
-
-                    //lista de archivos
-                    string numeroSerie = equipoSeleccionado.Nro_Serie.ToString("D8");
-                    string rutaArchivo = string.Format("0:/selnobex/{0}/PLU{1}\0", numeroSerie, "");
-                    bool esCarpeta = true;
-                    string lista = tam.listarArchivo(rutaArchivo, esclavo, ref esCarpeta);
-                    if (lista.Trim() != "")
+                    try
                     {
-                        // Each listing line is expected to start with the file name, followed by a
-                        // space. Empty names leave null slots, which are removed below, and the
-                        // rest are sorted by name.
-                        var listaPLUEncontrados = lista.Split('\n');
-                        listaArchivo = new string[listaPLUEncontrados.Count()];
-                        int index_lista_plu = 0;
-                        foreach (var string_plu in listaPLUEncontrados)
+                        int esclavo = equipoSeleccionado.Esclavo;
+                        string[] listaArchivo = new string[0];
+
+                        // The temporary folder is wiped and created again on every serial import, so
+                        // files left from an earlier run are never imported.
+                        string directorio = Path.GetDirectoryName(Application.ExecutablePath) + "\\Temporal\\";
+                        if(Directory.Exists(directorio))
+                            Directory.Delete(directorio, true);
+
+                        Directory.CreateDirectory(directorio);
+
+                        //lista de archivos
+                        string numeroSerie = equipoSeleccionado.Nro_Serie.ToString("D8");
+                        string rutaArchivo = string.Format("0:/selnobex/{0}/PLU{1}\0", numeroSerie, "");
+                        bool esCarpeta = true;
+                        string lista = tam.listarArchivo(rutaArchivo, esclavo, ref esCarpeta);
+                        if (lista.Trim() != "")
                         {
-                            var plu = string_plu.Split(' ')[0];
-                            if(plu!="")
-                                listaArchivo[index_lista_plu] = plu;
-                            index_lista_plu++;
+                            // Each listing line is expected to start with the file name, followed by a
+                            // space. Empty names leave null slots, which are removed below, and the
+                            // rest are sorted by name.
+                            var listaPLUEncontrados = lista.Split('\n');
+                            listaArchivo = new string[listaPLUEncontrados.Count()];
+                            int index_lista_plu = 0;
+                            foreach (var string_plu in listaPLUEncontrados)
+                            {
+                                var plu = string_plu.Split(' ')[0];
+                                if(plu!="")
+                                    listaArchivo[index_lista_plu] = plu;
+                                index_lista_plu++;
+                            }
+                            listaArchivo =listaArchivo.Where(nom => nom != null).OrderBy(nom => nom).ToArray();
                         }
-                        listaArchivo =listaArchivo.Where(nom => nom != null).OrderBy(nom => nom).ToArray();
-                    }
 
-                    foreach (string nombarch in listaArchivo)
-                    {
-                        rutaArchivo = string.Format("0:/selnobex/{0}/PLU/{1}\0", numeroSerie, nombarch);
-                        byte[] archivo = tam.descargarArchivo(rutaArchivo, esclavo);
-                        File.WriteAllBytes(directorio + nombarch, archivo);
-                    }
-                    tam.closemb();
-                    object[] args = { directorio, true };
-                    // A non-short-circuit & is used, so both sides are evaluated. An empty listing
-                    // on an open port means the device did not answer. The import still runs
-                    // afterwards, even after either error.
-                    if ((listaArchivo.Count() == 0) & puertoabierto)
-                    {
-                        ValvatroMessageBox.Show(this, "No se pudo conectar en la balanza verifique los siguientes parametros \n Puerto: " + Com + "\n Esclavo: " + esclavo + "\n Baudrate: " + equipoSeleccionado.BaudRate, res_man.GetString("error"));
+                        foreach (string nombarch in listaArchivo)
+                        {
+                            rutaArchivo = string.Format("0:/selnobex/{0}/PLU/{1}\0", numeroSerie, nombarch);
+                            byte[] archivo = tam.descargarArchivo(rutaArchivo, esclavo);
+                            File.WriteAllBytes(directorio + nombarch, archivo);
+                        }
+                        tam.closemb();
+                        object[] args = { directorio, true };
+                        // A non-short-circuit & is used, so both sides are evaluated. An empty listing
+                        // on an open port means the device did not answer. The import still runs
+                        // afterwards, even after either error.
+                        if ((listaArchivo.Count() == 0) & puertoabierto)
+                        {
+                            ValvatroMessageBox.Show(this, "No se pudo conectar en la balanza verifique los siguientes parametros \n Puerto: " + Com + "\n Esclavo: " + esclavo + "\n Baudrate: " + equipoSeleccionado.BaudRate, res_man.GetString("error"));
 
-                    }
-                    else if (!puertoabierto )
-                    {
-                        ValvatroMessageBox.Show(this, "No se pudo abrir el puerto " + Com);
-                    }
+                        }
+                        else if (!puertoabierto )
+                        {
+                            ValvatroMessageBox.Show(this, "No se pudo abrir el puerto " + Com);
+                        }
 
-                    bgwImportarViaUsb.RunWorkerAsync(argument: args);
+                        bgwImportarViaUsb.RunWorkerAsync(argument: args);
+                    }
+                    catch (Exception)
+                    {
+                        // A failed download closes the channel and frees the selectors; nothing
+                        // is imported.
+                        tam.closemb();
+                        formPadre.cmbEquipoSeleccionado.Enabled = true;
+                        formPadre.cmbVentanas.Enabled = true;
+                        ValvatroMessageBox.Show(this, res_man.GetString("error_importacion"), res_man.GetString("error"));
+                    }
                 }
             }
             VerificarPosicionCampos();

@@ -130,6 +130,15 @@ namespace Lego.Tests
                 principal.cmbVentanas.SelectedIndex = 2;
                 var grilla = (DataGridView)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Name == "dvgRecetas");
 
+                // With no recipes nor set-point names yet, a recipe can be begun; it needs a name.
+                var agregar = (Button)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Name == "BtnAgregar");
+                Assert.True(agregar.Enabled);
+                agregar.PerformClick();
+                var alta = principal.ActiveMdiChild;
+                var mensajes = BaseDeDatos.CerrandoMensajes(() => ((Button)BaseDeDatos.Todos(alta).Single(c => c.Name == "BtnIngresar")).PerformClick());
+                Assert.Contains("obligatorio", mensajes.Single());
+                alta.Close();
+
                 BajarDeLaBalanza(principal, () => grilla.Rows.Count > 0);
 
                 Assert.Equal("Pan", new CapaLogica.LogicaReceta().LeerRecetaBD(22).Single().Nombre);
@@ -163,6 +172,15 @@ namespace Lego.Tests
 
                 BajarDeLaBalanza(principal, () => new CapaDatos.DatosPLU().LeeCodigosDB(23).Any());
 
+                Assert.Equal("Manzana", new CapaDatos.DatosPLU().LeeCodigosDB(23).Single().Descripcion1);
+
+                // A code that exists is refused and the dialog keeps what was typed.
+                ((Button)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Name == "BtnAgregar")).PerformClick();
+                var alta = principal.ActiveMdiChild;
+                BaseDeDatos.Todos(alta).Single(c => c.Name == "txtCodigo").Text = "101";
+                BaseDeDatos.Todos(alta).Single(c => c.Name == "txtDescripcion1").Text = "Pera";
+                BaseDeDatos.CerrandoMensajes(() => ((Button)BaseDeDatos.Todos(alta).Single(c => c.Name == "BtnIngresar")).PerformClick());
+                Assert.False(alta.IsDisposed);
                 Assert.Equal("Manzana", new CapaDatos.DatosPLU().LeeCodigosDB(23).Single().Descripcion1);
             }
         }

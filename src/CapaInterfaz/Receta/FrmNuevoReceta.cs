@@ -118,7 +118,7 @@ namespace Lego.CapaInterfaz.Receta
             this.receta = _receta;
 
             // The set-point names decide how many value lines are built. If the list is empty,
-            // `SetDescripciones` never runs and `_lineas` stays empty.
+            // only the code and name lines are.
             List<NombreSP> nombreSP = NombreSPAdapter.LeerNombreSPBD(nro_serie);
 
             if (_receta == null)
@@ -161,7 +161,7 @@ namespace Lego.CapaInterfaz.Receta
             }
 
             form = _form;
-            if (nombreSP.Count > 0) this.SetDescripciones(nombreSP, _receta);
+            this.SetDescripciones(nombreSP, _receta);
         }
 
 

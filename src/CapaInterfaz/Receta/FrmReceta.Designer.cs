@@ -158,7 +158,7 @@ namespace Lego.CapaInterfaz.Receta
             // 
             this.BtnAgregar.BackgroundImage = global::Lego.Properties.Resources.Agregar;
             this.BtnAgregar.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
-            this.BtnAgregar.Enabled = false;
+            this.BtnAgregar.Enabled = true;
             this.BtnAgregar.FlatAppearance.BorderSize = 0;
             this.BtnAgregar.FlatAppearance.MouseOverBackColor = System.Drawing.Color.WhiteSmoke;
             this.BtnAgregar.FlatStyle = System.Windows.Forms.FlatStyle.Flat;

@@ -158,12 +158,14 @@ namespace Lego.CapaInterfaz.Receta
         }
 
         /// <summary>
-        /// The delete button is always hidden, whatever the selection state.
+        /// The delete button is always hidden and the add button enabled, whatever the selection
+        /// state.
         /// </summary>
         private void botonesGrid(bool estado)
         {
             BtnModificar.Enabled = estado;
-            BtnAgregar.Enabled = estado;
+            // Adding needs no selected recipe, so a device with none can get its first.
+            BtnAgregar.Enabled = true;
             BtnEliminar.Visible = false;
         }
 
@@ -359,79 +361,91 @@ namespace Lego.CapaInterfaz.Receta
                     else
                         status = true;
 
-                    var esc = equipoSeleccionado.Esclavo;
-
-                    string[] archivos = new string[] { };
-
-                    var rutaBase = Path.GetDirectoryName(Application.ExecutablePath) + "\\Temporal\\";
-
-                    // The temporary folder is emptied first so files from an earlier download are
-                    // never imported together with this one.
-                    if (Directory.Exists(rutaBase))
-                        Directory.Delete(rutaBase, true);
-
-                    Directory.CreateDirectory(rutaBase);
-
-                    var nroSerie = equipoSeleccionado.Nro_Serie.ToString("D8");
-
-                    // Each device path ends in a NUL character, and the folder is built from the
-                    // serial number padded to eight digits (1234 becomes "00001234").
-                    var dir = string.Format("0:/selnobex/{0}/PLU{1}\0", nroSerie, "");
-                    var st = true;
-                    var archResult = tm.listarArchivo(dir, esc, ref st);
-                    if (archResult.Trim() != "")
+                    try
                     {
-                        var archLineas = archResult.Split('\n');
-                        // The array is sized to the number of lines; lines with an empty first
-                        // token leave a null slot, and those are dropped and the rest sorted by
-                        // name below.
-                        archivos = new string[archLineas.Count()];
-                        var x = 0;
-                        foreach (var archLinea in archLineas)
+                        var esc = equipoSeleccionado.Esclavo;
+
+                        string[] archivos = new string[] { };
+
+                        var rutaBase = Path.GetDirectoryName(Application.ExecutablePath) + "\\Temporal\\";
+
+                        // The temporary folder is emptied first so files from an earlier download are
+                        // never imported together with this one.
+                        if (Directory.Exists(rutaBase))
+                            Directory.Delete(rutaBase, true);
+
+                        Directory.CreateDirectory(rutaBase);
+
+                        var nroSerie = equipoSeleccionado.Nro_Serie.ToString("D8");
+
+                        // Each device path ends in a NUL character, and the folder is built from the
+                        // serial number padded to eight digits (1234 becomes "00001234").
+                        var dir = string.Format("0:/selnobex/{0}/PLU{1}\0", nroSerie, "");
+                        var st = true;
+                        var archResult = tm.listarArchivo(dir, esc, ref st);
+                        if (archResult.Trim() != "")
                         {
-                            // Each listing line starts with the file name; anything after the
-                            // first space is ignored.
-                            var nombreArchivo = archLinea.Split(' ')[0];
+                            var archLineas = archResult.Split('\n');
+                            // The array is sized to the number of lines; lines with an empty first
+                            // token leave a null slot, and those are dropped and the rest sorted by
+                            // name below.
+                            archivos = new string[archLineas.Count()];
+                            var x = 0;
+                            foreach (var archLinea in archLineas)
+                            {
+                                // Each listing line starts with the file name; anything after the
+                                // first space is ignored.
+                                var nombreArchivo = archLinea.Split(' ')[0];
 
-                            if (nombreArchivo != "")
-                                archivos[x] = nombreArchivo;
+                                if (nombreArchivo != "")
+                                    archivos[x] = nombreArchivo;
 
-                            x++;
+                                x++;
+                            }
+
+                            archivos = archivos.Where(nom => nom != null).OrderBy(nom => nom).ToArray();
                         }
 
-                        archivos = archivos.Where(nom => nom != null).OrderBy(nom => nom).ToArray();
-                    }
+                        var rutaBaseCompleta = Path.GetFullPath(rutaBase);
+                        // Only names whose full path stays inside the temporary folder are written; a
+                        // name that climbs out with ".." or a rooted path is skipped rather than
+                        // written elsewhere on disk.
+                        foreach (var arch in archivos)
+                        {
+                            // GetFullPath resolves "..", so the prefix test below compares real
+                            // locations, not the raw text the device returned.
+                            var rutaArchivo = Path.GetFullPath(Path.Combine(rutaBase, arch));
+                            if (!rutaArchivo.StartsWith(rutaBaseCompleta, StringComparison.OrdinalIgnoreCase))
+                                continue;
+                            dir = String.Format("0:/selnobex/{0}/PLU/{1}\0", nroSerie, arch);
+                            var data = tm.descargarArchivo(dir, esc);
+                            File.WriteAllBytes(rutaArchivo, data);
+                        }
 
-                    var rutaBaseCompleta = Path.GetFullPath(rutaBase);
-                    // Only names whose full path stays inside the temporary folder are written; a
-                    // name that climbs out with ".." or a rooted path is skipped rather than
-                    // written elsewhere on disk.
-                    foreach (var arch in archivos)
+                        // The channel is closed before the worker starts, so the worker only reads
+                        // local files.
+                        tm.closemb(); //se cierra el canal SB
+                        // The second element tells the worker to delete this folder after importing;
+                        // the USB path passes false so the user's folder is kept.
+                        var parametros = new object[] { rutaBase, true };
+
+                        // The first message means the port opened but no files came back; the second
+                        // means the port never opened. The worker is started either way.
+                        if (archivos.Count() == 0 & status)
+                            ValvatroMessageBox.Show(this, "No se pudo conectar en la balanza verifique los siguientes parametros \n Puerto: " + Com + "\n Esclavo: " + esc + "\n Baudrate: " + equipoSeleccionado.BaudRate, res_man.GetString("error"));
+                        else if (!status)
+                            ValvatroMessageBox.Show(this, "No se pudo abrir el puerto " + Com);
+                        bgwImportarViaUsb.RunWorkerAsync(parametros);
+                    }
+                    catch (Exception)
                     {
-                        // GetFullPath resolves "..", so the prefix test below compares real
-                        // locations, not the raw text the device returned.
-                        var rutaArchivo = Path.GetFullPath(Path.Combine(rutaBase, arch));
-                        if (!rutaArchivo.StartsWith(rutaBaseCompleta, StringComparison.OrdinalIgnoreCase))
-                            continue;
-                        dir = String.Format("0:/selnobex/{0}/PLU/{1}\0", nroSerie, arch);
-                        var data = tm.descargarArchivo(dir, esc);
-                        File.WriteAllBytes(rutaArchivo, data);
+                        // A failed download closes the channel and frees the selectors; nothing
+                        // is imported.
+                        tm.closemb();
+                        formPadre.cmbEquipoSeleccionado.Enabled = true;
+                        formPadre.cmbVentanas.Enabled = true;
+                        ValvatroMessageBox.Show(this, res_man.GetString("error_importacion"), res_man.GetString("error"));
                     }
-
-                    // The channel is closed before the worker starts, so the worker only reads
-                    // local files.
-                    tm.closemb(); //se cierra el canal SB
-                    // The second element tells the worker to delete this folder after importing;
-                    // the USB path passes false so the user's folder is kept.
-                    var parametros = new object[] { rutaBase, true };
-
-                    // The first message means the port opened but no files came back; the second
-                    // means the port never opened. The worker is started either way.
-                    if (archivos.Count() == 0 & status)
-                        ValvatroMessageBox.Show(this, "No se pudo conectar en la balanza verifique los siguientes parametros \n Puerto: " + Com + "\n Esclavo: " + esc + "\n Baudrate: " + equipoSeleccionado.BaudRate, res_man.GetString("error"));
-                    else if (!status)
-                        ValvatroMessageBox.Show(this, "No se pudo abrir el puerto " + Com);
-                    bgwImportarViaUsb.RunWorkerAsync(parametros);
                 }
             }
 
@@ -493,6 +507,7 @@ namespace Lego.CapaInterfaz.Receta
                 this.Invoke((MethodInvoker)(() => formPadre.cmbVentanas.Enabled = true));
                 bgwImportarViaUsb.ReportProgress(0);
                 bgwImportarViaUsb.CancelAsync();
+                e.Cancel = true;
             }
         }
 
@@ -712,7 +727,7 @@ namespace Lego.CapaInterfaz.Receta
             if (!igual)
             {
                 iscomplete = false;
-                ValvatroMessageBox.Show(this.MdiParent, res_man.GetString("error_excel"), res_man.GetString("error"));
+                this.Invoke((MethodInvoker)(() => ValvatroMessageBox.Show(this.MdiParent, res_man.GetString("error_excel"), res_man.GetString("error"))));
                 return;
             }
         }

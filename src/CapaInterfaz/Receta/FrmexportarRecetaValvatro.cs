@@ -133,6 +133,7 @@ namespace Lego.CapaInterfaz.Receta
         /// </summary>
         private void bgwExportar_DoWork(object sender, DoWorkEventArgs e)
         {
+            TransferenciaArchivosModbus mb = null;
             try
             {
                 string _localDir = ((object[])e.Argument)[0].ToString();
@@ -159,7 +160,7 @@ namespace Lego.CapaInterfaz.Receta
                 if ((tipo_exportacion)((object[])e.Argument)[2] == tipo_exportacion.serie)
                 {
                     // Por puerto serie se suben los archivos a la balanza vía Modbus
-                    TransferenciaArchivosModbus mb = new TransferenciaArchivosModbus();
+                    mb = new TransferenciaArchivosModbus();
                     // Every file in the staging folder is sent, not just the two written above.
                     string[] balanza = Directory.GetFiles(_localDir);
                     int baudrate = ((FormularioMDI)this.MdiParent).EquipoSeleccionado.BaudRate;
@@ -207,7 +208,8 @@ namespace Lego.CapaInterfaz.Receta
             catch (Exception)
             {
                 // Any exception marks the run as cancelled, which the completion handler reports
-                // as a generic export error.
+                // as a generic export error; an open channel is closed.
+                mb?.closemb();
                 bgwExportarViaUsb.CancelAsync();
                 e.Cancel = true;
             }
