@@ -74,6 +74,20 @@ namespace Lego.Tests
             Assert.True(principal.cmbVentanas.Enabled);
             Assert.Equal(new[] { "Equipos", "PLU", "Receta", "Auditorías", "Formularios", "Ayuda", "Descargas", "Lego PRO" },
                 principal.cmbVentanas.Items.Cast<string>());
+
+            // Two USB stick devices, created in the dialog: each gets its name file.
+            string formularios = System.IO.Path.Combine(Application.StartupPath, "Datos", "Formularios");
+            foreach (string serie in new[] { "91", "92" })
+            {
+                ((Button)BaseDeDatos.Todos(principal.ActiveMdiChild).Single(c => c.Text == "Crear")).PerformClick();
+                var alta = principal.ActiveMdiChild;
+                BaseDeDatos.Todos(alta).Single(c => c.Name == "txtNumeroSerie").Text = serie;
+                BaseDeDatos.Todos(alta).Single(c => c.Name == "txtNombre").Text = "Pen" + serie;
+                BaseDeDatos.CerrandoMensajes(() => ((Button)BaseDeDatos.Todos(alta).Single(c => c.Name == "BtnGuardarCambiosEquipo")).PerformClick());
+                string archivo = System.IO.Path.Combine(formularios, "000000" + serie, "NOMEQUI.txt");
+                Assert.Equal("Pen" + serie, System.IO.File.ReadAllText(archivo));
+                System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(archivo), true);
+            }
         }
 
         [Fact]
