@@ -57,7 +57,7 @@ namespace Lego.CapaInterfaz
 
         public void ingresar()
         {
-            bool flag = true;
+            bool correcto = true;
             try
             {
                 // && binds tighter than ||, so a blank or whitespace-only second description is
@@ -65,7 +65,7 @@ namespace Lego.CapaInterfaz
                 // always pass.
                 if (!HelperValvatro.IsValvatroValid(this.txtCodigo.Text) || !HelperValvatro.IsValvatroValid(this.txtDescripcion1.Text) || !HelperValvatro.IsValvatroValid(this.txtDescripcion2.Text) && !(this.txtDescripcion2.Text.Trim() == ""))
                 {
-                    ValvatroMessageBox.Show((IWin32Window)this, this.res_man.GetString("error_formato_letras_numeros"), this.res_man.GetString("advertencia"));
+                    ValvatroMessageBox.Show(this, this.res_man.GetString("error_formato_letras_numeros"), this.res_man.GetString("advertencia"));
                     return;
                 }
                 LogicaPLU logicaPlu = new LogicaPLU();
@@ -80,16 +80,16 @@ namespace Lego.CapaInterfaz
             {
                 // Any exception from validation, lookup or save is reported here with the generic
                 // create message, even on the modify path.
-                flag = false;
+                correcto = false;
             }
-            if (flag)
+            if (correcto)
                 return;
-            ValvatroMessageBox.Show((IWin32Window)this.MdiParent, this.res_man.GetString("error_plu_crear"), this.res_man.GetString("error"));
+            ValvatroMessageBox.Show(this.MdiParent, this.res_man.GetString("error_plu_crear"), this.res_man.GetString("error"));
         }
 
         private void modificarPlu(LogicaPLU PLUAdapter)
         {
-            bool flag = true;
+            bool modificado = true;
             try
             {
                 PLU _plu = new PLU()
@@ -98,18 +98,18 @@ namespace Lego.CapaInterfaz
                     Descripcion1 = this.txtDescripcion1.Text,
                     Descripcion2 = this.txtDescripcion2.Text,
                     Nro_Campo = Convert.ToInt16(this.nro_campo),
-                    Nro_Serie = Convert.ToInt32(((FormularioMDI)this.MdiParent).EquipoSeleccionado.Nro_Serie)
+                    Nro_Serie = ((FormularioMDI)this.MdiParent).EquipoSeleccionado.Nro_Serie
                 };
                 PLUAdapter.ModificarCodigo(_plu.Nro_Serie, _plu.Nro_Campo, _plu.Codigo, _plu.Descripcion1, _plu.Descripcion2);
                 this.form.codigo_plu = this.txtCodigo.Text;
             }
             catch (Exception)
             {
-                flag = false;
+                modificado = false;
             }
-            if (!flag)
+            if (!modificado)
             {
-                ValvatroMessageBox.Show((IWin32Window)this.MdiParent, this.res_man.GetString("error_plu_modificar"), this.res_man.GetString("error"));
+                ValvatroMessageBox.Show(this.MdiParent, this.res_man.GetString("error_plu_modificar"), this.res_man.GetString("error"));
             }
             else
             {
@@ -120,7 +120,7 @@ namespace Lego.CapaInterfaz
 
         private void agregarPlu(LogicaPLU PLUAdapter)
         {
-            bool flag = true;
+            bool guardado = true;
             // Duplicate check is per code, field number and selected device, so the same code may
             // exist under another field or device.
             if (!PLUAdapter.ExisteCodigo(this.txtCodigo.Text, this.nro_campo, ((FormularioMDI)this.MdiParent).EquipoSeleccionado))
@@ -131,23 +131,23 @@ namespace Lego.CapaInterfaz
                     Descripcion1 = this.txtDescripcion1.Text,
                     Descripcion2 = this.txtDescripcion2.Text,
                     Nro_Campo = Convert.ToInt16(this.nro_campo),
-                    Nro_Serie = Convert.ToInt32(((FormularioMDI)this.MdiParent).EquipoSeleccionado.Nro_Serie)
+                    Nro_Serie = ((FormularioMDI)this.MdiParent).EquipoSeleccionado.Nro_Serie
                 };
-                flag = PLUAdapter.GuardarCodigo(plU);
+                guardado = PLUAdapter.GuardarCodigo(plU);
                 // The calling list reads codigo_plu after this dialog closes; null tells it
                 // nothing was saved.
-                this.form.codigo_plu = !flag ? (string)null : this.txtCodigo.Text;
+                this.form.codigo_plu = !guardado ? null : this.txtCodigo.Text;
             }
             else
             {
                 // A code that exists keeps the dialog open with its input, to be corrected or
                 // cancelled.
-                ValvatroMessageBox.Show((IWin32Window)this, this.res_man.GetString("error_plu_existente"), this.res_man.GetString("error"), MessageBoxButtons.OK);
+                ValvatroMessageBox.Show(this, this.res_man.GetString("error_plu_existente"), this.res_man.GetString("error"), MessageBoxButtons.OK);
                 return;
             }
-            if (!flag)
+            if (!guardado)
             {
-                ValvatroMessageBox.Show((IWin32Window)this.MdiParent, this.res_man.GetString("error_plu_crear"), this.res_man.GetString("error"));
+                ValvatroMessageBox.Show(this.MdiParent, this.res_man.GetString("error_plu_crear"), this.res_man.GetString("error"));
             }
             else
             {
@@ -164,7 +164,7 @@ namespace Lego.CapaInterfaz
         private void BtnCancelar_Click(object sender, EventArgs e)
         {
             // Cancel clears codigo_plu so the list does not select a code.
-            this.form.codigo_plu = (string)null;
+            this.form.codigo_plu = null;
             this.Close();
             this.Dispose();
         }
@@ -209,14 +209,14 @@ namespace Lego.CapaInterfaz
             this.tlpCuerpo.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 20f));
             this.tlpCuerpo.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 300f));
             this.tlpCuerpo.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tlpCuerpo.Controls.Add((Control)this.tlpBotones, 1, 9);
-            this.tlpCuerpo.Controls.Add((Control)this.txtDescripcion2, 1, 7);
-            this.tlpCuerpo.Controls.Add((Control)this.lblDescripcion2, 1, 6);
-            this.tlpCuerpo.Controls.Add((Control)this.txtDescripcion1, 1, 5);
-            this.tlpCuerpo.Controls.Add((Control)this.lblDescripcion1, 1, 4);
-            this.tlpCuerpo.Controls.Add((Control)this.txtCodigo, 1, 3);
-            this.tlpCuerpo.Controls.Add((Control)this.lblCodigo, 1, 2);
-            this.tlpCuerpo.Controls.Add((Control)this.tlpCampo, 1, 0);
+            this.tlpCuerpo.Controls.Add(this.tlpBotones, 1, 9);
+            this.tlpCuerpo.Controls.Add(this.txtDescripcion2, 1, 7);
+            this.tlpCuerpo.Controls.Add(this.lblDescripcion2, 1, 6);
+            this.tlpCuerpo.Controls.Add(this.txtDescripcion1, 1, 5);
+            this.tlpCuerpo.Controls.Add(this.lblDescripcion1, 1, 4);
+            this.tlpCuerpo.Controls.Add(this.txtCodigo, 1, 3);
+            this.tlpCuerpo.Controls.Add(this.lblCodigo, 1, 2);
+            this.tlpCuerpo.Controls.Add(this.tlpCampo, 1, 0);
             this.tlpCuerpo.Dock = DockStyle.Fill;
             this.tlpCuerpo.Location = new System.Drawing.Point(0, 0);
             this.tlpCuerpo.Name = "tlpCuerpo";
@@ -237,8 +237,8 @@ namespace Lego.CapaInterfaz
             this.tlpBotones.ColumnCount = 2;
             this.tlpBotones.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
             this.tlpBotones.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
-            this.tlpBotones.Controls.Add((Control)this.BtnCancelar, 0, 0);
-            this.tlpBotones.Controls.Add((Control)this.BtnIngresar, 0, 0);
+            this.tlpBotones.Controls.Add(this.BtnCancelar, 0, 0);
+            this.tlpBotones.Controls.Add(this.BtnIngresar, 0, 0);
             this.tlpBotones.Dock = DockStyle.Fill;
             this.tlpBotones.Location = new System.Drawing.Point(20, 310);
             this.tlpBotones.Margin = new Padding(0);
@@ -259,7 +259,7 @@ namespace Lego.CapaInterfaz
             this.BtnCancelar.TabIndex = 33;
             this.BtnCancelar.Text = "Cancelar";
             this.BtnCancelar.UseVisualStyleBackColor = false;
-            this.BtnCancelar.Click += (new EventHandler(this.BtnCancelar_Click));
+            this.BtnCancelar.Click += new EventHandler(this.BtnCancelar_Click);
             this.BtnIngresar.BackColor = System.Drawing.Color.FromArgb(0, 111, 193);
             this.BtnIngresar.Dock = DockStyle.Fill;
             this.BtnIngresar.FlatAppearance.BorderSize = 0;
@@ -272,7 +272,7 @@ namespace Lego.CapaInterfaz
             this.BtnIngresar.TabIndex = 32;
             this.BtnIngresar.Text = "IO";
             this.BtnIngresar.UseVisualStyleBackColor = false;
-            this.BtnIngresar.Click += (new EventHandler(this.BtnIngresar_Click));
+            this.BtnIngresar.Click += new EventHandler(this.BtnIngresar_Click);
             this.txtDescripcion2.Dock = DockStyle.Fill;
             this.txtDescripcion2.Font = new System.Drawing.Font("Microsoft Sans Serif", 12f);
             this.txtDescripcion2.Location = new System.Drawing.Point(23, 243);
@@ -280,7 +280,7 @@ namespace Lego.CapaInterfaz
             this.txtDescripcion2.Name = "txtDescripcion2";
             this.txtDescripcion2.Size = new System.Drawing.Size(294, 26);
             this.txtDescripcion2.TabIndex = 3;
-            this.txtDescripcion2.KeyUp += (new KeyEventHandler(this.Enter_KeyUp));
+            this.txtDescripcion2.KeyUp += new KeyEventHandler(this.Enter_KeyUp);
             this.lblDescripcion2.AutoSize = true;
             this.lblDescripcion2.Dock = DockStyle.Fill;
             this.lblDescripcion2.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)0);
@@ -297,7 +297,7 @@ namespace Lego.CapaInterfaz
             this.txtDescripcion1.Name = "txtDescripcion1";
             this.txtDescripcion1.Size = new System.Drawing.Size(294, 26);
             this.txtDescripcion1.TabIndex = 2;
-            this.txtDescripcion1.KeyUp += (new KeyEventHandler(this.Enter_KeyUp));
+            this.txtDescripcion1.KeyUp += new KeyEventHandler(this.Enter_KeyUp);
             this.lblDescripcion1.AutoSize = true;
             this.lblDescripcion1.Dock = DockStyle.Fill;
             this.lblDescripcion1.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)0);
@@ -314,7 +314,7 @@ namespace Lego.CapaInterfaz
             this.txtCodigo.Name = "txtCodigo";
             this.txtCodigo.Size = new System.Drawing.Size(294, 26);
             this.txtCodigo.TabIndex = 1;
-            this.txtCodigo.KeyUp += (new KeyEventHandler(this.Enter_KeyUp));
+            this.txtCodigo.KeyUp += new KeyEventHandler(this.Enter_KeyUp);
             this.lblCodigo.AutoSize = true;
             this.lblCodigo.Dock = DockStyle.Fill;
             this.lblCodigo.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)0);
@@ -327,8 +327,8 @@ namespace Lego.CapaInterfaz
             this.tlpCampo.ColumnCount = 2;
             this.tlpCampo.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 85f));
             this.tlpCampo.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tlpCampo.Controls.Add((Control)this.lblCampoValor, 1, 0);
-            this.tlpCampo.Controls.Add((Control)this.lblCampo, 0, 0);
+            this.tlpCampo.Controls.Add(this.lblCampoValor, 1, 0);
+            this.tlpCampo.Controls.Add(this.lblCampo, 0, 0);
             this.tlpCampo.Dock = DockStyle.Fill;
             this.tlpCampo.Location = new System.Drawing.Point(20, 0);
             this.tlpCampo.Margin = new Padding(0);
@@ -356,7 +356,7 @@ namespace Lego.CapaInterfaz
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(712, 468);
-            this.Controls.Add((Control)this.tlpCuerpo);
+            this.Controls.Add(this.tlpCuerpo);
             this.Name = "FrmNuevoPlu";
             this.Text = "FrmNuevoPlu";
             this.tlpCuerpo.ResumeLayout(false);

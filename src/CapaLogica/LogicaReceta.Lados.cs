@@ -82,15 +82,14 @@ namespace Lego.CapaLogica
                         }
                         else if (ladoBaseDatos.Clave_Rec != itLadoNuevo.Clave_Rec)
                         {
-                            string aux = _Receta.Nombre;
-                            if (MessageBox.Show("El código de barras ya existe en la Receta " + ladoBaseDatos.Nom_Rec + ".\n" + "¿Desea actualizarlo en la Receta " + aux + "?", "Confirmación", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                            if (MessageBox.Show("El código de barras ya existe en la Receta " + ladoBaseDatos.Nom_Rec + ".\n" + "¿Desea actualizarlo en la Receta " + _Receta.Nombre + "?", "Confirmación", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             {
                                 // If the user declines a move, the method returns at once and the
                                 // remaining sides are not processed. The just-inserted recipe is
                                 // deleted, or the stored recipe is written back.
                                 Receta recetaEliminar = _RecetaEliminar == null ? _Receta : _RecetaEliminar;
                                 string quitarLado = recetaEliminar.Lados != null ? "No se insertó el código, primero elimínelo en la Receta " + ladoBaseDatos.Nom_Rec + ".\n" : "";
-                                MessageBox.Show(quitarLado + "No se guardó la Receta " + aux + ".", "Receta Invalida", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(quitarLado + "No se guardó la Receta " + _Receta.Nombre + ".", "Receta Invalida", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 if (_RecetaEliminar == null)
                                     AccesoReceta.EliminarRecetaXClaveCopySql(recetaEliminar.Clave, _Equipo.Nro_Serie, recetaEliminar.Copia);
                                 else
@@ -159,9 +158,9 @@ namespace Lego.CapaLogica
                 {
                     AuxControl = Cod_Ancho <= _equipo.Caracteristicas.CodigoBarraMaxDigitos && Cod_Ancho >= _equipo.Caracteristicas.CodigoBarraMinDigitos;
                 }
-                if ((AuxControl == false))
+                if (!AuxControl)
                 {
-                    MessageBox.Show(("El código de barras P -> " + (lado.Cod_Etiq.ToString() + (" Tiene más d¡gitos que los permitidos por la balanza." + ("\n" + ("Número de dígitos permitidos:  " + (_equipo.Caracteristicas.CodigoBarraMaxDigitos + ".")))))), "Código de barras inválido", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show("El código de barras P -> " + lado.Cod_Etiq + " Tiene más d¡gitos que los permitidos por la balanza." + "\n" + "Número de dígitos permitidos:  " + _equipo.Caracteristicas.CodigoBarraMaxDigitos + ".", "Código de barras inválido", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return null;
                 }
 
@@ -173,9 +172,9 @@ namespace Lego.CapaLogica
                 {
                     AuxControl = Cod_ANP <= _equipo.Caracteristicas.CodigoANPMaxDigitos && Cod_ANP >= _equipo.Caracteristicas.CodigoANPMinDigitos;
                 }
-                if ((AuxControl == false))
+                if (!AuxControl)
                 {
-                    MessageBox.Show(("El código de barras DPP -> " + (lado.Cod_Etiq.ToString() + (" Tiene más d¡gitos que los permitidos por la balanza." + ("\n" + ("Número de dígitos permitidos:  " + (_equipo.Caracteristicas.CodigoANPMaxDigitos + ".")))))), "Código de barras inválido", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show("El código de barras DPP -> " + lado.Cod_Etiq + " Tiene más d¡gitos que los permitidos por la balanza." + "\n" + "Número de dígitos permitidos:  " + _equipo.Caracteristicas.CodigoANPMaxDigitos + ".", "Código de barras inválido", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return null;
                 }
                 else
