@@ -56,12 +56,10 @@ namespace Lego.CapaHelpers
 
         public static byte[] LeeArchivoCompleto(String nombre)
         {//ok
-            String nombreArchivo = nombre;
-            System.IO.FileStream fs = new System.IO.FileStream(nombreArchivo, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            System.IO.FileStream fs = new System.IO.FileStream(nombre, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.BinaryReader br = new System.IO.BinaryReader(fs, System.Text.Encoding.GetEncoding("ISO-8859-1"));
             Int32 tamano = Convert.ToInt32(br.BaseStream.Length);
-            byte[] newdata = new byte[tamano];
-            newdata = br.ReadBytes(tamano);
+            byte[] newdata = br.ReadBytes(tamano);
             br.Close();
             fs.Close();
             return newdata;
@@ -119,9 +117,7 @@ namespace Lego.CapaHelpers
             b[0] = 5;          // Comando: pedir tamaño
             b[1] = 4;
             b[2] = 0;
-            ushort[] c = new ushort[3];
-            c = b;
-            return PideEscrituraMb(c, 132, Slave);
+            return PideEscrituraMb(b, 132, Slave);
         }
 
         /// <summary>

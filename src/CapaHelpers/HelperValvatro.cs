@@ -91,15 +91,7 @@ namespace Lego.CapaHelpers
                 return false;
             bool esValida = true;
 
-            char[] array = new char[cadena.Length];
-            int i = 0;
-            foreach (Char c in cadena)
-            {
-                array[i] = c;
-                i++;
-            }
-
-            byte[] byteArray = array.Select(c => c > 255 ? (byte)0 : (byte)c).ToArray();
+            byte[] byteArray = cadena.Select(c => c > 255 ? (byte)0 : (byte)c).ToArray();
             HelperModBus.arrayPCtoValvatro(ref byteArray, 0, byteArray.Length);
             foreach (byte b in byteArray)
             {
@@ -213,14 +205,11 @@ namespace Lego.CapaHelpers
 
         public static byte[] LeeArchivoCompleto(String nombre)
         {
-            String nombreArchivo = nombre;
-            int var = nombreArchivo.Length;
             // Read the file into a byte array
-            FileStream fs = new FileStream(nombreArchivo, FileMode.Open, FileAccess.Read);
+            FileStream fs = new FileStream(nombre, FileMode.Open, FileAccess.Read);
             BinaryReader br = new BinaryReader(fs, System.Text.Encoding.GetEncoding("ISO-8859-1"));// para que convierta bien los acentos y ñ 
             int tamano = Convert.ToInt32(br.BaseStream.Length);
-            byte[] newdata = new byte[tamano];
-            newdata = br.ReadBytes(tamano);
+            byte[] newdata = br.ReadBytes(tamano);
             br.Close();
             fs.Close();
             return newdata;

@@ -920,10 +920,7 @@ namespace Lego.CapaInterfaz
                 return;
             }
             bgwImportarViaUsb.ReportProgress(40);
-            // The array allocated here is replaced by GetFiles on the next line, so only the files
-            // that exist on disk matter.
-            String[] Ruta = new String[Campos];
-            Ruta = Directory.GetFiles(dircompleta).Where(f => Path.GetFileName(f).StartsWith("PLU", StringComparison.OrdinalIgnoreCase) && f.EndsWith(".bin", StringComparison.OrdinalIgnoreCase)).ToArray();
+            String[] Ruta = Directory.GetFiles(dircompleta).Where(f => Path.GetFileName(f).StartsWith("PLU", StringComparison.OrdinalIgnoreCase) && f.EndsWith(".bin", StringComparison.OrdinalIgnoreCase)).ToArray();
 
             if (Ruta.Count()==0)
             {

@@ -529,8 +529,7 @@ namespace Lego.CapaInterfaz.Receta
             // Progress steps are 40 after the names, 70 after finding recipe files and 100 at the
             // end; 100 puts the bar back to 0.
             bgwImportarViaUsb.ReportProgress(40);
-            string[] archivos = new string[cantidadCampos];
-            archivos = Directory.GetFiles(dircompleta, "SP.bin");
+            string[] archivos = Directory.GetFiles(dircompleta, "SP.bin");
             if (archivos.Count() == 0)
             {
                 bgwImportarViaUsb.ReportProgress(0);
