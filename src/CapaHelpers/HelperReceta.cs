@@ -49,7 +49,7 @@ namespace Lego.CapaHelpers
                     context.NombreSP.RemoveRange(context.NombreSP.Where(n => n.Nro_Serie == nroSerie));
                     context.SaveChanges();
                 }
-                DatosoNOMBRESP datosNombres = new DatosoNOMBRESP();
+                DatosNombreSP datosNombres = new DatosNombreSP();
                 foreach (string texto in nombres)
                 {
                     datosNombres.CrearCampo(texto, nroSerie);

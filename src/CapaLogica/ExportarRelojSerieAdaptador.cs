@@ -44,7 +44,7 @@ namespace Lego.CapaLogica
                 List<Departamentos> listDepartamento = logicaDepartamento.LeeDepartamentoBD(); 
                 // The block is built before the port is opened, so a failure while reading data or
                 // building text happens before any connection exists.
-                byte[] informacionArchivoReloj2 = ArmarStringRelojParaBalanza(listOperador, listDepartamento, _equipo.MaximoOperador, _equipo.MaximoGrupoOperador);
+                byte[] informacionArchivoReloj = ArmarStringRelojParaBalanza(listOperador, listDepartamento, _equipo.MaximoOperador, _equipo.MaximoGrupoOperador);
                 string aux;
                 if (_callback != null) _callback.Invoke("Exportando operadores");
                 cs = new ComunicacionSerie();
@@ -53,7 +53,7 @@ namespace Lego.CapaLogica
                 // Ver_numerooperador is false only while the operator block is sent. It is true
                 // for the time update and stays true after the call.
                 cs.Ver_numerooperador = false;
-                if (cs.EnviarStringRelojComAscii(informacionArchivoReloj2) == false)
+                if (cs.EnviarStringRelojComAscii(informacionArchivoReloj) == false)
                 {
                     log.Error("Se produjo un error al actualizar el operador, verificar puerto seleccionado.");
                     return false;
@@ -107,11 +107,11 @@ namespace Lego.CapaLogica
         /// </summary>
         public byte[] ArmarStringRelojParaBalanza(List<Operador> listOperador, List<Departamentos> listDepartamento, int maxOperador, int maxGrupoOperador)
         {
-            CeradorArchivoOperador ceradorOperador = new CeradorArchivoOperador();
-            CeradorArchivoGrupoOperador ceradorGrupoOperador = new CeradorArchivoGrupoOperador();
+            CreadorArchivoOperador creadorOperador = new CreadorArchivoOperador();
+            CreadorArchivoGrupoOperador creadorGrupoOperador = new CreadorArchivoGrupoOperador();
 
-            string archivoOperador = ceradorOperador.ArmarStringOperador(listOperador, listDepartamento, maxOperador);
-            string archivoGrupoOperador = ceradorGrupoOperador.ArmarStringGrupoOperador(listDepartamento, maxGrupoOperador);
+            string archivoOperador = creadorOperador.ArmarStringOperador(listOperador, listDepartamento, maxOperador);
+            string archivoGrupoOperador = creadorGrupoOperador.ArmarStringGrupoOperador(listDepartamento, maxGrupoOperador);
 
 
 
@@ -120,8 +120,7 @@ namespace Lego.CapaLogica
             sb.AppendLine(archivoOperador);
             sb.AppendLine(archivoGrupoOperador);
 
-            byte[] bytetoArray = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(sb.ToString());
-            return bytetoArray;
+            return System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(sb.ToString());
         }
     }
 }

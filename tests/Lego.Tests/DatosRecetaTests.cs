@@ -38,7 +38,7 @@ namespace Lego.Tests
         {
             BaseDeDatos.Nueva();
             new DatosEquipos().NuevoEquipo(3, "Dosificadora");
-            DatosoNOMBRESP nombres = new DatosoNOMBRESP();
+            DatosNombreSP nombres = new DatosNombreSP();
             DatosSp sp = new DatosSp();
 
             Assert.Equal(1, sp.LastIdSp());

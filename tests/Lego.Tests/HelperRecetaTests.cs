@@ -18,8 +18,8 @@ namespace Lego.Tests
             BaseDeDatos.Nueva();
             new LogicaEquipos().CrearEquipo(1, "Origen");
             new LogicaEquipos().CrearEquipo(2, "Destino");
-            new DatosoNOMBRESP().CrearCampo("Harina", 1);
-            new DatosoNOMBRESP().CrearCampo("Agua", 1);
+            new DatosNombreSP().CrearCampo("Harina", 1);
+            new DatosNombreSP().CrearCampo("Agua", 1);
             new LogicaReceta().CrearReceta(new Receta { Codigo = "001", Nro_Serie = 1, Nombre = "Pan de ñandú", SP1 = "500", SP2 = "300" });
             new LogicaReceta().CrearReceta(new Receta { Codigo = "002", Nro_Serie = 1, Nombre = "Bizcocho", SP1 = "250" });
             new LogicaReceta().CrearReceta(new Receta { Codigo = "009", Nro_Serie = 2, Nombre = "Vieja" });
@@ -49,7 +49,7 @@ namespace Lego.Tests
         {
             BaseDeDatos.Nueva();
             new LogicaEquipos().CrearEquipo(1, "Balanza");
-            new DatosoNOMBRESP().CrearCampo("Harina", 1);
+            new DatosNombreSP().CrearCampo("Harina", 1);
             new LogicaReceta().CrearReceta(new Receta { Codigo = "001", Nro_Serie = 1, Nombre = "Pan", SP1 = "500" });
             string carpeta = BaseDeDatos.Carpeta() + Path.DirectorySeparatorChar;
             List<NombreSP> nombres = new LogicaNombreSP().LeerNombreSPBD(1);

@@ -8,7 +8,7 @@ namespace Lego.CapaHelpers
     /// Operators' part of the clock's text block: one line "number;name;group;group name" per
     /// operator, at most max of them.
     /// </summary>
-    public class CeradorArchivoOperador
+    public class CreadorArchivoOperador
     {
         public string ArmarStringOperador(List<Operador> operadores, List<Departamentos> departamentos, int max)
         {
@@ -21,7 +21,7 @@ namespace Lego.CapaHelpers
     /// Groups' part of the clock's text block: one line "number;name" per group, at most max of
     /// them.
     /// </summary>
-    public class CeradorArchivoGrupoOperador
+    public class CreadorArchivoGrupoOperador
     {
         public string ArmarStringGrupoOperador(List<Departamentos> departamentos, int max)
         {

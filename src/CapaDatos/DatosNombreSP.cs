@@ -5,7 +5,7 @@ using Lego.CapaEntidades;
 
 namespace Lego.CapaDatos
 {
-    public class DatosoNOMBRESP
+    public class DatosNombreSP
     {
         
         
