@@ -156,10 +156,8 @@ namespace Lego.CapaHelpers
                         return false;
                     }
 
-                    string PesoTotalFila1;
-                    int PesoCeros1;
-                    PesoTotalFila1 = nombre[j];
-                    PesoCeros1 = PesoTotalFila1.Length;
+                    string nombreArchivo = nombre[j];
+                    int largoNombre = nombreArchivo.Length;
 
                     byte[] FilePLU = HelperModBus.LeeArchivoCompleto(nombre[j]);
                     // Integer division drops a trailing partial record. For example, 310 bytes
@@ -168,7 +166,7 @@ namespace Lego.CapaHelpers
                     // Takes the two characters before the 4-character extension. For "PLU03.BIN"
                     // that is "03". The file number is zero-based and is stored as Nro_Campo + 1,
                     // which matches the naming in EscribeArchivoPLU.
-                    Campo = Convert.ToInt16(PesoTotalFila1.Substring(PesoCeros1 - 6, 2));
+                    Campo = Convert.ToInt16(nombreArchivo.Substring(largoNombre - 6, 2));
                     using (ValvatroEntities contextfor = new ValvatroEntities())
                     {
                         nuevoplu = new List<PLU>();
@@ -229,7 +227,7 @@ namespace Lego.CapaHelpers
                                 }
                                 cantPesadas = BitConverter.ToInt32(Segmento, PosicInicioPesadas);
                                 cantD = (BitConverter.ToInt32(Segmento, PosicInicioKilos));
-                                Campo = Convert.ToInt16(PesoTotalFila1.Substring(PesoCeros1 - 6, 2));
+                                Campo = Convert.ToInt16(nombreArchivo.Substring(largoNombre - 6, 2));
                                 try
                                 {
                                     nuevoplu.Add(new PLU { Codigo = codigo, Nro_Campo = (Int16)(Campo + 1), Nro_Serie = Equipo, Descripcion1 = descripcion1, Descripcion2 = descripcion2, CantidadPesadas = cantPesadas, PesoTotal = Convert.ToInt32(cantD) });
@@ -464,9 +462,9 @@ namespace Lego.CapaHelpers
             if (File.Exists(ruta))
                 File.Delete(ruta);
 
-            StreamWriter sw1 = File.AppendText(ruta);
-            sw1.Write(csv);
-            sw1.Close();
+            StreamWriter sw = File.AppendText(ruta);
+            sw.Write(csv);
+            sw.Close();
         }
 
         /// <summary>

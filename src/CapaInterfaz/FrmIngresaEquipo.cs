@@ -346,16 +346,15 @@ namespace Lego.CapaInterfaz
 
         private void btnPickPuerto_Click(object sender, EventArgs e)
         {
-            FrmPuerto form2 = new FrmPuerto();
-            form2.ShowDialog();
+            FrmPuerto frmPuerto = new FrmPuerto();
+            frmPuerto.ShowDialog();
             // The port is taken only when the picker reports OK. Otherwise the current text is
             // kept.
-            if (form2.resultado == DialogResult.OK)
+            if (frmPuerto.resultado == DialogResult.OK)
             {
-                int a = form2.puertoSeleccionado;
-                txtPuerto.Text = a.ToString();
+                txtPuerto.Text = frmPuerto.puertoSeleccionado.ToString();
             }
-            form2.Dispose();
+            frmPuerto.Dispose();
 
         }
 
