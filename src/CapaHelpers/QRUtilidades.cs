@@ -12,15 +12,12 @@ namespace Lego.CapaHelpers
         /// </summary>
         public static Image GenerarQRCode(string xml, float qr_size, bool xmlClear, bool lite)
         {
-            var xmlDocLite = xml;
-            var xmlStr = xmlDocLite.ToString();
             var qrEncoder = new QRCoder.QRCodeGenerator();
-            var qrCodeData = qrEncoder.CreateQrCode(xmlStr, QRCoder.QRCodeGenerator.ECCLevel.M);
+            var qrCodeData = qrEncoder.CreateQrCode(xml, QRCoder.QRCodeGenerator.ECCLevel.M);
             var QRimg = new QRCoder.QRCode(qrCodeData);
             var size = qr_size;
             if (lite) size = (size /2)-10;
-            var qr_bmp = QRimg.GetGraphic((int)size, Color.Black, Color.White, true);
-            return qr_bmp;
+            return QRimg.GetGraphic((int)size, Color.Black, Color.White, true);
         }
     }
 }
