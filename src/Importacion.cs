@@ -65,7 +65,7 @@ namespace Lego
             int ticketNroNuevoLimiteQueTengo = 0;
             uint ticketUltimoIndicador = 0;
             int sd_file_ind = 0;
-            ushort[] ticketPacketIndicador = new ushort[300];
+            ushort[] ticketPacketIndicador = new ushort[HelperValvatro.TamanoPesadasRamEnWords];
             // Byte offset of the ticket inside the current indicator file; every reset puts it
             // back to 6, the position of the file's first ticket.
             int offset_leido = 6;
@@ -279,14 +279,14 @@ namespace Lego
                         #region test_CRC
                         // The packet is checked over 597 bytes starting at 0; tickets take 599
                         // bytes each in the file.
-                        if (HelperModBus.CompararCRC(HelperConvert.SplitBytes(ticketPacketIndicador), 0, 597))
+                        if (HelperModBus.CompararCRC(HelperConvert.SplitBytes(ticketPacketIndicador), 0, HelperValvatro.LongBloqueSinCRC))
                         {
                             //si la pesada leida es anterior a la que necesito, desde aca hago las cuentas del offset
                             if (ticketNroLeido < ticketNroNuevoALeer)
                             {
                                 // Jump straight to the wanted ticket: first read ticket 1000,
                                 // wanted 1003, so the offset grows by 3 × 599 = 1797.
-                                offset_leido = offset_leido + ((ticketNroNuevoALeer - ticketNroLeido) * 599);
+                                offset_leido = offset_leido + ((ticketNroNuevoALeer - ticketNroLeido) * HelperValvatro.LongBloqueConCRC);
                             }
                             log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (5) - primerticketLeido= " + ticketNroLeido.ToString() + " /// ticketALeer= " + ticketNroNuevoALeer.ToString());
                             reintentos_crcinvalido = 0;
@@ -301,7 +301,7 @@ namespace Lego
                             // so one unreadable ticket does not block the download.
                             if (reintentos_crcinvalido >= 10)
                             {
-                                offset_leido = offset_leido + 599;
+                                offset_leido = offset_leido + HelperValvatro.LongBloqueConCRC;
                                 reintentos_crcinvalido = 0;
                             }
                             etapa = 4;
@@ -373,7 +373,7 @@ namespace Lego
                     case 7:
                         #region Deco pesada
                         byte[] packetDecoficado = HelperConvert.SplitBytes(ticketPacketIndicador);
-                        bool TestCRC = HelperModBus.CompararCRC(packetDecoficado, 0, 597);
+                        bool TestCRC = HelperModBus.CompararCRC(packetDecoficado, 0, HelperValvatro.LongBloqueSinCRC);
                         nuevo_ticket = false;
                         if (TestCRC)
                         {
@@ -408,7 +408,7 @@ namespace Lego
                                 // The ticket is lost: stage 8 goes on with the next one, in the next
                                 // file or waiting for new tickets where it was the last.
                                 log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (7) - ticketALeer: " + ticketNroNuevoALeer.ToString() + " con CRC invalido  ->  se pierde: 1");
-                                offset_leido = offset_leido + 599;
+                                offset_leido = offset_leido + HelperValvatro.LongBloqueConCRC;
                                 ticketNroNuevoALeer++;
                                 reintentos_crcinvalido_pesada = 0;
                                 etapa = 8;
@@ -431,13 +431,13 @@ namespace Lego
                             // Since the next ticket is always one above, this advances the offset
                             // by exactly 599 bytes.
                             ticketNroNuevoALeer = ticketNroLeido + 1;
-                            offset_leido = offset_leido + (ticketNroNuevoALeer - ticketNroLeido) * 599;
+                            offset_leido = offset_leido + (ticketNroNuevoALeer - ticketNroLeido) * HelperValvatro.LongBloqueConCRC;
                             reintentos_crcinvalido_pesada = 0;
                             etapa = 8;
                         }
                         else
                         {
-                            offset_leido = offset_leido + 599;
+                            offset_leido = offset_leido + HelperValvatro.LongBloqueConCRC;
                             etapa = 6;
                         }
                         #endregion

@@ -363,11 +363,11 @@ namespace ArchivosModBus
 
             if (contenido != null)
             {
-                if (!EscribirEnMemoriaMB(contenido, 512, slave))
+                if (!EscribirEnMemoriaMB(contenido, PosicLecturaMb, slave))
                     return false;
             }
             UInt16[] pComando = shortToArray((UInt16)nro_comando);
-            if (!EscribirEnMemoriaMB(pComando, 132, slave))
+            if (!EscribirEnMemoriaMB(pComando, PosicComandoMb, slave))
                 return false;
             return true;
 
@@ -544,17 +544,17 @@ namespace ArchivosModBus
                 UInt16 TotalLeidas = 0;
                 UInt16 MuestrasLeidas = 0;
                 Int16 i = 0;
-                Int16 NroBloques = Convert.ToInt16((TotalMuestras + 119) / 120);
+                Int16 NroBloques = Convert.ToInt16((TotalMuestras + MaxTransfer - 1) / MaxTransfer);
                 UInt16 DirInterna = DirEscritura;
                 while (i < NroBloques)
                 {
-                    if ((i * 120 + 120) <= TotalMuestras)
+                    if ((i * MaxTransfer + MaxTransfer) <= TotalMuestras)
                     {
-                        MuestrasLeidas = 120;
+                        MuestrasLeidas = MaxTransfer;
                     }
                     else
                     {
-                        MuestrasLeidas = Convert.ToUInt16((TotalMuestras) % 120);
+                        MuestrasLeidas = Convert.ToUInt16((TotalMuestras) % MaxTransfer);
                     }
                     UInt16[] arreglotemporal = new UInt16[MuestrasLeidas];
                     Array.Copy(arr16, TotalLeidas, arreglotemporal, 0, MuestrasLeidas);
@@ -622,7 +622,7 @@ namespace ArchivosModBus
                 contador = 0;
                 do
                 {
-                    UInt16 DirInterna = Convert.ToUInt16(Direccion + 120 * j);
+                    UInt16 DirInterna = Convert.ToUInt16(Direccion + MaxTransfer * j);
                     i = LeeEnMemoriaMBUnBloque(ref LectorMemoria, DirInterna, LargoLectura, Slave);
                     contador++;
                     if (i != 0 && contador == 4)

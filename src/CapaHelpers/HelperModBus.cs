@@ -117,7 +117,7 @@ namespace Lego.CapaHelpers
             b[0] = 5;          // Comando: pedir tamaño
             b[1] = 4;
             b[2] = 0;
-            return PideEscrituraMb(b, 132, Slave);
+            return PideEscrituraMb(b, HelperValvatro.PosicModbusFileComando, Slave);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace Lego.CapaHelpers
             buffer[3] = offsetBaja;
             buffer[4] = offsetAlta;
             ushort respuesta = 0;
-            if (!PideEscrituraMb(buffer, 132, (short)Slave))
+            if (!PideEscrituraMb(buffer, HelperValvatro.PosicModbusFileComando, (short)Slave))
                 return false;
             int intentos =0;
             // Each check sleeps at least 200 ms, and up to 4 read attempts are made per check.
@@ -215,7 +215,7 @@ namespace Lego.CapaHelpers
             // The device reports a missing file with the value 1 in word 7 of the status block.
             if (respuesta == 1)//respuesta Error (archivo inexistente)
                     return false;
-            if (!LeeTamano(ref tamano, 512, Slave))
+            if (!LeeTamano(ref tamano, HelperValvatro.PosicMemoriaTransferencia, Slave))
                 return false;
             return true;
         }
@@ -234,7 +234,7 @@ namespace Lego.CapaHelpers
                 ushort longitudTransferir = 0;
                 int intentos = 0;
                 // Example: 300 words gives 3 cycles of 125, 125 and 50 words.
-                int ciclos = (LongitudTotal + 124) / 125;
+                int ciclos = (LongitudTotal + HelperValvatro.MaxTransferMb - 1) / HelperValvatro.MaxTransferMb;
                 bool todoBien = false;
                 while (i < ciclos)
                 {
@@ -330,7 +330,7 @@ namespace Lego.CapaHelpers
             do
             {
                 Thread.Sleep(200);
-                if (PideLecturaMB(ref respuestaMb, 132, longi, Slave))
+                if (PideLecturaMB(ref respuestaMb, HelperValvatro.PosicModbusFileComando, longi, Slave))
                     break;
                 else
                 {
@@ -354,7 +354,7 @@ namespace Lego.CapaHelpers
         public bool IngresarRutaAValvatro(short esclavo, string ruta, out ushort [] ruta16)
         {
             ruta16 = HelperConvert.stringToArr16(ruta);
-            return PideEscrituraMb(ruta16, 144, esclavo);//ok
+            return PideEscrituraMb(ruta16, HelperValvatro.PosicRuta, esclavo);//ok
 
         }
 
@@ -384,7 +384,7 @@ namespace Lego.CapaHelpers
             do
             {
               System.Threading.Thread.Sleep(300);
-                 todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(equipo.Esclavo), 144, EscrituraComando, ruta16,SerialNumber);
+                 todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(equipo.Esclavo), HelperValvatro.PosicRuta, EscrituraComando, ruta16,SerialNumber);
 
                 intentos++;
                 if (!todoBien && intentos >= 5)
@@ -488,11 +488,11 @@ namespace Lego.CapaHelpers
             bool resp = true;
 
 
-            if (!pideLecturaSegmentoArchivo(esclavo, 599, Offset))
+            if (!pideLecturaSegmentoArchivo(esclavo, HelperValvatro.LongBloqueConCRC, Offset))
             {
                 resp = false;
             }
-            if (!PideLecturaMB(ref Auditoria16bits, 512, 300, esclavo))//lee lo que copio a memoria ram
+            if (!PideLecturaMB(ref Auditoria16bits, HelperValvatro.PosicMemoriaTransferencia, HelperValvatro.TamanoPesadasRamEnWords, esclavo))//lee lo que copio a memoria ram
             {
                 resp = false;
             }
@@ -518,7 +518,7 @@ namespace Lego.CapaHelpers
 
             ushort[] buffer = new ushort[5];
             buffer[0] = ComandoPedirArchivo;
-            buffer[1] = 599;
+            buffer[1] = HelperValvatro.LongBloqueConCRC;
             buffer[2] = 0;
             buffer[3] = OffsetBaja;
             buffer[4] = OffsetAlta;
@@ -529,7 +529,7 @@ namespace Lego.CapaHelpers
             do
             {
                 System.Threading.Thread.Sleep(300);
-                todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(esclavo), 132, longi, buffer, SerialNumber);
+                todoBien = ModBusValvatro.modbusValvatro.SendFc16(Convert.ToByte(esclavo), HelperValvatro.PosicModbusFileComando, longi, buffer, SerialNumber);
 
                 intentos++;
                 if (!todoBien && intentos >= 5)
@@ -555,7 +555,7 @@ namespace Lego.CapaHelpers
             do
             {
                 System.Threading.Thread.Sleep(300);
-                todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(esclavo), 132, length, ref respuestaMb, SerialNumber); // Esperamos q copie archivo en ram
+                todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(esclavo), HelperValvatro.PosicModbusFileComando, length, ref respuestaMb, SerialNumber); // Esperamos q copie archivo en ram
                 if (todoBien)
                 {
                     respExec = respuestaMb[0];
@@ -587,10 +587,10 @@ namespace Lego.CapaHelpers
             lock (thisLock_)
             {
                 int posic;
-                ushort[] unaTransf = new ushort[125];
+                ushort[] unaTransf = new ushort[HelperValvatro.MaxTransferMb];
                 ushort i = 0;
                 // 300 words are read as 125 + 125 + 50.
-                int ciclos = 300 / 125 + 1; ////ok
+                int ciclos = HelperValvatro.TamanoPesadasRamEnWords / HelperValvatro.MaxTransferMb + 1; ////ok
                 ushort longitudTransferir = 0;
                 int intentos=0;
                 bool todoBien= false;
@@ -598,9 +598,9 @@ namespace Lego.CapaHelpers
                 while (i < ciclos)
                 {
                  
-                    posic = i * 125;
-                    if (posic + 125 <= 300)
-                        longitudTransferir = Convert.ToUInt16(125);
+                    posic = i * HelperValvatro.MaxTransferMb;
+                    if (posic + HelperValvatro.MaxTransferMb <= HelperValvatro.TamanoPesadasRamEnWords)
+                        longitudTransferir = Convert.ToUInt16(HelperValvatro.MaxTransferMb);
                     else
                         longitudTransferir = Convert.ToUInt16(50);
                   
@@ -609,7 +609,7 @@ namespace Lego.CapaHelpers
                     do
                     {
                         System.Threading.Thread.Sleep(300);
-                        ushort posicionRamMB = Convert.ToUInt16(0x200 + 125 * i);
+                        ushort posicionRamMB = Convert.ToUInt16(HelperValvatro.PosicMemoriaTransferencia + HelperValvatro.MaxTransferMb * i);
 
                         todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(esclavo), posicionRamMB, longitudTransferir, ref unaTransf,SerialNumber);
                        
