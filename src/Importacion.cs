@@ -372,8 +372,8 @@ namespace Lego
 
                     case 7:
                         #region Deco pesada
-                        byte[] packetDecoficado = HelperConvert.SplitBytes(ticketPacketIndicador);
-                        bool TestCRC = HelperModBus.CompararCRC(packetDecoficado, 0, HelperValvatro.LongBloqueSinCRC);
+                        byte[] packetDecodificado = HelperConvert.SplitBytes(ticketPacketIndicador);
+                        bool TestCRC = HelperModBus.CompararCRC(packetDecodificado, 0, HelperValvatro.LongBloqueSinCRC);
                         nuevo_ticket = false;
                         if (TestCRC)
                         {
@@ -421,10 +421,10 @@ namespace Lego
                         // advances one slot and reads again.
                         if (nuevo_ticket)
                         {
-                            List<Auditoria> _bufferAuditoria = HelperAuditoria.ConvertirAuditoriasTicketDesdeBytes(packetDecoficado, equipo.Nro_Serie);
+                            List<Auditoria> _bufferAuditoria = HelperAuditoria.ConvertirAuditoriasTicketDesdeBytes(packetDecodificado, equipo.Nro_Serie);
                             // Fields with a null or empty code are dropped before buffering.
-                            List<AuditoriaCampos> _bufferAuditoriaCampos_ind = HelperAuditoria.ConvertirCamposTicketDesdeBytes(packetDecoficado, equipo.Nro_Serie).Where(cam => (cam.Codigo != null) && (cam.Codigo != "")).ToList();
-                            List<AuditoriaEjes> _bufferAuditoriaEjes_indi = HelperAuditoria.ConvertirEjesTicketDesdeBytes(packetDecoficado, equipo.Nro_Serie);
+                            List<AuditoriaCampos> _bufferAuditoriaCampos_ind = HelperAuditoria.ConvertirCamposTicketDesdeBytes(packetDecodificado, equipo.Nro_Serie).Where(cam => (cam.Codigo != null) && (cam.Codigo != "")).ToList();
+                            List<AuditoriaEjes> _bufferAuditoriaEjes_indi = HelperAuditoria.ConvertirEjesTicketDesdeBytes(packetDecodificado, equipo.Nro_Serie);
                             _bufferAuditorias.AddRange(_bufferAuditoria);
                             _bufferAuditoriaCampos.AddRange(_bufferAuditoriaCampos_ind);
                             _bufferAuditoriaEjes.AddRange(_bufferAuditoriaEjes_indi);
@@ -449,7 +449,7 @@ namespace Lego
                         // it relies on growing one ticket at a time.
                         if (_bufferAuditorias.Count == tamanoMaximoBufferAuditorias)
                         {
-                            if (!guardarBufffer_BDLocal(equipo))
+                            if (!guardarBuffer_BDLocal(equipo))
                             {
                                 return false;
                             }
@@ -461,7 +461,7 @@ namespace Lego
                         {
                             args.Estado = HelperDescarga.estados_carga.descargaCompleta;
                             worker.ReportProgress(00, args);
-                            if (!guardarBufffer_BDLocal(equipo))//guardo lo que tengo en ram local
+                            if (!guardarBuffer_BDLocal(equipo))//guardo lo que tengo en ram local
                             {
                                 return false;
                             }
@@ -556,7 +556,7 @@ namespace Lego
                         reintentos_archivonrosd = 0;
                         reintentos_archivonrosd_pesada = 0;
                         reintentos_crcinvalido_pesada = 0;
-                        if (!guardarBufffer_BDLocal(equipo))//guardo lote actual
+                        if (!guardarBuffer_BDLocal(equipo))//guardo lote actual
                         {
                             return false;
                         }
@@ -620,7 +620,7 @@ namespace Lego
             worker.ReportProgress(0, args);
             log.Info("equipo: " + equipo.Nro_Serie.ToString() + " # (100) - cancelacion manual de descarga, equipo: " + equipo.Nombre);
             // Saves the partly filled batch so a cancelled download keeps what it already read.
-            if (!guardarBufffer_BDLocal(equipo))//guardo lote actual
+            if (!guardarBuffer_BDLocal(equipo))//guardo lote actual
             {
                 return false;
             }
@@ -634,7 +634,7 @@ namespace Lego
         /// all three buffers, even when saving fails, so a failed batch is not written twice and is
         /// read again after the restart.
         /// </summary>
-        private bool guardarBufffer_BDLocal(Equipo equipo)
+        private bool guardarBuffer_BDLocal(Equipo equipo)
         {
             // Records the step reached, so the error log shows where the save stopped.
             string parte = "";
@@ -674,7 +674,7 @@ namespace Lego
             }
             catch (Exception ex)
             {
-                log.Error("guardarBufffer_BDLocal() - " + parte + " - Error: " + ex);
+                log.Error("guardarBuffer_BDLocal() - " + parte + " - Error: " + ex);
                 return false;
             }
             finally

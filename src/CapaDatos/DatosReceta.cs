@@ -27,11 +27,11 @@ namespace Lego.CapaDatos
         }
 
         //Lee las recetas de un número de serie, ordenadas por código
-        public List<Receta> LeerRecetaBD(long nor_serie)
+        public List<Receta> LeerRecetaBD(long nro_serie)
         {
             using (var dc = new ContextClass.ValvatroEntities())
             {
-                return dc.receta.Where(r => r.Nro_Serie == nor_serie).OrderBy(r => r.Codigo.Length).ThenBy(r => r.Codigo).ToList();
+                return dc.receta.Where(r => r.Nro_Serie == nro_serie).OrderBy(r => r.Codigo.Length).ThenBy(r => r.Codigo).ToList();
             }
         }
 

@@ -33,14 +33,14 @@ namespace Lego.CapaDatos
         }
 
         //Lee los registros de NombreSP de un número de serie
-        public List<NombreSP> LeerNombreSPBD(long nor_serie)
+        public List<NombreSP> LeerNombreSPBD(long nro_serie)
         {
             var lista = new List<NombreSP>();
             using (var dc = new ContextClass.ValvatroEntities())
             {
                 // Returns the records ordered by Nro_SP ascending. If the series has no records,
                 // the list is empty.
-                lista = dc.NombreSP.Where(cod => cod.Nro_Serie == nor_serie).OrderBy(cod => cod.Nro_SP).ToList();
+                lista = dc.NombreSP.Where(cod => cod.Nro_Serie == nro_serie).OrderBy(cod => cod.Nro_SP).ToList();
             }
             return lista;
         }

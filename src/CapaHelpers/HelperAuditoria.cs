@@ -142,18 +142,18 @@ namespace Lego.CapaHelpers
             for (short i = 1; i <= 16; i++)
             {
                 string cadena = "";
-                byte[] BytesAaux = new byte[31];
+                byte[] BytesAux = new byte[31];
                 // Field i (1 to 16) occupies 31 bytes starting at offset 101, so field 1 is bytes
                 // 101..131 and field 16 is bytes 566..596; the record must be at least 597 bytes
                 // long or BlockCopy throws.
-                Buffer.BlockCopy(segmentoBytes, 101 + ((i - 1) * 31), BytesAaux, 0, 31);
+                Buffer.BlockCopy(segmentoBytes, 101 + ((i - 1) * 31), BytesAux, 0, 31);
                 // The bytes are converted in place on the copy only, so the caller's record array
                 // is left unchanged for the other parsers.
-                HelperValvatro.ArrayOnixtoPC(ref BytesAaux, 0, 31);
+                HelperValvatro.ArrayOnixtoPC(ref BytesAux, 0, 31);
                 // Each byte is read as one char and the text stops at the first zero byte; a field
                 // with no zero byte yields all 31 characters, and one starting with zero yields an
                 // empty code.
-                foreach (byte b in BytesAaux)
+                foreach (byte b in BytesAux)
                 {
                     char c = (char)b;
                     if (c.Equals(blanco))

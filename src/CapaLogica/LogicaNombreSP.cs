@@ -13,9 +13,9 @@ namespace Lego.CapaLogica
             return NombreSPAdapter.LastIdSp();
         }
 
-        public List<NombreSP> LeerNombreSPBD(long nor_serie)
+        public List<NombreSP> LeerNombreSPBD(long nro_serie)
         {
-            return NombreSPAdapter.LeerNombreSPBD(nor_serie);
+            return NombreSPAdapter.LeerNombreSPBD(nro_serie);
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Lego.CapaLogica
             return RecetaAdapter.LastIdSp();
         }
 
-        public List<Receta> LeerRecetaBD(long nor_serie)
+        public List<Receta> LeerRecetaBD(long nro_serie)
         {
-            return RecetaAdapter.LeerRecetaBD(nor_serie);
+            return RecetaAdapter.LeerRecetaBD(nro_serie);
         }
 
         public List<Receta> FiltraPorCodigo(Equipo equipo, string Texto)
