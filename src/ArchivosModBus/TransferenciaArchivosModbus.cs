@@ -639,7 +639,7 @@ namespace ArchivosModBus
         private bool pedirTamanoDeListaArchivos(int Slave, ref int tamano)
         {
             UInt16[] tamanoDeLista = new UInt16[1];
-            if (!LeerEnMemoriaMB(ref tamanoDeLista, (int)140, 1, (short)Slave))
+            if (!LeerEnMemoriaMB(ref tamanoDeLista, 140, 1, (short)Slave))
             {
                 return false;
             }

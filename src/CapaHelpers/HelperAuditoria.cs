@@ -280,7 +280,7 @@ namespace Lego.CapaHelpers
 
             // Only function 7 reads the axle count from offset 44; function 15 always takes 6
             // axles, and any other function yields no axle rows even when the count is non-zero.
-            switch ((int)Funcion)
+            switch (Funcion)
             {
                 case 7:
                     CantidadEjes = BitConverter.ToInt32(segmentoBytes, 44);

@@ -110,7 +110,7 @@ namespace Lego.CapaInterfaz
                 {
                     NroEquipo = "";
                     //obtenemos el numero de serie del equipo
-                    this.trvUsb.Invoke(new Action(() => NroEquipo = trvUsb.SelectedNode.Text.ToString()));
+                    this.trvUsb.Invoke(new Action(() => NroEquipo = trvUsb.SelectedNode.Text));
                     //Creamos el objeto que manejará las consultas en la capa de datos
                     LogicaEquipos instEquipo = new LogicaEquipos();
                     //Lanzamos el evento que creará el equipo

@@ -596,8 +596,8 @@ namespace Lego.CapaInterfaz
             {
                 index_campos = lsbCampos.SelectedIndex;
                 short Campo = ((NombreCampos)lsbCampos.SelectedItem).Nro_Campo;
-                PLU plu = new LogicaPLU().LeerCodigosDB(Campo, (int)equipoSeleccionado.Nro_Serie).First(pl => pl.Codigo == dvgCampos.SelectedRows[0].Cells["Codigo"].Value.ToString());
-                FrmNuevoPlu formulario = new FrmNuevoPlu((short)Campo, plu, this, res_man);
+                PLU plu = new LogicaPLU().LeerCodigosDB(Campo, equipoSeleccionado.Nro_Serie).First(pl => pl.Codigo == dvgCampos.SelectedRows[0].Cells["Codigo"].Value.ToString());
+                FrmNuevoPlu formulario = new FrmNuevoPlu(Campo, plu, this, res_man);
                 formulario.CargarYMostrar(this.formPadre);
             }
         }

@@ -102,7 +102,7 @@ namespace Lego.CapaLogica
             LogicaPLU logica = new LogicaPLU();
             // The field number is cast to int before the lookup; the list comes back in the order
             // the query returns it, and an empty list leaves only the header row.
-            List<PLU> plus = logica.LeerCodigosDB((int)_campo.Nro_Campo, _equipo.Nro_Serie);
+            List<PLU> plus = logica.LeerCodigosDB(_campo.Nro_Campo, _equipo.Nro_Serie);
 
             for (int i = 0; i < plus.Count; i++)
             {

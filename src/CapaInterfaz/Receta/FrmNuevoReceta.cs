@@ -408,7 +408,7 @@ namespace Lego.CapaInterfaz.Receta
                     receta.Codigo = _lineas[0].txtValor.Text.Trim();
                     receta.Nombre = _lineas[1].txtValor.Text.Trim();
 
-                    receta.Nro_Serie = (int)this.nro_serie;
+                    receta.Nro_Serie = this.nro_serie;
 
                     // `Transform` writes into `receta` and returns the same instance.
                     receta =  Transform();
