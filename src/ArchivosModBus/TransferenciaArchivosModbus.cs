@@ -480,7 +480,7 @@ namespace ArchivosModBus
 
         private bool CompruebaMbLibre(short Slave, ref UInt16 respuesta)
         {
-            UInt16 ultimoTicket = 0;
+            UInt16 respExec = 0;
             UInt16 cantidadDatosRead = 8;
 
             UInt16[] bufferRead = new UInt16[cantidadDatosRead];
@@ -501,10 +501,10 @@ namespace ArchivosModBus
                 return false;
             }
 
-            ultimoTicket = bufferRead[0];
-            UInt16 flag = bufferRead[6];
+            respExec = bufferRead[0];
+            UInt16 comandoEjecutado = bufferRead[6];
             respuesta = bufferRead[7];
-            if ((flag == 0) && (ultimoTicket == 0))
+            if ((comandoEjecutado == 0) && (respExec == 0))
             {
                 return true;
             }

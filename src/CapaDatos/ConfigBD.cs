@@ -39,22 +39,22 @@ namespace Lego.CapaDatos
         {
             // Any option other than 1, including negative values, falls back to the embedded
             // engine.
-            string ConnectioName = string.Empty;
+            string nombreConexion = string.Empty;
             switch (opcion)
             {
                 case 0:
-                    ConnectioName = "SQL_COMPACT";
+                    nombreConexion = "SQL_COMPACT";
                     break;
                 case 1:
-                    ConnectioName = "SQL_SERVER";
+                    nombreConexion = "SQL_SERVER";
                     break;
                 default:
-                    ConnectioName = "SQL_COMPACT";
+                    nombreConexion = "SQL_COMPACT";
                     break;
             }
             // Sets a static name, so it applies to every context created afterwards, not to ones
             // already open.
-            ValvatroEntities.ConnectionName = ConnectioName;
+            ValvatroEntities.ConnectionName = nombreConexion;
         }
     }
 }

@@ -113,9 +113,9 @@ namespace Lego.CapaInterfaz
             }
 
 
-            // flag becomes false only for an existing serial number or an exception. Either case
-            // also shows the database error message below.
-            bool flag = true;
+            // guardado becomes false only for an existing serial number or an exception. Either
+            // case also shows the database error message below.
+            bool guardado = true;
             try
             {
                 // A parse failure here or in the branches below, for example an empty or too-large
@@ -231,7 +231,7 @@ namespace Lego.CapaInterfaz
                     else
                     {
                         ValvatroMessageBox.Show(this, res_man.GetString("error_equipo_existente"), res_man.GetString("error"));
-                        flag = false;
+                        guardado = false;
                     }
 
                 }
@@ -271,9 +271,9 @@ namespace Lego.CapaInterfaz
                 }
 
             }
-            catch (Exception) { flag = false; }
+            catch (Exception) { guardado = false; }
 
-            if (flag)
+            if (guardado)
             {
                 // The form is disposed right after closing, so it cannot be shown again.
                 this.Close();
