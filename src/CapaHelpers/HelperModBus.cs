@@ -425,7 +425,7 @@ namespace Lego.CapaHelpers
             ushort longi = 2;
             ushort[] TicketArr;
             TicketArr = new ushort[longi];
-            if (!PideLecturaMB(ref TicketArr, 10, longi, Slave))
+            if (!PideLecturaMB(ref TicketArr, HelperValvatro.PosicUltimoTicketMB, longi, Slave))
                 return false;
 
             Ticket = HelperConvert.ShortToUInt(TicketArr);
@@ -447,7 +447,7 @@ namespace Lego.CapaHelpers
             do
             {
                 System.Threading.Thread.Sleep(300);
-                todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(Slave), 10, EscrituraComando, ref UltTicketArr,SerialNumber);
+                todoBien = ModBusValvatro.modbusValvatro.SendFc3(Convert.ToByte(Slave), HelperValvatro.PosicUltimoTicketMB, EscrituraComando, ref UltTicketArr,SerialNumber);
 
                 intentos++;
                 if (!todoBien && intentos >= 5)
