@@ -100,8 +100,8 @@ namespace Lego.CapaLogica
             tablaInformacion.Rows[0].Borders.Left = borde.Clone();
 
             LogicaPLU logica = new LogicaPLU();
-            // The field number is cast to int before the lookup; the list comes back in the order
-            // the query returns it, and an empty list leaves only the header row.
+            // The list comes back in the order the query returns it, and an empty list leaves only
+            // the header row.
             List<PLU> plus = logica.LeerCodigosDB(_campo.Nro_Campo, _equipo.Nro_Serie);
 
             for (int i = 0; i < plus.Count; i++)
