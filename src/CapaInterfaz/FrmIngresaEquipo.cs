@@ -195,39 +195,30 @@ namespace Lego.CapaInterfaz
                         catch { }
                     }
                     // The serial number must be new. A matching port and slave pair blocks
-                    // creation only for serial and network devices.
+                    // creation only for serial and network devices: a USB stick has no port or
+                    // slave, so it always matches another stick.
                     if (!EquiposAdapter.BuscaEquipo(nro_serie))
-                        if (!EquiposAdapter.BuscaEquipo(puerto, esclavo))
+                    {
+                        if (EquiposAdapter.BuscaEquipo(puerto, esclavo) && cmbComunicacion.SelectedItem.ToString() != res_man.GetString("item_pendrive"))
                         {
-                            EquiposAdapter.CrearEquipo(nro_serie, nombre, baudrate, esclavo, puerto);
-                            form.nro_serie_busqueda = nro_serie;
-                            // The folder name is the serial number padded to eight digits, for
-                            // example 123 becomes "00000123".
-                            ruta_formularios = Application.StartupPath + @"\Datos\Formularios\" + nro_serie.ToString("D8") + @"\NOMEQUI.txt";
-                            escribirArchivo(nombre);
-                        }
-                        else
-                        {
-                            if (cmbComunicacion.SelectedItem.ToString() != res_man.GetString("item_pendrive"))
+                            if (!puerto.Contains("."))
                             {
-                                if (!puerto.Contains("."))
-                                {
-                                    ValvatroMessageBox.Show(this, res_man.GetString("error_puerto_esclavo_existente"), res_man.GetString("error"));
-                                    return;
-                                }
-                                else
-                                {
-                                    ValvatroMessageBox.Show(this, res_man.GetString("error_ip_esclavo_existente"), res_man.GetString("error"));
-                                    return;
-                                }
+                                ValvatroMessageBox.Show(this, res_man.GetString("error_puerto_esclavo_existente"), res_man.GetString("error"));
+                                return;
                             }
-                            // A USB stick has no port or slave, so it always matches another
-                            // stick: it is created as above.
-                            EquiposAdapter.CrearEquipo(nro_serie, nombre, baudrate, esclavo, puerto);
-                            form.nro_serie_busqueda = nro_serie;
-                            ruta_formularios = Application.StartupPath + @"\Datos\Formularios\" + nro_serie.ToString("D8") + @"\NOMEQUI.txt";
-                            escribirArchivo(nombre);
+                            else
+                            {
+                                ValvatroMessageBox.Show(this, res_man.GetString("error_ip_esclavo_existente"), res_man.GetString("error"));
+                                return;
+                            }
                         }
+                        EquiposAdapter.CrearEquipo(nro_serie, nombre, baudrate, esclavo, puerto);
+                        form.nro_serie_busqueda = nro_serie;
+                        // The folder name is the serial number padded to eight digits, for
+                        // example 123 becomes "00000123".
+                        ruta_formularios = Application.StartupPath + @"\Datos\Formularios\" + nro_serie.ToString("D8") + @"\NOMEQUI.txt";
+                        escribirArchivo(nombre);
+                    }
                     else
                     {
                         ValvatroMessageBox.Show(this, res_man.GetString("error_equipo_existente"), res_man.GetString("error"));
